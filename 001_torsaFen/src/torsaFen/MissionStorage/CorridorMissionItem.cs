@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using MissionPlanner.Utilities;
+using OxyPlot;
+using Utilities;
+
+namespace torsaFen.MissionStorage
+{
+    public class CorridorMissionItem : GenericMissionItem
+    {
+        public PhotoCamera Camera;
+
+        public double Overshoot;
+        public double AcceptableWPRadius;
+
+        public int GridStartPoint;
+
+        public bool isGrid;
+
+        public void SwitchGridStartPoint()
+        {
+            GridStartPoint++;
+            if (GridStartPoint >= 4)
+                GridStartPoint = 0;
+        }
+
+        /// <summary>
+        /// Flight Level
+        /// </summary>
+        public double Altitude = 100.0;
+        /// <summary>
+        /// Distance between lines
+        /// </summary>
+        public double Spacing = 50.0;
+        /// <summary>
+        /// PhotoDistance
+        /// </summary>
+        public double TrigDist = 30.0;
+        /// <summary>
+        /// Corridor Width
+        /// </summary>
+        public double Width = 100;
+
+        /// <summary>
+        /// Cruise Speed
+        /// </summary>
+        public double Airspeed = 18.0;
+
+        // Constructor with default values defined by PhotoCamera
+        public CorridorMissionItem() : base()
+        {
+            Bounds = new List<PointLatLngAlt>();
+            Grid = new List<PointLatLngAlt>();
+            Camera = new PhotoCamera();
+        }
+
+        public CorridorMissionItem(PointLatLngAlt p, int offset = 100)
+        {
+            Position = p;
+            Bounds = new List<PointLatLngAlt>();
+            Grid = new List<PointLatLngAlt>();
+            Camera = new PhotoCamera();
+
+            // Generate corridor with default settings
+            Bounds.Add(p.gps_offset(0, -offset)); // Start
+            Bounds.Add(p); // Middle
+            Bounds.Add(p.gps_offset(0, offset)); // End
+        }
+
+        public override void Update()
+        {
+            Grid.Clear();
+
+            Grid.TrimExcess();
+
+            System.GC.Collect();
+
+            if (!isGrid)
+                // Generate a path based on map points
+                Grid = torsaFen.MissionStorage.Grid.CreatePath(Bounds, Altitude, (float) Width, Overshoot, GridStartPoint);
+            else
+                // Generate a grid corridor based on map points
+                Grid = torsaFen.MissionStorage.Grid.CreateCorridor(Bounds, Altitude, Spacing, (float) Width, Overshoot, GridStartPoint);
+        }
+
+        public void UpdateCameraSettings()
+        {
+            Camera.DoCalcCamera(Altitude, ref TrigDist, ref Spacing);
+        }
+
+        public override List<Locationwp> GenerateWaypoints()
+        {
+            Update();
+            var templist = new List<Locationwp>();
+            Locationwp temp;
+
+            // Set cruise speed
+            if (Grid.Count > 0)
+            {
+                Locationwp locSpeed = new Locationwp();
+                temp = locSpeed.Set(0.0, 0.0, 0.0, (ushort)MAVLink.MAV_CMD.DO_CHANGE_SPEED);
+                temp.p2 = (float)Airspeed;
+                temp.p3 = -1;
+                templist.Add(temp);
+            }
+
+            bool TrigDistSet = Overshoot == 0 ? false : true;
+
+            var home = PointLatLngAlt.Zero;
+
+            foreach (var item in Grid)
+            {
+                if (item.Lat != home.Lat || item.Lng != home.Lng || item.Alt != home.Alt)
+                {
+                    switch (item.Tag)
+                    {
+                        case "M":
+                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            break;
+                        case "S":
+                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            break;
+                        case "E":
+                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+
+                            if (Overshoot > 0)
+                            {
+                                Locationwp trig = new Locationwp().Set(home.Lat, home.Lng, home.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                                templist.Add(trig);
+                            }
+                            break;
+                        // Start the mission, set shot distance when overshoot is set
+                        case "SM":
+                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+
+                            if (Overshoot > 0)
+                            {
+                                Locationwp trig = new Locationwp().Set(Grid[0].Lat, Grid[0].Lng, Grid[0].Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                                trig.p1 = (float)TrigDist;
+                                templist.Add(trig);
+                            }
+                            break;
+                        case "ME":
+                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            break;
+                        default:
+                            break;
+                    }
+                }
+                
+                if (!TrigDistSet) // If no overshoot set, add the trigger distance once
+                {
+                    Locationwp trig = new Locationwp().Set(Grid[0].Lat, Grid[0].Lng, Grid[0].Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                    trig.p1 = (float)TrigDist;
+                    templist.Add(trig);
+                    TrigDistSet = true;
+                }
+
+                // Permits calculation for overshoot
+                home = item;
+            }
+
+            if (Overshoot == 0)
+            {
+                Locationwp trig = new Locationwp().Set(home.Lat, home.Lng, home.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                templist.Add(trig);
+            }
+
+            return templist;
+        }
+    }
+}

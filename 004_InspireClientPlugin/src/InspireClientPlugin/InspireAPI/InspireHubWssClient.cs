@@ -1,0 +1,174 @@
+using InspireClientPlugin.InspireAPI.Config;
+using InspireClientPlugin.InspireAPI.Model;
+using Newtonsoft.Json;
+using System;
+using System.ComponentModel;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+
+namespace InspireClientPlugin.InspireAPI
+{
+    public class InspireHubWssClient
+    {
+
+        public class HubNotificationEventArgs : EventArgs
+        {
+            public Object Command;
+        }
+
+        private ClientWebSocket wss;
+
+        /// <summary>
+        /// Notify when WebSocket receive command msg.
+        /// </summary>
+        public event EventHandler<HubNotificationEventArgs> OnMessage;
+        
+        protected virtual void onMessage(HubNotificationEventArgs e)
+        {
+            var handler = OnMessage;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Notify when WebSocket is closed.
+        /// </summary>
+        public event EventHandler OnClose;
+
+        /// <summary>
+        /// Notify when WebSocket is opened.
+        /// </summary>
+        public event EventHandler OnOpen;
+        
+        private Command _command;
+
+        private CameraCommand _cameraCommand;
+
+        private DateTime _lastDateTimeModified;
+
+        public InspireHubWssClient()
+        {
+            wss = new ClientWebSocket();
+            SendPollRequestAsync();
+        }
+
+        public async void OpenConnection(string wssUri)
+        {
+            Uri uri = new Uri(wssUri);
+            CancellationTokenSource cts = new CancellationTokenSource();
+            await wss.ConnectAsync(uri, cts.Token);
+
+            byte[] receiveBuffer = new byte[2048];
+
+            if (wss.State == WebSocketState.Open && OnOpen != null)
+            {
+                OnOpen(this, EventArgs.Empty);
+            }
+            while (wss.State == WebSocketState.Open)
+            {
+
+
+                ArraySegment<byte> receivedArraySegment = new ArraySegment<byte>(receiveBuffer);
+                WebSocketReceiveResult result = await wss.ReceiveAsync(receivedArraySegment, cts.Token);
+                string message = Encoding.UTF8.GetString(receiveBuffer, 0, result.Count);
+                ParseWssMessage(message);
+
+            }
+            if (wss.State == WebSocketState.Closed && OnClose != null)
+            {
+                OnClose(this, EventArgs.Empty);
+            }
+        }
+
+        private void ParseWssMessage(String message)
+        {
+            var response = JsonConvert.DeserializeObject<UAVCommandWs>(message);
+            if (response == null || response.data == null || response.data.Length == 0)
+            {
+                return;
+            }
+            if (!response.data[0].id.Equals(InspireHubConfig.GetUavId("UAVCommand")))
+            {
+                return;
+            }
+            SendPollRequestAsync();
+        }
+
+        private void SendPollRequestAsync()
+        {
+
+            BackgroundWorker bw = new BackgroundWorker();
+            bw.WorkerReportsProgress = false;
+            bw.WorkerSupportsCancellation = true;
+
+            bw.DoWork += new DoWorkEventHandler((object sender, DoWorkEventArgs e) =>
+            {
+                Poll();
+            });
+            
+            bw.RunWorkerAsync();
+
+        }
+
+        private bool Poll()
+        {
+            var  request = InspireHubRestClient.GetCommandAsync(
+                new string[]
+                {
+                    "cameraCommand",
+                    "command",
+                    "dateModified"
+                }
+            ).Result;
+
+            if (request != null)
+            {
+                var response = JsonConvert.DeserializeObject<UAVCommand>(request.ToString());
+                
+                if (!DateTime.Equals(_lastDateTimeModified, DateTime.MinValue) && !DateTime.Equals(_lastDateTimeModified, (DateTime)response.dateModified.value))
+                {
+                    
+                    if (_cameraCommand != null && !response.cameraCommand.IsEquals(_cameraCommand))
+                    {
+                        onMessage(new HubNotificationEventArgs()
+                        {
+                            Command = response.cameraCommand
+                        });
+
+                    }
+
+                    if (_command != null && !response.command.IsEquals(_command))
+                    {
+                        onMessage(new HubNotificationEventArgs()
+                        {
+                            Command = response.command
+                        });
+
+                    }
+                }
+                _lastDateTimeModified = (DateTime)response.dateModified.value;
+                _cameraCommand = response.cameraCommand;
+                _command = response.command; 
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Check if WebSocket is opened.
+        /// </summary>
+        public bool IsConnected { get { return wss.State == WebSocketState.Open; } }
+
+        /// <summary>
+        /// Close WebSocket.
+        /// </summary>
+        public async void CloseConnection()
+        {
+
+        }
+
+    }
+}

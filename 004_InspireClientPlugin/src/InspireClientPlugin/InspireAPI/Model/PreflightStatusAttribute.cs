@@ -1,0 +1,8 @@
+namespace InspireClientPlugin.InspireAPI.Model
+{
+    public struct PreflightStatusAttribute
+    {
+	    public string[] preflightMessages;
+    }
+
+}

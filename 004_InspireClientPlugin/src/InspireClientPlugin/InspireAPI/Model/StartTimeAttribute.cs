@@ -1,0 +1,7 @@
+namespace InspireClientPlugin.InspireAPI.Model
+{
+    public struct StartTimeAttribute
+    {
+        public ulong value;
+    }
+}
