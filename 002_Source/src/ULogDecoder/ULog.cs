@@ -245,10 +245,15 @@ namespace ULogDecoder
         public float[] q_d;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
         public float[] thrust_body;
+        [MarshalAs(UnmanagedType.U1)]
         public bool q_d_valid;
+        [MarshalAs(UnmanagedType.U1)]
         public bool roll_reset_integral;
+        [MarshalAs(UnmanagedType.U1)]
         public bool pitch_reset_integral;
+        [MarshalAs(UnmanagedType.U1)]
         public bool yaw_reset_integral;
+        [MarshalAs(UnmanagedType.U1)]
         public bool fw_control_yaw;
         public byte apply_flaps;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
@@ -260,9 +265,13 @@ namespace ULogDecoder
     public struct ULog_safety
     {
         public ulong timestamp;
+        [MarshalAs(UnmanagedType.U1)]
         public bool safety_switch_available;	/**< Set to true if a safety switch is connected */
+        [MarshalAs(UnmanagedType.U1)]
         public bool safety_off;			/**< Set to true if safety is off */
+        [MarshalAs(UnmanagedType.U1)]
         public bool override_available;			/**< Set to true if the override feature is available */
+        [MarshalAs(UnmanagedType.U1)]
         public bool override_enabled;			/**< Set to true if the safety switch was pressed 3 times in 1 second to override */
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public byte[] _padding0;			/**< Padding field, explicitly added to make it consistent with all other ORB uOrb messages */
@@ -281,7 +290,9 @@ namespace ULogDecoder
         public ushort rc_ppm_frame_length;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 18)]
         public ushort[] values; 
+        [MarshalAs(UnmanagedType.U1)]
         public bool rc_failsafe;
+        [MarshalAs(UnmanagedType.U1)]
         public bool rc_lost;
         public byte input_source;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
@@ -311,21 +322,32 @@ namespace ULogDecoder
         public byte nav_state;
         public byte arming_state;
         public byte hil_state;
+        [MarshalAs(UnmanagedType.U1)]
         public bool failsafe;
         public byte system_type;
         public byte system_id;
         public byte component_id;
+        [MarshalAs(UnmanagedType.U1)]
         public bool is_rotary_wing;
+        [MarshalAs(UnmanagedType.U1)]
         public bool is_vtol;
+        [MarshalAs(UnmanagedType.U1)]
         public bool vtol_fw_permanent_stab;
+        [MarshalAs(UnmanagedType.U1)]
         public bool in_transition_mode;
+        [MarshalAs(UnmanagedType.U1)]
         public bool in_transition_to_fw;
+        [MarshalAs(UnmanagedType.U1)]
         public bool rc_signal_lost;
         public byte rc_input_mode;
+        [MarshalAs(UnmanagedType.U1)]
         public bool data_link_lost;
+        [MarshalAs(UnmanagedType.U1)]
         public bool high_latency_data_link_active;
         public byte data_link_lost_counter;
+        [MarshalAs(UnmanagedType.U1)]
         public bool engine_failure;
+        [MarshalAs(UnmanagedType.U1)]
         public bool mission_failure;
         public byte _padding0;
     };
@@ -352,7 +374,9 @@ namespace ULogDecoder
         public float terrain_alt;
         public byte lat_lon_reset_counter;
         public byte alt_reset_counter;
+        [MarshalAs(UnmanagedType.U1)]
         public bool terrain_alt_valid;
+        [MarshalAs(UnmanagedType.U1)]
         public bool dead_reckoning;
     };
 
@@ -381,6 +405,7 @@ namespace ULogDecoder
         public float cog_rad; /**< Course over ground (NOT heading, but direction of movement), -PI..PI, (radians) */
         public int timestamp_time_relative;
         public byte fix_type;
+        [MarshalAs(UnmanagedType.U1)]
         public bool vel_ned_valid;
         public byte satellites_used;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
@@ -493,31 +518,31 @@ namespace ULogDecoder
                         case 'P':
                             {
                                 ULog_message_p ulog_message_p = new ULog_message_p();
-                                ulog_message_p.key_len = reader.ReadChar();
-                                ulog_message_p.key = reader.ReadChars(ulog_message_p.key_len);
+                                ulog_message_p.key_len = (char)reader.ReadByte();
+                                ulog_message_p.key = Array.ConvertAll(reader.ReadBytes(ulog_message_p.key_len), b => (char)b);
                                 ulog_message_p.value = reader.ReadSingle();
                                 break;
                             }
                         // M: info multiple message
                         case 'M':
                             {
-                                reader.ReadChars(header.msg_size);
+                                reader.ReadBytes(header.msg_size);
                                 break;
                             }
                         // I: info message
                         case 'I':
                             {
                                 ULog_message_i ulog_message_i = new ULog_message_i();
-                                ulog_message_i.key_len = reader.ReadChar();
-                                ulog_message_i.key = reader.ReadChars(ulog_message_i.key_len);
-                                ulog_message_i.value = reader.ReadChars((int)(header.msg_size - ulog_message_i.key_len - 1));
+                                ulog_message_i.key_len = (char)reader.ReadByte();
+                                ulog_message_i.key = Array.ConvertAll(reader.ReadBytes(ulog_message_i.key_len), b => (char)b);
+                                ulog_message_i.value = Array.ConvertAll(reader.ReadBytes((int)(header.msg_size - ulog_message_i.key_len - 1)), b => (char)b);
                                 break;
                             }
                         // F: Format definition for a ADDLOGGED_MSG
                         case 'F':
                             {
                                 ULog_message_f ulog_message_f = new ULog_message_f();
-                                ulog_message_f.format = reader.ReadChars(header.msg_size);
+                                ulog_message_f.format = Array.ConvertAll(reader.ReadBytes(header.msg_size), b => (char)b);
                                 
                                 string str = new String(ulog_message_f.format);
                                 string structName = str.Substring(0, str.IndexOf(":"));
@@ -531,9 +556,9 @@ namespace ULogDecoder
                         case 'A':
                             {
                                 ULog_message_a ulog_message_a = new ULog_message_a();
-                                ulog_message_a.multi_id = reader.ReadChar();
+                                ulog_message_a.multi_id = (char)reader.ReadByte();
                                 ulog_message_a.msg_id = reader.ReadUInt16();
-                                ulog_message_a.message_name = reader.ReadChars(header.msg_size - 3);
+                                ulog_message_a.message_name = Array.ConvertAll(reader.ReadBytes(header.msg_size - 3), b => (char)b);
 
                                 switch (new String(ulog_message_a.message_name))
                                 {
@@ -656,24 +681,24 @@ namespace ULogDecoder
                         case 'L':
                             {
                                 ULog_message_l ulog_message_l = new ULog_message_l();
-                                ulog_message_l.log_level = reader.ReadChar();
+                                ulog_message_l.log_level = (char)reader.ReadByte();
                                 ulog_message_l.timestamp = reader.ReadUInt64();
-                                ulog_message_l.message = reader.ReadChars(header.msg_size - 9);
+                                ulog_message_l.message = Array.ConvertAll(reader.ReadBytes(header.msg_size - 9), b => (char)b);
                                 break;
                             }
                         // O: Dropout message
                         case 'O':
                             {
-                                reader.ReadChars(header.msg_size);
+                                reader.ReadBytes(header.msg_size);
                                 break;
                             }
                         default:
                             {
-                                reader.ReadChars(header.msg_size);
+                                reader.ReadBytes(header.msg_size);
                                 break;
                             }
                     }
-                    if (reader.PeekChar() < 0) break;
+                    if (reader.BaseStream.Position >= reader.BaseStream.Length) break;
                 }
                 
             }
