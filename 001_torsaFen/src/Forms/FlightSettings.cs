@@ -42,7 +42,7 @@ namespace torsaFen.Forms
 
                 new ColorTheme
                 {
-                    Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark,
+                    Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night,
                 }.ApplyTheme((dialog as torsaFen.Forms.Dialogs.ProgressReporterDialog).Controls);
 
                 dialog.DoWork += RequestSafetyParams;
@@ -246,7 +246,7 @@ namespace torsaFen.Forms
             {
                 ColorTheme theme = new ColorTheme
                 {
-                    Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark,
+                    Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night,
                 };
 
                 ctr.BackColor = theme.BackColorLight;

@@ -353,7 +353,7 @@ namespace torsaFen.Forms
             {
                 // Get Color Theme
                 ColorTheme t_colourScheme = new ColorTheme();
-                t_colourScheme.Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark;
+                t_colourScheme.Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night;
 
                 ctr.BackColor = t_colourScheme.BackColorLight;
                 ctr.ForeColor = t_colourScheme.ForeColor;

@@ -433,6 +433,7 @@ namespace torsaFen
 
         public MainView()
         {
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "torsaFen"));
             InitializeComponent();
             try
             {

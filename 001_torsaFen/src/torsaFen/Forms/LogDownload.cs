@@ -117,7 +117,7 @@ namespace torsaFen.Forms
                     TopMost = false
                 })
                 {
-                    new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark }.ApplyTheme(prd.Controls);
+                    new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night }.ApplyTheme(prd.Controls);
 
                     prd.DoWork += (progress_sender) => { logList = MainView.MavInterface.getAPLogList(progress_sender, 0, 65535); };
                     prd.RunBackgroundOperation();
@@ -176,7 +176,7 @@ namespace torsaFen.Forms
                         TopMost = false
                     })
                     {
-                        new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark }.ApplyTheme(prd.Controls);
+                        new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night }.ApplyTheme(prd.Controls);
 
                         prd.DoWork += DownloadLogFile_DoWork;
                         prd.RunBackgroundOperation();
@@ -219,7 +219,7 @@ namespace torsaFen.Forms
                         TopMost = false
                     })
                     {
-                        new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Light : ColorTheme.ColorScheme.Dark }.ApplyTheme(prd.Controls);
+                        new ColorTheme { Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night }.ApplyTheme(prd.Controls);
 
                         prd.DoWork += DownloadLogFile_DoWork;
                         prd.RunBackgroundOperation();

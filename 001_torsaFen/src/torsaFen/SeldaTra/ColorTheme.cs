@@ -65,10 +65,10 @@ namespace torsaFen.SeldaTra
                         ForeColor = Color.FromArgb(50, 50, 50);
 
                         //hanle pfd
-                        SeldaTra.MainView._dockAHRS.PFD.SkyStartColor = Color.FromArgb(85, 142, 187);
-                        SeldaTra.MainView._dockAHRS.PFD.SkyEndColor = Color.FromArgb(85, 142, 187);
-                        SeldaTra.MainView._dockAHRS.PFD.GroundStartColor = Color.FromArgb(80, 55, 35);
-                        SeldaTra.MainView._dockAHRS.PFD.GroundEndColor = Color.FromArgb(80, 55, 35);
+                        MainView._dockAHRS.PFD.SkyStartColor = Color.FromArgb(85, 142, 187);
+                        MainView._dockAHRS.PFD.SkyEndColor = Color.FromArgb(85, 142, 187);
+                        MainView._dockAHRS.PFD.GroundStartColor = Color.FromArgb(80, 55, 35);
+                        MainView._dockAHRS.PFD.GroundEndColor = Color.FromArgb(80, 55, 35);
                         return;
                     }
                 default:
@@ -101,10 +101,10 @@ namespace torsaFen.SeldaTra
                         BorderColor = Color.DimGray;
 
                         //hanle pfd
-                        SeldaTra.MainView._dockAHRS.PFD.SkyStartColor = Color.FromArgb(85, 142, 187);
-                        SeldaTra.MainView._dockAHRS.PFD.SkyEndColor = Color.FromArgb(85, 142, 187);
-                        SeldaTra.MainView._dockAHRS.PFD.GroundStartColor = Color.FromArgb(80, 55, 35);
-                        SeldaTra.MainView._dockAHRS.PFD.GroundEndColor = Color.FromArgb(80, 55, 35);
+                        MainView._dockAHRS.PFD.SkyStartColor = Color.FromArgb(85, 142, 187);
+                        MainView._dockAHRS.PFD.SkyEndColor = Color.FromArgb(85, 142, 187);
+                        MainView._dockAHRS.PFD.GroundStartColor = Color.FromArgb(80, 55, 35);
+                        MainView._dockAHRS.PFD.GroundEndColor = Color.FromArgb(80, 55, 35);
                         return;
                     }             
             }
@@ -127,43 +127,43 @@ namespace torsaFen.SeldaTra
                 default:
                     {
                         // map icons
-                        SeldaTra.MainView._dockMap.BTN_wp_Takeoff.BackgroundImage = Properties.Resources.takeoff;
-                        SeldaTra.MainView._dockMap.BTN_wp_Waypoint.BackgroundImage = Properties.Resources.waypoint;
-                        SeldaTra.MainView._dockMap.BTN_wp_Loiter.BackgroundImage = Properties.Resources.loiter;
-                        SeldaTra.MainView._dockMap.BTN_wp_Survey.BackgroundImage = Properties.Resources.survey;
-                        SeldaTra.MainView._dockMap.BTN_wp_Land.BackgroundImage = Properties.Resources.land;
-                        SeldaTra.MainView._dockMap.BTN_wp_Coridor.BackgroundImage = Properties.Resources.corridor;
-                        SeldaTra.MainView._dockMap.BTN_wp_POI.BackgroundImage = Properties.Resources.poi;
-                        SeldaTra.MainView._dockMap.BTN_wp_NoFlyTool.BackgroundImage = Properties.Resources.geoPoly;
-                        SeldaTra.MainView._dockMap.BTN_ZoomIn.BackgroundImage = Properties.Resources.plus;
-                        SeldaTra.MainView._dockMap.BTN_ZoomOut.BackgroundImage = Properties.Resources.minus;
+                        MainView._dockMap.BTN_wp_Takeoff.BackgroundImage = Properties.Resources.takeoff;
+                        MainView._dockMap.BTN_wp_Waypoint.BackgroundImage = Properties.Resources.waypoint;
+                        MainView._dockMap.BTN_wp_Loiter.BackgroundImage = Properties.Resources.loiter;
+                        MainView._dockMap.BTN_wp_Survey.BackgroundImage = Properties.Resources.survey;
+                        MainView._dockMap.BTN_wp_Land.BackgroundImage = Properties.Resources.land;
+                        MainView._dockMap.BTN_wp_Coridor.BackgroundImage = Properties.Resources.corridor;
+                        MainView._dockMap.BTN_wp_POI.BackgroundImage = Properties.Resources.poi;
+                        MainView._dockMap.BTN_wp_NoFlyTool.BackgroundImage = Properties.Resources.geoPoly;
+                        MainView._dockMap.BTN_ZoomIn.BackgroundImage = Properties.Resources.plus;
+                        MainView._dockMap.BTN_ZoomOut.BackgroundImage = Properties.Resources.minus;
 
                         // map control tool icons
-                        SeldaTra.MainView._dockMap.ITB_ChangeAirspeed.SwitchIcons(false);
-                        SeldaTra.MainView._dockMap.ITB_ChangeAltitude.SwitchIcons(false);
-                        SeldaTra.MainView._dockMap.ITB_ChangeLoiterRadius.SwitchIcons(false);
-                        SeldaTra.MainView._dockMap.ITB_ChangeLoiterYaw.SwitchIcons(false);
+                        MainView._dockMap.ITB_ChangeAirspeed.SwitchIcons(false);
+                        MainView._dockMap.ITB_ChangeAltitude.SwitchIcons(false);
+                        MainView._dockMap.ITB_ChangeLoiterRadius.SwitchIcons(false);
+                        MainView._dockMap.ITB_ChangeLoiterYaw.SwitchIcons(false);
                         break;
                     }
                 case ColorScheme.Day:
                     {
                         // map icons
-                        SeldaTra.MainView._dockMap.BTN_wp_Takeoff.BackgroundImage = Properties.Resources.takeoff_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_Waypoint.BackgroundImage = Properties.Resources.waypoint_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_Loiter.BackgroundImage = Properties.Resources.loiter_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_Survey.BackgroundImage = Properties.Resources.survey_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_Land.BackgroundImage = Properties.Resources.land_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_Coridor.BackgroundImage = Properties.Resources.corridor_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_POI.BackgroundImage = Properties.Resources.poi_b;
-                        SeldaTra.MainView._dockMap.BTN_wp_NoFlyTool.BackgroundImage = Properties.Resources.geoPoly_b;
-                        SeldaTra.MainView._dockMap.BTN_ZoomIn.BackgroundImage = Properties.Resources.plus_b;
-                        SeldaTra.MainView._dockMap.BTN_ZoomOut.BackgroundImage = Properties.Resources.minus_b;
+                        MainView._dockMap.BTN_wp_Takeoff.BackgroundImage = Properties.Resources.takeoff_b;
+                        MainView._dockMap.BTN_wp_Waypoint.BackgroundImage = Properties.Resources.waypoint_b;
+                        MainView._dockMap.BTN_wp_Loiter.BackgroundImage = Properties.Resources.loiter_b;
+                        MainView._dockMap.BTN_wp_Survey.BackgroundImage = Properties.Resources.survey_b;
+                        MainView._dockMap.BTN_wp_Land.BackgroundImage = Properties.Resources.land_b;
+                        MainView._dockMap.BTN_wp_Coridor.BackgroundImage = Properties.Resources.corridor_b;
+                        MainView._dockMap.BTN_wp_POI.BackgroundImage = Properties.Resources.poi_b;
+                        MainView._dockMap.BTN_wp_NoFlyTool.BackgroundImage = Properties.Resources.geoPoly_b;
+                        MainView._dockMap.BTN_ZoomIn.BackgroundImage = Properties.Resources.plus_b;
+                        MainView._dockMap.BTN_ZoomOut.BackgroundImage = Properties.Resources.minus_b;
 
                         // map control tool icons
-                        SeldaTra.MainView._dockMap.ITB_ChangeAirspeed.SwitchIcons(true);
-                        SeldaTra.MainView._dockMap.ITB_ChangeAltitude.SwitchIcons(true);
-                        SeldaTra.MainView._dockMap.ITB_ChangeLoiterRadius.SwitchIcons(true);
-                        SeldaTra.MainView._dockMap.ITB_ChangeLoiterYaw.SwitchIcons(true);
+                        MainView._dockMap.ITB_ChangeAirspeed.SwitchIcons(true);
+                        MainView._dockMap.ITB_ChangeAltitude.SwitchIcons(true);
+                        MainView._dockMap.ITB_ChangeLoiterRadius.SwitchIcons(true);
+                        MainView._dockMap.ITB_ChangeLoiterYaw.SwitchIcons(true);
                         break;
                     }
             }
@@ -189,8 +189,8 @@ namespace torsaFen.SeldaTra
             {
                 case ColorScheme.Day:
                     {
-                        SeldaTra.MainView._dockJoystick.onScreenJoystickControl.BackColor = Color.FromArgb(204, 222, 233);
-                        SeldaTra.MainView._dockJoystick.onScreenJoystickControl.RayColor = Color.DarkGray;
+                        MainView._dockJoystick.onScreenJoystickControl.BackColor = Color.FromArgb(204, 222, 233);
+                        MainView._dockJoystick.onScreenJoystickControl.RayColor = Color.DarkGray;
                         break;
                     }
                 case ColorScheme.EvbeBex:
@@ -199,8 +199,8 @@ namespace torsaFen.SeldaTra
                     }
                 default:
                     {
-                        SeldaTra.MainView._dockJoystick.onScreenJoystickControl.BackColor = Colors.DarkBackground;
-                        SeldaTra.MainView._dockJoystick.onScreenJoystickControl.RayColor = Color.DarkGray;
+                        MainView._dockJoystick.onScreenJoystickControl.BackColor = Colors.DarkBackground;
+                        MainView._dockJoystick.onScreenJoystickControl.RayColor = Color.DarkGray;
                         break;
                     }
             }

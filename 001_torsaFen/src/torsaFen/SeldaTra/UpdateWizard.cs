@@ -144,7 +144,7 @@ namespace torsaFen.SeldaTra
             catch
             {
                 success = false;
-                torsaFen.SeldaTra.MainView.log.Error("Update wizard: folder is readonly.");
+                torsaFen.MainView.log.Error("Update wizard: folder is readonly.");
             }
             finally
             {
@@ -154,7 +154,7 @@ namespace torsaFen.SeldaTra
                 }
                 catch
                 {
-                    torsaFen.SeldaTra.MainView.log.Warning("Update wizard: folder is readonly.");
+                    torsaFen.MainView.log.Warning("Update wizard: folder is readonly.");
                 }
             }
 
@@ -174,7 +174,7 @@ namespace torsaFen.SeldaTra
             }
             catch
             {
-                torsaFen.SeldaTra.MainView.log.Warning("Unable to download application update.");
+                torsaFen.MainView.log.Warning("Unable to download application update.");
                 return false;
             }
         }
