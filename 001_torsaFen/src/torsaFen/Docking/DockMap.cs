@@ -1430,7 +1430,7 @@ namespace torsaFen.Forms.Docking
 
 							case (ushort)MAVLink.MAV_CMD.TAKEOFF:
 							case (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF:
-								GDMap.addTakeoffMarker(i, "Altitude (m): " + wp_alt + " \nAGL (m): " + wpAGLAltitude, wp_lng, wp_lat);
+								GDMap.addTakeoffMarker(i, "Altitude (m): " + wp_alt + " \nAGL (m): " + wpAGLAltitude, wp_lng, wp_lat, null);
 								break;
 
 							case (ushort)MAVLink.MAV_CMD.LAND:

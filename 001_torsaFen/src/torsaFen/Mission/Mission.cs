@@ -1225,7 +1225,7 @@ namespace torsaFen.MissionStorage
             string resultText = "";
             bool   checkerResult = false;
 
-            if (list.Count == 1 && list[0].status == MissionChecker.MissionCheckerStatus.MISSION_SUCCESS)
+            if (list.Count == 1 && list[0].status == MissionChecker.MissionCheckerStatus.MISSION_OK)
             {
                 resultText = "Mission checked successfully.";
                 checkerResult = true;
@@ -1236,7 +1236,7 @@ namespace torsaFen.MissionStorage
                 int count = 0;
                 foreach (MissionChecker.MissionCheckerResult item in list)
                 {
-                    if (item.status != MissionChecker.MissionCheckerStatus.MISSION_SUCCESS)
+                    if (item.status != MissionChecker.MissionCheckerStatus.MISSION_OK)
                     {
                         count++;
 

@@ -15,7 +15,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             List<Control> con = new List<Control>();
 
 
-            var surveyAngleRow = new SingleRowTextBox("Angle (deg):", sGrid.Angle, 0, 359, 10, false);
+            var surveyAngleRow = new SingleRowTextBox("Angle (deg):", (float)sGrid.Angle, 0, 359, 10, false);
             surveyAngleRow.OnValueChanged += (object sender, EventArgs e) =>
             {
                 sGrid.Angle = surveyAngleRow.Value;
