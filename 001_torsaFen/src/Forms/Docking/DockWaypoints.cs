@@ -118,8 +118,15 @@ namespace torsaFen.Forms.Docking
 			card.UpdateUI();
 		}
 
+		// Titles of the items the command menu does not offer (MissionElementEx shows Command when it is no menu key).
+		private static readonly Dictionary<ushort, string> PlannerItems = new Dictionary<ushort, string>
+		{
+			{ 5001, "Polygon fence" }, { 5002, "Polygon fence" }, { 5003, "Circle fence" }, { 5004, "Circle fence" },
+			{ 50000, "Survey" }, { 50001, "Corridor scan" }
+		};
+
 		/// <summary>
-		/// Key of the command in Mission.cmdParamNames (a MAVLink.MAV_CMD name), else the enum name of the id.
+		/// Key of the command in Mission.cmdParamNames (a MAVLink.MAV_CMD name), else the item's title or enum name.
 		/// </summary>
 		private static string commandKey(ushort id)
 		{
@@ -127,7 +134,8 @@ namespace torsaFen.Forms.Docking
 			{
 				if (Convert.ToUInt16(Enum.Parse(typeof(MAVLink.MAV_CMD), key)) == id) return key;
 			}
-			return Enum.GetName(typeof(MAVLink.MAV_CMD), id) ?? ((CMDLib.MAV_CMD)id).ToString();
+			string title;
+			return PlannerItems.TryGetValue(id, out title) ? title : Enum.GetName(typeof(MAVLink.MAV_CMD), id) ?? id.ToString();
 		}
 
 		private void InitializeComponent()

@@ -16,6 +16,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
         public SingleRowButton(string text, bool enabled)
         {
             Panel pn = BuildRow(this, null);
+            pn.Padding = new Padding(3, 1, 3, 1); // a button lower than 25 px shows no text under Mono
             Button button = new Button() { Text = text, Enabled = enabled, Dock = DockStyle.Fill, FlatStyle = FlatStyle.Flat };
             button.Click += (sender, e) => OnPressed?.Invoke(this, EventArgs.Empty);
             pn.Controls.Add(button);
