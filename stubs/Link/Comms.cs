@@ -1,0 +1,132 @@
+// Stand-in for the MAVLink library's comm ports (Communication.ICommsSerial, CommSerial, CommUdp): the byte streams MAVLinkInterface reads and writes.
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Net;
+using System.Net.Sockets;
+using MAVLink;
+
+namespace Communication
+{
+    public interface ICommsSerial
+    {
+        string PortName { get; set; }
+        int BaudRate { get; set; }
+        bool DtrEnable { get; set; }
+        bool IsOpen { get; }
+        int BytesToRead { get; }
+        void Open();
+        void Close();
+        int Read(byte[] buffer, int offset, int count);
+        void Write(byte[] buffer, int offset, int count);
+    }
+
+    public class CommSerial : ICommsSerial
+    {
+        readonly SerialPort port = new SerialPort { ReadTimeout = 500, WriteTimeout = 500 };
+
+        public static string[] GetPortNames() => SerialPort.GetPortNames();
+
+        public string PortName { get => port.PortName; set => port.PortName = value; }
+        public int BaudRate { get => port.BaudRate; set => port.BaudRate = value; }
+        public bool DtrEnable { get => port.DtrEnable; set => port.DtrEnable = value; }
+        public bool IsOpen => port.IsOpen;
+        public int BytesToRead => port.IsOpen ? port.BytesToRead : 0;
+
+        public void Open() => port.Open();
+
+        public void Close()
+        {
+            if (port.IsOpen)
+                port.Close();
+        }
+
+        public int Read(byte[] buffer, int offset, int count) => port.Read(buffer, offset, count);
+
+        public void Write(byte[] buffer, int offset, int count) => port.Write(buffer, offset, count);
+    }
+
+    // UDP client sending to DestIP:DestPort; replies come back to its own (ephemeral) port. One Write is one datagram.
+    public class CommUdp : ICommsSerial
+    {
+        readonly DatagramCipher cipher;
+        readonly List<byte> received = new List<byte>();
+        UdpClient client;
+
+        public CommUdp(byte[] key)
+        {
+            cipher = new DatagramCipher(key);
+        }
+
+        public string DestIP { get; set; } = "127.0.0.1";
+        public string DestPort { get; set; } = "14550";
+        public string PortName { get => "UDP " + DestIP + ":" + DestPort; set { } }
+        public int BaudRate { get; set; }
+        public bool DtrEnable { get; set; }
+        public bool IsOpen => client != null;
+
+        public int BytesToRead
+        {
+            get
+            {
+                Receive(0);
+                lock (received)
+                    return received.Count;
+            }
+        }
+
+        public void Open()
+        {
+            client = new UdpClient();
+            client.Connect(DestIP, int.Parse(DestPort));
+        }
+
+        public void Close()
+        {
+            client?.Close();
+            client = null;
+        }
+
+        public int Read(byte[] buffer, int offset, int count)
+        {
+            if (BytesToRead == 0)
+                Receive(500);
+            lock (received)
+            {
+                count = Math.Min(count, received.Count);
+                received.CopyTo(0, buffer, offset, count);
+                received.RemoveRange(0, count);
+                return count;
+            }
+        }
+
+        public void Write(byte[] buffer, int offset, int count)
+        {
+            byte[] datagram = cipher.Encrypt(buffer, offset, count);
+            try { client.Send(datagram, datagram.Length); }
+            catch (SocketException) { } // nobody listening at the destination (yet): datagrams may be lost
+        }
+
+        // moves the datagrams that arrive within timeoutMs into the receive buffer
+        void Receive(int timeoutMs)
+        {
+            UdpClient udp = client;
+            try
+            {
+                if (udp == null || !udp.Client.Poll(timeoutMs * 1000, SelectMode.SelectRead))
+                    return;
+                lock (cipher) // one receiver at a time, so Receive never blocks on a datagram another thread took
+                    while (udp.Available > 0)
+                    {
+                        IPEndPoint from = null;
+                        byte[] data = cipher.Decrypt(udp.Receive(ref from));
+                        if (data != null)
+                            lock (received)
+                                received.AddRange(data);
+                    }
+            }
+            catch (SocketException) { } // nobody listening at the destination yet
+            catch (ObjectDisposedException) { }
+        }
+    }
+}
