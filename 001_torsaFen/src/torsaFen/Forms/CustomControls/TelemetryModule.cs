@@ -9,11 +9,11 @@ namespace torsaFen.Forms.CustomControls
     // (NaN, or both thresholds 0, means no limit) and its font fits the tile.
     public class TelemetryModule : UserControl
     {
-        public Label Caption = new Label { Dock = DockStyle.Top, Height = 16, TextAlign = ContentAlignment.MiddleCenter, Font = new Font("Microsoft Sans Serif", 7.5F) };
+        public Label Caption = new Label { Dock = DockStyle.Top, Height = 16, AutoEllipsis = true, TextAlign = ContentAlignment.MiddleCenter, Font = new Font("Microsoft Sans Serif", 7.5F) };
         public Label Value = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
-        public int Decimals = 2;
-        public float TresholdMin = float.NaN;
-        public float TresholdMax = float.NaN;
+        public int Decimals { get; set; } = 2;
+        public float TresholdMin { get; set; } = float.NaN;
+        public float TresholdMax { get; set; } = float.NaN;
 
         public TelemetryModule()
         {
