@@ -17,12 +17,16 @@ namespace torsaFen.Tests
             DateTime start = DateTime.Now.AddSeconds(-1);
             string[] docks = null, plugins = null;
             bool mapDocked = false;
+            int ticks = 0;
             Timer timer = new Timer { Interval = 500 };
             timer.Tick += (s, e) =>
             {
                 MainView main = Application.OpenForms.OfType<MainView>().FirstOrDefault(f => f.Visible);
                 if (main == null)
+                {
+                    if (++ticks > 120) { timer.Stop(); Application.Exit(); }   // no main window within a minute
                     return;
+                }
                 timer.Stop();
                 mapDocked = main.DockPanel.ContainsContent(MainView._dockMap);
                 ToolStripDropDownButton view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
