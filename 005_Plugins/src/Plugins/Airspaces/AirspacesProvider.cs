@@ -43,7 +43,7 @@ namespace AirspacesPlugin
             string revisionNumber = "20201109";
             string year = "2020";
             string fileName = revisionNumber + "_Airspace_Germany" + year + ".txt";
-            Uri endPoint = new Uri(END_POINT + @"/" + fileName);
+            Uri endPoint = new Uri(Utilities.Settings.Instance["AirspacesURL"] ?? END_POINT + @"/" + fileName);
             return endPoint;
         }
 
@@ -102,7 +102,7 @@ namespace AirspacesPlugin
             float converted = 0;
             for (int x = 0; x < coordParts.Length; x++)
             {
-                converted += float.Parse(coordParts[x]) / (float) Math.Pow(60.0, x);
+                converted += float.Parse(coordParts[x], System.Globalization.CultureInfo.InvariantCulture) / (float) Math.Pow(60.0, x);
             }
             return converted;
         }
@@ -119,7 +119,7 @@ namespace AirspacesPlugin
             {
                 if (splits[x].Equals("N") || splits[x].Equals("S"))
                 {
-                    if (x > 1)
+                    if (x > 0)
                     {
                         string coord = splits[x - 1];
                         p.Lat = ConvertCoordinate(coord);
@@ -127,7 +127,7 @@ namespace AirspacesPlugin
                 }
                 if (splits[x].Equals("E") || splits[x].Equals("W"))
                 {
-                    if (x > 1)
+                    if (x > 0)
                     {
                         string coord = splits[x - 1];
                         p.Lng = ConvertCoordinate(coord);
@@ -194,9 +194,9 @@ namespace AirspacesPlugin
                 //polygons for current airspace zone
                 List<GMap.NET.PointLatLng> points = new List<GMap.NET.PointLatLng>();
 
-                while (file.Peek() >= 0)
+                while (file.Peek() >= 0 || zoneType.Length > 0)
                 {
-                    string line = file.ReadLine();
+                    string line = file.ReadLine() ?? "";
 
                     //ignore comments in zone files
                     if (line.IndexOf('*') == 0)
@@ -345,7 +345,7 @@ namespace AirspacesPlugin
                             string[] args = line.Split(' ');
                             if (args.Length == 2)
                             {
-                                float radius = float.Parse(args[1].Replace('.', ',')) * 1852f;
+                                float radius = float.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) * 1852f;
                                 GMap.NET.PointLatLng startPoint = NewPosition(zoneVariable.Coordinate, 0.0, radius);
                                 GMap.NET.PointLatLng endPoint = NewPosition(zoneVariable.Coordinate, 359.0, radius);
 
