@@ -221,7 +221,7 @@ namespace torsaFen.Forms
         {
             UpdateStatus("Writing CSV dump", 0);
             FileStream fs = File.Create(ImagesTargetPath + Path.DirectorySeparatorChar + "taggedReport.csv");            
-            string content = "Filename;Lattitude;Longitude;Altitude;Roll(rad);Pitch(rad);Yaw(rad);";
+            string content = "Filename;Lattitude;Longitude;Altitude;Roll(deg);Pitch(deg);Yaw(deg);";
             byte[] info = new UTF8Encoding(true).GetBytes(content+"\r\n");            
             fs.Write(info, 0, info.Length);
             if (fs != null)
@@ -337,20 +337,15 @@ namespace torsaFen.Forms
         {
             double lat = cameraCaptureData.lat;
             double lon = cameraCaptureData.lon;
-            byte[] alt = BitConverter.GetBytes((double)(cameraCaptureData.alt));
+            byte[] alt = BitConverter.GetBytes((ulong)Math.Round(Math.Abs(cameraCaptureData.alt) * 100) | 100UL << 32); // rational: cm / 100
             
-            FileStream stream = null;
+            Stream stream = null;
             
             try
             {
-                if (String.Equals(sourceFilename, targetFilename))
-                {
-                    System.IO.File.Delete(sourceFilename);
-                }
-
-                stream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read);
+                stream = new MemoryStream(File.ReadAllBytes(sourceFilename));
                 Image image = Image.FromStream(stream);
-                PropertyItem[] propertyItems = image.PropertyItems;
+                PropertyItem[] propertyItems = { (PropertyItem)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(PropertyItem)) };
 
                 //Lon
                 propertyItems[0].Id = 0x0004;
@@ -374,6 +369,12 @@ namespace torsaFen.Forms
                 propertyItems[0].Len = 8;
                 propertyItems[0].Value = alt;
                                 
+                image.SetPropertyItem(propertyItems[0]);
+
+                propertyItems[0].Id = 0x0005;
+                propertyItems[0].Len = 1;
+                propertyItems[0].Type = 1;
+                propertyItems[0].Value = new byte[] { (byte)(cameraCaptureData.alt < 0 ? 1 : 0) };  // below sea level
                 image.SetPropertyItem(propertyItems[0]);
 
                 propertyItems[0].Id = 0x0001;
@@ -404,7 +405,7 @@ namespace torsaFen.Forms
 
                 image.SetPropertyItem(propertyItems[0]);
 
-                image.Save(targetFilename);
+                JpegExif.Save(image, targetFilename);
                 image.Dispose();
             }
             finally
