@@ -726,12 +726,9 @@ namespace torsaFen
                 Ping p = new Ping();
                 byte[] buffer = new byte[32];
                 PingOptions options = new PingOptions();
-                if (p.Send("google.com", 1000, buffer, options).Status != IPStatus.Success)
-                    return false;
-                if (p.Send("youtube.com", 1000, buffer, options).Status != IPStatus.Success)
-                    return false;
-                if (p.Send("8.8.8.8", 1000, buffer, options).Status != IPStatus.Success)
-                    return false;
+                foreach (string host in (Settings.Instance["InternetCheckHosts"] ?? "google.com,youtube.com,8.8.8.8").Split(','))
+                    if (p.Send(host.Trim(), 1000, buffer, options).Status != IPStatus.Success)
+                        return false;
                 result = true;
                 return result;
             }
