@@ -48,6 +48,70 @@ namespace DarkUI.Docking
             DockPanel?.RemoveContent(this);
             WindowClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        // Mono's layout skips hidden children, so a control hidden in the designer and anchored right or bottom would
+        // appear at its design place once shown; keep hidden anchored children in place as WinForms does. The distance
+        // of a child's right/bottom edge (or centre) from that side is taken whenever the child is moved or sized, and
+        // for all children when the content is first sized after they were added (as the designer code does).
+        private readonly Dictionary<Control, Point> _distances = new Dictionary<Control, Point>();
+        private bool _sized;
+
+        private void Record(Control c)
+        {
+            _distances[c] = new Point(Distance(c.Anchor, AnchorStyles.Left, AnchorStyles.Right, c.Left, c.Right, ClientSize.Width),
+                Distance(c.Anchor, AnchorStyles.Top, AnchorStyles.Bottom, c.Top, c.Bottom, ClientSize.Height));
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            Control c = e.Control;
+            c.LocationChanged += (s, a) => Record(c);
+            c.SizeChanged += (s, a) => Record(c);
+            Record(c);
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            if (!_sized && Controls.Count > 0)
+            {
+                foreach (Control c in Controls)
+                    Record(c);
+                _sized = true;
+            }
+            base.OnSizeChanged(e);
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            Point d;
+            foreach (Control c in Controls)
+                if (!c.Visible && c.Dock == DockStyle.None && _distances.TryGetValue(c, out d))
+                {
+                    int x = c.Left, y = c.Top, width = c.Width, height = c.Height;
+                    Place(c.Anchor, AnchorStyles.Left, AnchorStyles.Right, d.X, ClientSize.Width, ref x, ref width);
+                    Place(c.Anchor, AnchorStyles.Top, AnchorStyles.Bottom, d.Y, ClientSize.Height, ref y, ref height);
+                    c.Bounds = new Rectangle(x, y, width, height);
+                }
+            base.OnLayout(e);
+        }
+
+        private static int Distance(AnchorStyles anchor, AnchorStyles near, AnchorStyles far, int start, int end, int room)
+        {
+            if ((anchor & far) != 0)
+                return room - end;
+            return (anchor & near) != 0 ? 0 : (start + end - room) / 2;
+        }
+
+        private static void Place(AnchorStyles anchor, AnchorStyles near, AnchorStyles far, int distance, int room, ref int start, ref int length)
+        {
+            if ((anchor & far) != 0 && (anchor & near) != 0)
+                length = Math.Max(0, room - distance - start);
+            else if ((anchor & far) != 0)
+                start = room - distance - length;
+            else if ((anchor & near) == 0)
+                start = (room - length) / 2 + distance;
+        }
     }
 
     // Content with a header showing DockText and a close button.
