@@ -1703,7 +1703,7 @@ namespace torsaFen
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
         {
             UpdateWizard updateWizard = new UpdateWizard();
-            updateWizard.updateURL = "https://updates.example/test/";
+            updateWizard.updateURL = Settings.Instance["UpdateURL"] ?? "https://updates.example/test/";
             using (UpdateWizard wizard = updateWizard)
             {
                 bool updateAvailable = false;
