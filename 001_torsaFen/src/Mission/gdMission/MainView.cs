@@ -26,7 +26,7 @@ namespace torsaFen
     {
         public static readonly DLogger.ILogger log = DLogger.LogManager.GetLogger();
         // Wrapper variables for configuration settings
-        public static bool isDayMode = true;
+        public static bool isDayMode = false;
         public static bool isRadioLinkShow = false;
         public static bool isGuidedModeSet = false;
         public static DateTime isGuidedModeSetTime;
@@ -848,7 +848,7 @@ namespace torsaFen
             Settings.Instance["maplast_lat"] = _dockMap.MainMap.Position.Lat.ToString();
             Settings.Instance["maplast_lng"] = _dockMap.MainMap.Position.Lng.ToString();
             Settings.Instance["PortName"] = CMB_serialport.Text;
-            Settings.Instance["ColorTheme"] = isDayMode == false ? "Light" : "Dark";
+            Settings.Instance["ColorTheme"] = isDayMode ? "Light" : "Dark";
 
             Settings.Instance.Save();
             try
@@ -1797,9 +1797,9 @@ namespace torsaFen
         {
             _dockMap.FollowUAV = !_dockMap.FollowUAV;
             if (_dockMap.FollowUAV)
-                BTN_FollowUAV.Image = isDayMode ? Properties.Resources.folowEnabled : Properties.Resources.folowEnabled_b;
+                BTN_FollowUAV.Image = isDayMode ? Properties.Resources.folowEnabled_b : Properties.Resources.folowEnabled;
             else
-                BTN_FollowUAV.Image = isDayMode ? Properties.Resources.folowDisabled : Properties.Resources.folowDisabled_b;
+                BTN_FollowUAV.Image = isDayMode ? Properties.Resources.folowDisabled_b : Properties.Resources.folowDisabled;
         }
         private void ToggleDayNightMode()
         {
@@ -1825,7 +1825,7 @@ namespace torsaFen
                 else if (item is ToolStripDropDownButton)
                     (item as ToolStripDropDownButton).ForeColor = ct.ForeColor;
             }
-            if (isDayMode)
+            if (!isDayMode)
             {
                 BTN_Fullscreen.Image = Properties.Resources.droneSize;
                 BTN_ShowDistances.Image = Properties.Resources.ruler;

@@ -2564,7 +2564,7 @@ namespace torsaFen.Forms.Docking
 		private void polygonFenceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			//Recolor buttons
-			BTN_wp_NoFlyTool.BackgroundImage = MainView.isDayMode ? Resources.geoPoly : Resources.geoPoly_b;
+			BTN_wp_NoFlyTool.BackgroundImage = MainView.isDayMode ? Resources.geoPoly_b : Resources.geoPoly;
 			SelectedTool = gdPlannerTools.GEOFENCE;
 			fenceTypePoly = true;
 		}
@@ -2572,7 +2572,7 @@ namespace torsaFen.Forms.Docking
 		private void circleFenceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			//Recolor buttons
-			BTN_wp_NoFlyTool.BackgroundImage = MainView.isDayMode ? Resources.geoCircle : Resources.geoCircle_b;
+			BTN_wp_NoFlyTool.BackgroundImage = MainView.isDayMode ? Resources.geoCircle_b : Resources.geoCircle;
 			SelectedTool = gdPlannerTools.GEOFENCE_CIRCLE;
 			fenceTypePoly = false;
 		}

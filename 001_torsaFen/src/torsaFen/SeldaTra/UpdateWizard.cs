@@ -93,7 +93,7 @@ namespace torsaFen.SeldaTra
 
                 // apply selected theme to progress dlg
                 ColorTheme ct = new ColorTheme();
-                ct.Theme=MainView.isDayMode ? ColorTheme.ColorScheme.Night : ColorTheme.ColorScheme.Day;
+                ct.Theme=MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night;
                 ct.ApplyTheme(pr.Controls);
 
                 pr.DoWork += new DoWorkEventHandler(doUpdate_DoWork);

@@ -880,7 +880,7 @@ namespace torsaFen.Forms.CustomControls
             // 
             // BTN_MoveUp
             // 
-            this.BTN_MoveUp.BackgroundImage =  MainView.isDayMode ? Properties.Resources.moveUp : Properties.Resources.moveUp_b;
+            this.BTN_MoveUp.BackgroundImage =  MainView.isDayMode ? Properties.Resources.moveUp_b : Properties.Resources.moveUp;
             this.BTN_MoveUp.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.BTN_MoveUp.Dock = System.Windows.Forms.DockStyle.Right;
             this.BTN_MoveUp.FlatAppearance.BorderSize = 0;
@@ -893,7 +893,7 @@ namespace torsaFen.Forms.CustomControls
             // 
             // BTN_MoveDown
             // 
-            this.BTN_MoveDown.BackgroundImage = MainView.isDayMode ? Properties.Resources.moveDown : Properties.Resources.moveDown_b;
+            this.BTN_MoveDown.BackgroundImage = MainView.isDayMode ? Properties.Resources.moveDown_b : Properties.Resources.moveDown;
             this.BTN_MoveDown.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.BTN_MoveDown.Dock = System.Windows.Forms.DockStyle.Right;
             this.BTN_MoveDown.FlatAppearance.BorderSize = 0;
@@ -906,7 +906,7 @@ namespace torsaFen.Forms.CustomControls
             // 
             // BTN_Menu
             // 
-            this.BTN_Menu.BackgroundImage = MainView.isDayMode ? Properties.Resources.more : Properties.Resources.more_b;
+            this.BTN_Menu.BackgroundImage = MainView.isDayMode ? Properties.Resources.more_b : Properties.Resources.more;
             this.BTN_Menu.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.BTN_Menu.Dock = System.Windows.Forms.DockStyle.Right;
             this.BTN_Menu.FlatAppearance.BorderSize = 0;

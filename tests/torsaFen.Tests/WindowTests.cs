@@ -1,0 +1,59 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace torsaFen.Tests
+{
+    [TestClass]
+    public class WindowTests
+    {
+        [TestMethod]
+        public void ViewMenuFullScreenDayNightAndLayout()
+        {
+            MainWindow.Run(main =>
+            {
+                var view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
+                var camera = (ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Camera Control");
+                var telemetry = (ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Telemetry");
+                if (!camera.Checked) camera.PerformClick();
+                if (telemetry.Checked) telemetry.PerformClick();
+                Assert.IsTrue(camera.Checked && main.DockPanel.ContainsContent(MainWindow.Dock("_dockJoystick")), "Camera Control shown");
+                Assert.IsFalse(telemetry.Checked || main.DockPanel.ContainsContent(MainWindow.Dock("_dockTelemetry")), "Telemetry hidden");
+
+                Size size = main.Size;
+                var key = typeof(MainView).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+                key.Invoke(main, new object[] { new Message(), Keys.F11 });
+                Assert.AreEqual(FormBorderStyle.None, main.FormBorderStyle);
+                Assert.AreEqual(Screen.FromControl(main).Bounds.Size, main.Size, "F11 fills the screen");
+                main.BTN_Fullscreen.PerformClick();
+                Assert.AreEqual(FormBorderStyle.Sizable, main.FormBorderStyle);
+                Assert.AreEqual(size, main.Size, "the button restores the window");
+
+                ToolStripItem dayNight = MainWindow.Item(main.TopMenuToolStrip.Items, "Day/Night");
+                Assert.IsFalse(MainView.isDayMode, "starts in the Night theme");
+                dayNight.PerformClick();
+                Assert.IsTrue(MainView.isDayMode);
+                Assert.AreEqual(Color.FromArgb(250, 250, 250).ToArgb(), main.TopMenuToolStrip.BackColor.ToArgb(), "one click: Day");
+                dayNight.PerformClick();
+                Assert.AreEqual(Color.FromArgb(60, 63, 65).ToArgb(), main.TopMenuToolStrip.BackColor.ToArgb(), "second click: Night");
+
+                var tools = (ToolStripDropDownButton)main.TopMenuToolStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Tools");
+                MainWindow.Item(tools.DropDownItems, "Hardware update").PerformClick();
+                Form update = Application.OpenForms.OfType<Forms.HardwareUpdate>().Single();
+                Assert.IsTrue(update.Visible);
+                update.Close();
+            });
+            MainWindow.Run(main =>   // the layout closing saved comes back
+            {
+                Assert.IsTrue(main.DockPanel.ContainsContent(MainWindow.Dock("_dockJoystick")), "Camera Control restored");
+                Assert.IsFalse(main.DockPanel.ContainsContent(MainWindow.Dock("_dockTelemetry")), "Telemetry stays hidden");
+                var view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
+                ((ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Telemetry")).PerformClick();   // leave the usual layout
+                ((ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Camera Control")).PerformClick();
+            });
+        }
+    }
+}
