@@ -24,6 +24,7 @@ namespace torsaFen.Forms
 
             m_NextVision.RestoreConfiguration("joystick.xml");
 
+            try {
             switch (m_NextVision.InputMode)
             {
                 case (int)INPUT_TYPE.USB_JOYSTICK:
@@ -36,6 +37,7 @@ namespace torsaFen.Forms
                     m_NextVision.InitInputInterface(INPUT_TYPE.USB_JOYSTICK);
                     break;
             }
+            } catch (Exception ex) { MainView.log.Error("NextVisionConfig: Init input interface failed.", ex); }
 
             CMB_ComJoystickPort.Items.AddRange(SerialPort.GetPortNames());
 
@@ -460,14 +462,14 @@ namespace torsaFen.Forms
             // Stop Joystick management thread
             m_NextVision.StopJoystickThread();
 
-            m_NextVision.InitInputInterface(INPUT_TYPE.USB_JOYSTICK);
+            try { m_NextVision.InitInputInterface(INPUT_TYPE.USB_JOYSTICK); } catch (Exception ex) { MainView.log.Error("NextVisionConfig: Init input interface USB_JOYSTICK failed.", ex); }
         }
         private void RB_COMJoystick_CheckedChanged(object sender, EventArgs e)
         {
             // Stop Joystick management thread
             m_NextVision.StopJoystickThread();
 
-            m_NextVision.InitInputInterface(INPUT_TYPE.COM_JOYSTICK);
+            try { m_NextVision.InitInputInterface(INPUT_TYPE.COM_JOYSTICK); } catch (Exception ex) { MainView.log.Error("NextVisionConfig: Init input interface COM_JOYSTICK failed.", ex); }
         }
 
         private void NextVisionConfig_Shown(object sender, EventArgs e)
