@@ -222,7 +222,7 @@ namespace GMap.NET.WindowsForms
                 foreach (GMapOverlay o in overlays)
                     foreach (GMapMarker m in o.Markers)
                         if (m.IsVisible && !string.IsNullOrEmpty(m.ToolTipText) &&
-                            (m.ToolTipMode == MarkerTooltipMode.Always || (m.ToolTipMode == MarkerTooltipMode.OnMouseOver && m == hoveredMarker)))
+                            (m.ToolTipMode == MarkerTooltipMode.Always || (m.ToolTipMode == MarkerTooltipMode.OnMouseOver && m == hoveredMarker && mouseIn)))
                             ToolTipPainter.Draw(g, m.ToolTipText, m.ToolTipPosition, null);
             g.Restore(state);
 
@@ -354,11 +354,11 @@ namespace GMap.NET.WindowsForms
             base.OnMouseEnter(e);
         }
 
+        // The hovered marker stays picked until the mouse moves over the map again (a context menu opened over it acts on it).
         protected override void OnMouseLeave(EventArgs e)
         {
-            SetHovered(null);
             mouseIn = false;
-            if (hoveredPolygon != null) Invalidate();
+            Invalidate();
             base.OnMouseLeave(e);
         }
 
