@@ -616,7 +616,7 @@ namespace torsaFen.Forms.Docking
 
 				if (!isArmedFence)
 				{
-					if (item.Tag != null && m.InnerMarker != null && int.TryParse(m.InnerMarker.Tag.ToString(), out index))
+					if (item.Tag != null && m.InnerMarker != null && !(m.InnerMarker is GMapMarkerFenceCircle) && int.TryParse(m.InnerMarker.Tag.ToString(), out index))
 					{
 						try
 						{
@@ -690,7 +690,11 @@ namespace torsaFen.Forms.Docking
 				if (item.Tag == null) { return; }
 
 				pickMarker(item);
-				if (GDMap.selectedPoint >= 0)
+				if (GDMap.selectedPoint >= 0 && GDMap.CurrentRectMarker?.InnerMarker is GMapMarkerFenceCircle)
+				{
+					MainView._dockWaypoints.activateMissionElement(MainView.Mission.WPcount + GDMap.selectedPoint); // fence cards follow the waypoint cards
+				}
+				else if (GDMap.selectedPoint >= 0)
 				{
 					MainView.Mission.currentWaypoint = (ushort)GDMap.selectedPoint;
 					MainView._dockWaypoints.activateMissionElement(MainView.Mission.currentWaypoint);
@@ -945,7 +949,7 @@ namespace torsaFen.Forms.Docking
 				if (MainView.Mission.WPcount > 0)
 				{
 					int index = GDMap.selectedPoint;
-					if (index >= 0)
+					if (index >= 0 && !(GDMap.CurrentRectMarker?.InnerMarker is GMapMarkerFenceCircle))
 					{
 						GenericMissionItem wpItem = MainView.Mission.GetWaypoint(index);
 						if (!(Common.isNavigationCommand(wpItem.Waypoint)))
@@ -2672,7 +2676,7 @@ namespace torsaFen.Forms.Docking
 
 		private void addSpecialCommand_Click(object sender, EventArgs e)
 		{
-			if (MainView.Mission.currentWaypoint + 1 >= MainView.Mission.WPcount)
+			if ((sender as ToolStripMenuItem).Name == "do_LandStart" ? MainView.Mission.currentWaypoint < 1 : MainView.Mission.currentWaypoint + 1 >= MainView.Mission.WPcount)
 			{
 				return;
 			}

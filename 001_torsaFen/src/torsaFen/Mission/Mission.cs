@@ -927,7 +927,7 @@ namespace torsaFen.MissionStorage
 
             onWaypointInserted(EventArgs.Empty);
 
-            return lastNavIndex + 1;
+            return _currentWaypoint;
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace torsaFen.Forms.CustomControls
         private global::System.Windows.Forms.Label label1;
 
       public bool isActive;
+      private bool latLonHooked;
 
         private static global::System.Resources.ResourceManager _resourceManager;
         
@@ -471,6 +472,9 @@ namespace torsaFen.Forms.CustomControls
             LatLonPanel.Height = 52;
             LatInput.Text = wp.lat.ToString(System.Globalization.CultureInfo.InvariantCulture);
             LonInput.Text = wp.lng.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            if (!latLonHooked) // once: the handlers read WaypointID when they run
+            {
+            latLonHooked = true;
             LatInput.Click += (sender, e) =>
             {
                 LatInput.Focus();
@@ -495,8 +499,8 @@ namespace torsaFen.Forms.CustomControls
                 }
                 if (e.KeyChar == '\r')
                 {
-                    float latitude;
-                    float.TryParse(LatInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out latitude);
+                    double latitude;
+                    double.TryParse(LatInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out latitude);
                     Utilities.PointLatLngAlt position = MainView.Mission.GetWaypoint(WaypointID).Waypoint.toLatLonAlt();
                     MainView.Mission.ModifyPosition(WaypointID, new Utilities.PointLatLngAlt(latitude, position.Lng, position.Alt), true);
                 }
@@ -517,12 +521,13 @@ namespace torsaFen.Forms.CustomControls
                 }
                 if (e.KeyChar == '\r')
                 {
-                    float longitude;
-                    float.TryParse(LonInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out longitude);
+                    double longitude;
+                    double.TryParse(LonInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out longitude);
                     Utilities.PointLatLngAlt position = MainView.Mission.GetWaypoint(WaypointID).Waypoint.toLatLonAlt();
                     MainView.Mission.ModifyPosition(WaypointID, new Utilities.PointLatLngAlt(position.Lat, longitude, position.Alt), true);
                 }
             };
+            }
             switch (CommandID)
             {
                 case 22:
