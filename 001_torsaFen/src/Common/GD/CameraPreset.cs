@@ -15,7 +15,7 @@ namespace torsaFen.SeldaTra
         //Returns array of available camera presets
         public static string[] getCameraPresets(string filename = presetsFileName)
         {
-            var path = Settings.GetRunningDirectory() + filename;
+            var path = Settings.GetRunningDirectory() + filename.Replace('\\', Path.DirectorySeparatorChar);
 
             if (!File.Exists(path))
             {
@@ -60,7 +60,7 @@ namespace torsaFen.SeldaTra
         //Returns float (NaN, NaN, NaN) if not 
         public static Tuple<float, float, float> getPresetByName(string cameraName, string filename = presetsFileName)
         {
-            var path = Settings.GetRunningDirectory() + filename;
+            var path = Settings.GetRunningDirectory() + filename.Replace('\\', Path.DirectorySeparatorChar);
 
             if (!File.Exists(path))
             {
