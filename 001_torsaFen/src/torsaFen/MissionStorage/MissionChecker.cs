@@ -125,7 +125,7 @@ namespace torsaFen.MissionStorage
                 if (loopControlID > 0)
                 {
                     Utilities.Locationwp wpCur = wp;
-                    Utilities.Locationwp wpLast = wps[loopControlID - 1]; // The waypoint before
+                    Utilities.Locationwp wpLast = wps.Take(loopControlID).LastOrDefault(w => Common.isNavigationCommand(w)); // The navigation waypoint before
                     
                     if (wpCur.id == (ushort)MAVLink.MAV_CMD.DO_LAND_START) { landStartControlID++; loopControlID++; continue; } // Does not count if is Land Start
                     if (!Common.isNavigationCommand(wpCur) || !Common.isNavigationCommand(wpLast)) { loopControlID++; continue; } // Only navigation waypoints
@@ -168,7 +168,7 @@ namespace torsaFen.MissionStorage
                     else
                     {
                         // No DO_LAND_START, check return to home at ReturnAltitude settings
-                        float sizeAltRTH = wpLast.alt < ReturnAltitude ? HomePosition.alt + ReturnAltitude : wpLast.alt;
+                        float sizeAltRTH = wpLast.alt < ReturnAltitude ? ReturnAltitude : wpLast.alt; // relative, as CheckGroundCrossing takes it
 
                         Utilities.Locationwp newpCur = new Locationwp() { lat = wpLast.lat, lng = wpLast.lng, alt = sizeAltRTH };
                         Utilities.Locationwp newpLast = new Locationwp() { lat = HomePosition.lat, lng = HomePosition.lng, alt = sizeAltRTH };
