@@ -1491,7 +1491,7 @@ namespace torsaFen.MissionStorage
             {
                 QGPlan plan = JsonConvert.DeserializeObject<QGPlan>(File.ReadAllText(file));
 
-                if (plan.geoFence.polygons != null)
+                if (plan.geoFence?.polygons != null)
                 {
                     foreach (QGGeofencePolygon item in plan.geoFence.polygons)
                     {
@@ -1500,8 +1500,8 @@ namespace torsaFen.MissionStorage
 
                         for (int i = 0; i < item.polygon.Count; i++)
                         {
-                            float.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out float lat);
-                            float.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out float lon);
+                            double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double lat);
+                            double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double lon);
 
                             PointLatLngAlt point = new PointLatLngAlt(lat, lon, 0);
                             polygon.Bounds.Add(point);
@@ -1522,15 +1522,15 @@ namespace torsaFen.MissionStorage
                     }
                 }
 
-                if (plan.geoFence.circles != null)
+                if (plan.geoFence?.circles != null)
                 {
                     foreach (QGGeofenceCircle item in plan.geoFence.circles)
                     {
                         GeoFence geofenceCircle = new GeoFence();
                         geofenceCircle.Bounds = new List<PointLatLngAlt>();
                         
-                        float.TryParse(item._params[0], NumberStyles.Any, CultureInfo.InvariantCulture, out float lat);
-                        float.TryParse(item._params[1], NumberStyles.Any, CultureInfo.InvariantCulture, out float lon);
+                        double.TryParse(item._params[0], NumberStyles.Any, CultureInfo.InvariantCulture, out double lat);
+                        double.TryParse(item._params[1], NumberStyles.Any, CultureInfo.InvariantCulture, out double lon);
                         float.TryParse(item._params[2], NumberStyles.Any, CultureInfo.InvariantCulture, out float radius);
 
                         Locationwp wp = new Locationwp();
@@ -1578,13 +1578,14 @@ namespace torsaFen.MissionStorage
 
                                     for (int i = 0; i < item.polygon.Count; i++)
                                     {
-                                        float.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out float x);
-                                        float.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out float y);
+                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double x);
+                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double y);
 
                                         PointLatLngAlt point = new PointLatLngAlt(x, y, corridor.Altitude);
                                         corridor.Bounds.Add(point);
                                         corridor.Position = point;
                                     }
+                                    corridor.Waypoint = new Locationwp().Set(corridor.Bounds.Average(b => b.Lat), corridor.Bounds.Average(b => b.Lng), converted.alt, converted.id); // in the middle, as the map tool puts it
                                     corridor.Camera.focalLength = item.camera.focalLength;
                                     corridor.Camera.sensorHeight = item.camera.sensorHeight;
                                     corridor.Camera.sensorWidth = item.camera.sensorWidth;
@@ -1612,13 +1613,14 @@ namespace torsaFen.MissionStorage
 
                                     for (int i = 0; i < item.polygon.Count; i++)
                                     {
-                                        float.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out float x);
-                                        float.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out float y);
+                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double x);
+                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double y);
 
                                         PointLatLngAlt point = new PointLatLngAlt(x, y, survey.Altitude);
                                         survey.Bounds.Add(point);
                                         survey.Position = point;
                                     }
+                                    survey.Waypoint = new Locationwp().Set(survey.Bounds.Average(b => b.Lat), survey.Bounds.Average(b => b.Lng), converted.alt, converted.id); // in the middle, as the map tool puts it
                                     survey.Camera.focalLength = item.camera.focalLength;
                                     survey.Camera.sensorHeight = item.camera.sensorHeight;
                                     survey.Camera.sensorWidth = item.camera.sensorWidth;
