@@ -34,8 +34,7 @@ namespace torsaFen.Tests
         public void CheckMissionReportsTerrainFindings()
         {
             Install();
-            Mission mission = MainView.Mission;
-            mission.ClearMission();
+            Mission mission = MainView.Mission = new Mission();   // the program's mission, not the one a main window of an earlier test draws
             foreach (Locationwp wp in new[] { Wp(VTOL_TAKEOFF, -3000, 0, 35), Wp(WAYPOINT, -2500, 0, 100), Wp(WAYPOINT, -2500, 1500, 150), Wp(VTOL_LAND, -3000, 800, 0) })
                 mission.AddWP(wp);
             bool ok = true;

@@ -28,8 +28,7 @@ namespace torsaFen.Tests
         public void SurveyAndCorridorFlyLanesWithCameraTriggers()
         {
             Install();
-            Mission mission = MainView.Mission;
-            mission.ClearMission();
+            Mission mission = MainView.Mission = new Mission();   // the program's mission, not the one a main window of an earlier test draws
             PointLatLngAlt centre = FromHill(-5000, 0);   // flat ground far from the hill
             mission.AddWP(Wp(VTOL_TAKEOFF, -5000, -600, 35));
             mission.AddWP(new Locationwp().Set(centre.Lat, centre.Lng, 100, (ushort)CMDLib.MAV_CMD.SURVEY_GRID));
