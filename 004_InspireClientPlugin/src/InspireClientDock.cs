@@ -41,6 +41,9 @@ namespace InspireClientPlugin
             if (ConfigurationManager.AppSettings.AllKeys.Contains("BEARER_TOKEN"))
                 InspireHubConfig.SetToken(ConfigurationManager.AppSettings["BEARER_TOKEN"]);
 
+            if (ConfigurationManager.AppSettings.AllKeys.Contains("WSS_URI"))
+                InspireHubConfig.SetWssUri(ConfigurationManager.AppSettings["WSS_URI"]);
+
         }
 
         StringBuilder sb = new StringBuilder();

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 using System.Threading.Tasks;
 using InspireClientPlugin.InspireAPI.Model;
@@ -101,7 +102,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new 
                 {
-                    Number = new
+                    startTime = new
                     {
                         type = "Number",
                         value = startTimeAttribute.value
@@ -128,7 +129,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    StructuredValue = new
+                    cmdStatus = new
                     {
                         type = "StructuredValue",
                         value = new
@@ -162,7 +163,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    Property = new
+                    configParameter = new
                     {
                         type = "Property",
                         value = new
@@ -193,7 +194,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    Property = new
+                    missionPath = new
                     {
                         type = "Property",
                         value = new
@@ -202,7 +203,7 @@ namespace InspireClientPlugin.InspireAPI
                             geometry = new
                             {
                                 type = "MultiPoint",
-                                coordinates = new float[] { }
+                                coordinates = missionPathAttribute.plannedPath.Select(p => new float[] { p[1], p[0], p[2] })
                             }
                         }
                     }
@@ -228,7 +229,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    StructuredValue = new
+                    launchPoint = new
                     {
                         type = "StructuredValue",
                         value = new
@@ -237,7 +238,7 @@ namespace InspireClientPlugin.InspireAPI
                             geometry = new
                             {
                                 type = "Point",
-                                coordinates = new float[] { launchPointAttribute.latitude, launchPointAttribute.longitude }
+                                coordinates = new float[] { launchPointAttribute.longitude, launchPointAttribute.latitude }
                             },
                             properties = new
                             {
@@ -268,7 +269,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    Property = new
+                    safePoint = new
                     {
                         type = "Property",
                         value = new
@@ -277,7 +278,7 @@ namespace InspireClientPlugin.InspireAPI
                             geometry = new
                             {
                                 type = "Point",
-                                coordinates = new float[] { safePointAttribute.latitude, safePointAttribute.longitude }
+                                coordinates = new float[] { safePointAttribute.longitude, safePointAttribute.latitude }
                             },
                             properties = new
                             {
@@ -307,7 +308,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    Property = new
+                    preflightStatus = new
                     {
                         type = "Property",
                         value = preflightStatusAttribute.preflightMessages
@@ -334,7 +335,7 @@ namespace InspireClientPlugin.InspireAPI
             return await InspireHubRestClient.UpdateStatusAsync(
                 new
                 {
-                    StructuredValue = new
+                    stateVector = new
                     {
                         type = "StructuredValue",
                         value = stateVectorAttribute.ToArray()

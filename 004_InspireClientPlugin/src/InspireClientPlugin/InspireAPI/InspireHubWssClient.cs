@@ -59,6 +59,7 @@ namespace InspireClientPlugin.InspireAPI
         {
             Uri uri = new Uri(wssUri);
             CancellationTokenSource cts = new CancellationTokenSource();
+            wss = new ClientWebSocket();    // a closed socket does not connect again
             await wss.ConnectAsync(uri, cts.Token);
 
             byte[] receiveBuffer = new byte[2048];
@@ -72,8 +73,14 @@ namespace InspireClientPlugin.InspireAPI
 
 
                 ArraySegment<byte> receivedArraySegment = new ArraySegment<byte>(receiveBuffer);
-                WebSocketReceiveResult result = await wss.ReceiveAsync(receivedArraySegment, cts.Token);
-                string message = Encoding.UTF8.GetString(receiveBuffer, 0, result.Count);
+                var frame = new System.IO.MemoryStream();
+                WebSocketReceiveResult result;
+                do
+                {
+                    result = await wss.ReceiveAsync(receivedArraySegment, cts.Token);
+                    frame.Write(receiveBuffer, 0, result.Count);
+                } while (!result.EndOfMessage);
+                string message = Encoding.UTF8.GetString(frame.ToArray());
                 ParseWssMessage(message);
 
             }
@@ -167,7 +174,7 @@ namespace InspireClientPlugin.InspireAPI
         /// </summary>
         public async void CloseConnection()
         {
-
+            await wss.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
         }
 
     }

@@ -18,6 +18,11 @@ namespace InspireClientPlugin.InspireAPI.Config
             BASE_ENDPOINT = value;
         }
 
+        public static void SetWssUri(string value)
+        {
+            WSS_URI = value;
+        }
+
         public static void SetToken(string value)
         {
             BEARER_TOKEN = value;

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using InspireClientPlugin.InspireAPI;
+using InspireClientPlugin.InspireAPI.Config;
+using InspireClientPlugin.InspireAPI.Model;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Newtonsoft.Json.Linq;
+
+namespace torsaFen.Tests
+{
+    // The Inspire Client's hub classes against the hub stand-in (bin/InspireHub/InspireHub.exe), started here.
+    [TestClass]
+    public class InspireTests
+    {
+        static Process hub;
+        static string hubUri, wsUri;
+        static readonly List<string> hubLog = new List<string>();
+
+        [ClassInitialize]
+        public static void StartHub(TestContext context)
+        {
+            int port = FreePort(), wsPort = FreePort();
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../InspireHub/InspireHub.exe"));
+            hub = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + port + " --ws-port " + wsPort + " --token t0k") { UseShellExecute = false, RedirectStandardOutput = true });
+            hub.OutputDataReceived += (s, e) => { lock (hubLog) hubLog.Add(e.Data ?? ""); };
+            hub.BeginOutputReadLine();
+            hubUri = "127.0.0.1:" + port;
+            wsUri = "ws://127.0.0.1:" + wsPort + "/?type=drones&componentId=test";
+            InspireHubConfig.SetEndpoint("http://" + hubUri);
+            InspireHubConfig.SetToken("t0k");
+            Assert.IsTrue(WaitFor(() => Logged("Inspire hub on")), "the hub starts");
+            const string point = "{\"type\":\"Point\",\"coordinates\":[0,0]}";
+            Hub("POST", "urn:ngsi-ld:UAVStatus:uav-1", "{\"id\":\"urn:ngsi-ld:UAVStatus:uav-1\",\"type\":\"UAVStatus\",\"displayName\":{\"type\":\"Text\",\"value\":\"Hawk\"}}");
+            Hub("POST", "urn:ngsi-ld:UAVStatus:0f3a9c2e-77aa", "{\"id\":\"urn:ngsi-ld:UAVStatus:0f3a9c2e-77aa\",\"type\":\"UAVStatus\"}");
+            Hub("POST", "urn:ngsi-ld:UAVCommand:uav-1", "{\"id\":\"urn:ngsi-ld:UAVCommand:uav-1\",\"type\":\"UAVCommand\"," +
+                "\"command\":{\"type\":\"StructuredValue\",\"value\":{\"commandName\":\"NONE\",\"uavPosition\":" + point + "}}," +
+                "\"cameraCommand\":{\"type\":\"StructuredValue\",\"value\":{\"cameraCommandName\":\"NONE\",\"cameraImageMode\":\"VISIBLE\",\"cameraPosition\":" + point + "}}}");
+        }
+
+        [ClassCleanup]
+        public static void StopHub() { if (hub != null && !hub.HasExited) hub.Kill(); }
+
+        static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        static bool Logged(string text) { lock (hubLog) return hubLog.Any(l => l.Contains(text)); }
+
+        static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
+            return condition();
+        }
+
+        // POST creates the entity id; PATCH sets its attributes; GET reads it.
+        static string Hub(string method, string id, string json = null)
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.Headers["Authorization"] = "Bearer t0k";
+                client.Headers["Content-Type"] = "application/json";
+                string uri = "http://" + hubUri + "/v2/entities" + (method == "POST" ? "" : "/" + id + (method == "PATCH" ? "/attrs" : ""));
+                return json == null ? client.DownloadString(uri) : client.UploadString(uri, method, json);
+            }
+        }
+
+        [TestMethod]
+        public void PickedUavGetsStartTimeStateVectorLaunchPointAndMissionPath()
+        {
+            var uavs = InspireHubRestClient.GetUavList().Result;
+            Assert.AreEqual("uav-1", uavs["Hawk"]);
+            Assert.AreEqual("0f3a9c2e-77aa", uavs["Drone 0f3a9c2e"]);
+            InspireHubConfig.SetUavId(InspireHubRestClient.GetUavIdByName("Hawk").Result);
+
+            InspireHubState.Instance.StartTimeAttribute = new StartTimeAttribute { value = 1700000000 };
+            InspireHubState.Instance.StateVectorAttribute = new StateVectorAttribute { SequenceCounter = 7, Latitude = 48.1f, Longitude = 11.5f, GroundSpeed = 17 };
+            InspireHubState.Instance.LaunchPointAttribute = new LaunchPointAttribute { latitude = 48.1f, longitude = 11.5f };
+            InspireHubState.Instance.MissionPathAttribute = new MissionPathAttribute { plannedPath = new[] { new[] { 48.1f, 11.5f, 100f }, new[] { 48.2f, 11.6f, 120f } } };
+
+            JObject uav = JObject.Parse(Hub("GET", "urn:ngsi-ld:UAVStatus:uav-1"));
+            Assert.AreEqual("Hawk", (string)uav["displayName"]["value"]);
+            Assert.AreEqual(1700000000, (long)uav["startTime"]["value"]);
+            CollectionAssert.AreEqual(new[] { 7f, 0, 0, 11.5f, 48.1f, 0, 0, 17, 0, 0, 0, 0 }, uav["stateVector"]["value"].ToObject<float[]>());
+            CollectionAssert.AreEqual(new[] { 11.5f, 48.1f }, uav["launchPoint"]["value"]["geometry"]["coordinates"].ToObject<float[]>(), "GeoJSON [lon, lat]");
+            var path = uav["missionPath"]["value"]["geometry"]["coordinates"].ToObject<float[][]>();
+            CollectionAssert.AreEqual(new[] { 11.6f, 48.2f, 120f }, path[1]);
+            Assert.AreEqual(2, path.Length);
+            Assert.IsNull(uav["Number"] ?? uav["StructuredValue"] ?? uav["Property"], "attributes keyed by name, not by type");
+        }
+
+        [TestMethod]
+        public void CommandsReachTheClientAcrossStopAndStart()
+        {
+            InspireHubConfig.SetUavId("uav-1");
+            InspireHubWssClient client = new InspireHubWssClient();   // reads the current command first
+            BlockingCollection<object> received = new BlockingCollection<object>();
+            client.OnMessage += (s, e) => received.Add(e.Command);
+            Assert.IsTrue(WaitFor(() => Logged("GET /v2/entities/urn:ngsi-ld:UAVCommand:uav-1?attrs=")), "first poll");
+            object command;
+
+            client.OpenConnection(wsUri);
+            Assert.IsTrue(WaitFor(() => client.IsConnected), "connected");
+            Hub("PATCH", "urn:ngsi-ld:UAVCommand:uav-1", "{\"command\":{\"type\":\"StructuredValue\",\"value\":{\"commandName\":\"FLY_TO_POI\",\"uavPosition\":{\"type\":\"Point\",\"coordinates\":[11.55,48.15,120]}}}}");
+            Assert.IsTrue(received.TryTake(out command, 10000), "fly to POI received");
+            Assert.AreEqual("FLY_TO_POI", ((Command)command).value.commandName);
+            Assert.AreEqual(48.15, ((Command)command).value.uavPosition.GetTargetPoint().Lat, 1e-4);
+
+            client.CloseConnection();
+            Assert.IsTrue(WaitFor(() => !client.IsConnected && Logged("WebSocket client closed")), "stop closes the socket");
+            client.OpenConnection(wsUri);
+            Assert.IsTrue(WaitFor(() => client.IsConnected), "connected again");
+            // a notification longer than the client's 2048-byte buffer
+            Hub("PATCH", "urn:ngsi-ld:UAVCommand:uav-1", "{\"note\":{\"type\":\"Text\",\"value\":\"" + new string('x', 3000) + "\"}," +
+                "\"cameraCommand\":{\"type\":\"StructuredValue\",\"value\":{\"cameraCommandName\":\"POI\",\"cameraImageMode\":\"INFRARED\",\"cameraPosition\":{\"type\":\"Point\",\"coordinates\":[11.56,48.16]}}}}");
+            Assert.IsTrue(received.TryTake(out command, 10000), "camera POI received");
+            Assert.AreEqual("POI", ((CameraCommand)command).value.cameraCommandName);
+            Assert.AreEqual(11.56, ((CameraCommand)command).value.cameraPosition.GetTargetPoint().Lng, 1e-4);
+            client.CloseConnection();
+        }
+    }
+}
