@@ -17,7 +17,7 @@ namespace torsaFen.Tests
         static readonly string Dir = Path.Combine(Path.GetTempPath(), "torsaFen-mission-files");
 
         /// <summary>A mission with every kind of item the files hold: simple items, survey, corridor, polygon and circle fences.</summary>
-        static Mission Planned()
+        internal static Mission Planned()
         {
             Install();
             var mission = new Mission();
