@@ -42,11 +42,13 @@ namespace torsaFen.Tests
             Assert.IsTrue(ok);
             CollectionAssert.AreEqual(new[] { "Mission checked successfully." }, shown);
 
-            mission.ModifyPosition(2, FromHill(-300, 0, 150));   // onto the hill's flank, 150 m over home
+            mission.ModifyPosition(2, FromHill(-800, 0, 150));   // onto the hill's flank, 150 m over home
+            mission.ModifyCommand(1, (ushort)LOITER_TIME);
+            mission.ModifyParams(1, 60, 0, 1000);                 // a ring reaching up the hill
             shown = MessageBoxes.Answer(() => ok = mission.PerformMissionCheck(true));
             Assert.IsFalse(ok);
-            StringAssert.StartsWith(shown.Single(), "Found ");
-            StringAssert.Contains(shown.Single(), "Planned path low over terrain between waypoints: 2 and 3.");
+            Assert.AreEqual("Found 2 critical errors. Please fix them before upload.\n1. Possible ground collision at loiter waypoint id: 2.\n" +
+                "2. Planned path low over terrain between waypoints: 2 and 3.", shown.Single());
         }
 
         [TestMethod]

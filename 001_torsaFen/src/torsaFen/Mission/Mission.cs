@@ -1264,16 +1264,16 @@ namespace torsaFen.MissionStorage
                                     resultText += $"Planned path low over terrain between waypoints: {item.WaypointID} and {item.WaypointID + 1}.";
                                     break;
                                 case MissionChecker.MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING:
-                                    resultText += $"Possible ground collision at loiter waypoint id: {item.WaypointID}.";
+                                    resultText += $"Possible ground collision at loiter waypoint id: {item.WaypointID + 1}.";
                                     break;
                                 case MissionChecker.MissionCheckerStatus.MISSION_FAIL_TOTAL_DISTANCE:
-                                    resultText += "Total flight distance is more than 60000 km.";
+                                    resultText += "Total flight distance is more than 60 km.";
                                     break;
                                 case MissionChecker.MissionCheckerStatus.MISSION_FAIL_WP_DISTANCE:
                                     resultText += $"Distance between waypoints: {item.WaypointID} and {item.WaypointID + 1} is too big.";
                                     break;
                                 case MissionChecker.MissionCheckerStatus.MISSION_FAIL_LAND_DISTANCE:
-                                    resultText += $"Landing approach distance at waypoint id: {item.WaypointID} must be at least 200 meters.";
+                                    resultText += $"Landing approach distance at waypoint id: {item.WaypointID + 1} must be at least 200 meters.";
                                     break;
                                 case MissionChecker.MissionCheckerStatus.MISSION_FAIL_STALL:
                                     resultText += $"Dangerous slope angle between waypoints: {item.WaypointID} and {item.WaypointID + 1}.";
