@@ -27,7 +27,8 @@ namespace PhaseOnePlugin
         /// </summary>
         public void Run()
         {
-            this.pluginUI = new PhaseOneDock();
+            if (this.pluginUI == null)
+                this.pluginUI = new PhaseOneDock();
             this.pluginUI.SerializationKey = "PhaseOnePlugin";
         }
 

@@ -313,6 +313,7 @@ namespace PhaseOnePlugin
             {
                 updateTimer.Enabled = false;
             };
+            this.ParentChanged += (sender, e) => { updateTimer.Enabled = Parent != null && MainView.MavInterface.BaseStream.IsOpen; };   // docked again
             BTN_TurnPayloadOn.Click += TurnPayload_On;
             BTN_TurnPayloadOff.Click += TurnPayload_Off;
             setFocusControl.OnValueChanged += SetFocusEvent;
@@ -328,7 +329,7 @@ namespace PhaseOnePlugin
         {
             InteractiveTextBox setFocusControl = sender as InteractiveTextBox;
             float newDistance;
-            if (setFocusControl == null || !float.TryParse(setFocusControl.Value, out newDistance)) return;
+            if (setFocusControl == null || !float.TryParse(setFocusControl.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out newDistance)) return;
 
             if (!MainView.MavInterface.BaseStream.IsOpen) return;
             try
