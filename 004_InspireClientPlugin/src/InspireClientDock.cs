@@ -61,6 +61,8 @@ namespace InspireClientPlugin
             uavList = new Dictionary<string, string>();
 
             HookEvents();
+            if ((bool)torsaFen.MainView.MavInterface.BaseStream.IsOpen)
+                MainView_Connected(this, EventArgs.Empty);   // opened on a link that is already up
 
             TB_BearerToken.Text = InspireHubConfig.GetToken();
 

@@ -12,6 +12,7 @@ using InspireClientPlugin.InspireAPI.Config;
 using InspireClientPlugin.InspireAPI.Model;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Newtonsoft.Json.Linq;
+using torsaFen.MissionStorage;
 
 namespace torsaFen.Tests
 {
@@ -98,6 +99,42 @@ namespace torsaFen.Tests
             CollectionAssert.AreEqual(new[] { 11.6f, 48.2f, 120f }, path[1]);
             Assert.AreEqual(2, path.Length);
             Assert.IsNull(uav["Number"] ?? uav["StructuredValue"] ?? uav["Property"], "attributes keyed by name, not by type");
+        }
+
+        [TestMethod]
+        public void ClientOpenedOnAnOpenLinkPublishesStartTimeAndLaunchPointWhenArmed()
+        {
+            InspireHubConfig.SetUavId("uav-1");
+            MAVLinkInterface link = MainView.MavInterface;
+            Mission mission = MainView.Mission;
+            using (var sim = new VehicleSimRunner())
+            {
+                try
+                {
+                    MainView.MavInterface = sim.Connect();
+                    MainView.Mission = new Mission();
+                    MainView.Mission.HomePosition = new Utilities.Locationwp { lat = 48.3, lng = 11.7 };
+                    using (new InspireClientPlugin.InspireClientDock())
+                    {
+                        MainView.MavInterface.doARM(true, false);
+                        Assert.IsTrue(System.Threading.Tasks.Task.Run(() => WaitFor(() =>   // as the main window's loop thread reads the link
+                        {
+                            MainView.MavInterface.ReadPacket();
+                            MainView.MavInterface.MAV.cs.UpdateCurrentState(true, MainView.MavInterface, MainView.MavInterface.MAV);
+                            return Logged("\"launchPoint\"");
+                        })).Result, "published on arming");
+                    }
+                    JObject uav = JObject.Parse(Hub("GET", "urn:ngsi-ld:UAVStatus:uav-1"));
+                    Assert.AreEqual((DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, (double)uav["startTime"]["value"], 60);
+                    CollectionAssert.AreEqual(new[] { 11.7f, 48.3f }, uav["launchPoint"]["value"]["geometry"]["coordinates"].ToObject<float[]>());
+                }
+                finally
+                {
+                    MainView.MavInterface.Close();
+                    MainView.MavInterface = link;
+                    MainView.Mission = mission;
+                }
+            }
         }
 
         [TestMethod]
