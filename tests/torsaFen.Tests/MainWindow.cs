@@ -1,17 +1,36 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+
 using System.Windows.Forms;
 using DarkUI.Docking;
+using DarkUI.Forms;
 using torsaFen.Forms.Dialogs;
 
 namespace torsaFen.Tests
 {
     static class MainWindow
     {
+        /// <summary>Captions of the message boxes answered (Ok/Yes) during the last Run.</summary>
+        internal static readonly List<string> Answered = new List<string>();
+
         // Runs the program as Program.Main does and hands its main window to check once it is up; then closes it.
+        // Message boxes are answered with their first button.
         internal static void Run(Action<MainView> check)
         {
+            Answered.Clear();
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == typeof(DarkForm) && f.Modal && f.AcceptButton != null).ToList())
+                {
+                    Answered.Add(box.Text);
+                    box.AcceptButton.PerformClick();
+                }
+            };
+            answer.Start();
             // a main window run earlier in this process left its (closed) docks on the theme event
             typeof(MainView).GetField("ColorModeSwitched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Exception failure = null;
@@ -28,12 +47,51 @@ namespace torsaFen.Tests
                 timer.Stop();
                 try { check(main); }
                 catch (Exception ex) { failure = ex; }
+                if (MainView.MavInterface.BaseStream.IsOpen)   // the docks' threads stop before the window goes
+                {
+                    main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
+                    DateTime stopped = DateTime.Now.AddSeconds(2);
+                    WaitFor(() => DateTime.Now > stopped, 5, "");
+                }
                 main.Close();
             };
             timer.Start();
             Application.Run(new SplashScreenEx());
+            answer.Dispose();
             if (failure != null)
                 throw failure;
+        }
+
+        /// <summary>Lets the window work (timers, invokes) until done is true; fails after the given seconds.</summary>
+        internal static void WaitFor(Func<bool> done, int seconds, string what)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done())
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException(what);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Connects the main window to the stand-in as a user does, through a saved UDP connection.</summary>
+        internal static void Connect(MainView main, VehicleSimRunner sim)
+        {
+            string uav = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "torsaFen", "test-sim.uav");
+            File.WriteAllText(uav, "<uav><name>test-sim</name><address>127.0.0.1</address><port>" + sim.Port + "</port><systemid>1</systemid></uav>");
+            try
+            {
+                var ports = (ToolStripComboBox)main.TopMenuToolStrip.Items["CMB_serialport"];
+                WaitFor(() => ports.Items.Contains("test-sim"), 10, "the saved connection offered");
+                ports.Text = "test-sim";
+                main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
+                WaitFor(() => main.TopMenuToolStrip.Items["BTN_Connect"].Text == "Disconnect" && !main.MainProgressBar.Visible
+                    && MainView.MavInterface.MAV.param["LND_FLIGHT_COUNT"] != null, 30, "connected and the parameters read");
+                DateTime settled = DateTime.Now.AddSeconds(2);   // the mission download that follows
+                WaitFor(() => DateTime.Now > settled, 5, "");
+            }
+            finally { File.Delete(uav); }
         }
 
         internal static DarkDockContent Dock(string field)
