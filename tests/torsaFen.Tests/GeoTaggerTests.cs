@@ -21,7 +21,7 @@ namespace torsaFen.Tests
             w.Write(b.ToArray());
         }
 
-        static void Capture(BinaryWriter w, uint seq, double lat, double lon, float alt, float rollRad)
+        internal static void Capture(BinaryWriter w, uint seq, double lat, double lon, float alt, float rollRad)
         {
             Message(w, 'D', d =>
             {
@@ -35,6 +35,18 @@ namespace torsaFen.Tests
                 d.Write((float)Math.Cos(rollRad / 2)); d.Write((float)Math.Sin(rollRad / 2)); d.Write(0f); d.Write(0f);
                 d.Write(new byte[16 + 8]);
             });
+        }
+
+        // A ULog with the camera_capture and vehicle_attitude subscriptions the decoder needs, and the data captures writes.
+        internal static void WriteLog(string file, Action<BinaryWriter> captures)
+        {
+            using (var w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write(Encoding.ASCII.GetBytes("ULog\x01\x12\x35\x01")); w.Write(0UL);
+                Message(w, 'A', a => { a.Write((byte)0); a.Write((ushort)1); a.Write(Encoding.ASCII.GetBytes("camera_capture")); });
+                Message(w, 'A', a => { a.Write((byte)0); a.Write((ushort)2); a.Write(Encoding.ASCII.GetBytes("vehicle_attitude")); });
+                captures(w);
+            }
         }
 
         static double Rationals(PropertyItem p, double[] weights)
@@ -51,14 +63,11 @@ namespace torsaFen.Tests
             string dir = Path.Combine(Path.GetTempPath(), "geotag-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string log = Path.Combine(dir, "flight.ulg");
-            using (var w = new BinaryWriter(File.Create(log)))
+            WriteLog(log, w =>
             {
-                w.Write(Encoding.ASCII.GetBytes("ULog\x01\x12\x35\x01")); w.Write(0UL);
-                Message(w, 'A', a => { a.Write((byte)0); a.Write((ushort)1); a.Write(Encoding.ASCII.GetBytes("camera_capture")); });
-                Message(w, 'A', a => { a.Write((byte)0); a.Write((ushort)2); a.Write(Encoding.ASCII.GetBytes("vehicle_attitude")); });
                 Capture(w, 1, 47.3977, -8.5456, 488.5f, 0.1f);
                 Capture(w, 2, -33.25, 151.125, -12.25f, 0f);
-            }
+            });
             foreach (string name in new[] { "IMG_1.jpg", "IMG_2.jpg" })
                 using (var photo = new Bitmap(40, 30))
                     photo.Save(Path.Combine(dir, name), ImageFormat.Jpeg);   // no EXIF items at all
