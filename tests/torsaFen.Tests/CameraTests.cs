@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using MAVLink;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace torsaFen.Tests
@@ -52,6 +54,43 @@ namespace torsaFen.Tests
             {
                 if (before == null) File.Delete(file); else File.WriteAllText(file, before);
             }
+        }
+
+        [TestMethod]
+        public void CameraDockButtonsTriggerAndJoystickButtonOverMavlink()
+        {
+            using (var sim = new VehicleSimRunner())
+                MainWindow.Run(main =>
+                {
+                    MainWindow.Connect(main, sim);
+                    var view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
+                    var cameraDock = (ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Camera Control");
+                    bool shown = cameraDock.Checked;
+                    if (!shown) cameraDock.PerformClick();
+                    Control dock = MainWindow.Dock("_dockJoystick");
+                    var cs = MainView.MavInterface.MAV.cs;
+
+                    var pilot = (Button)dock.Controls.Find("BTN_CamModePilot", true).Single();
+                    MainWindow.WaitFor(() => cs.NV_Connected && pilot.CanSelect, 10, "the gimbal's reports, its buttons enabled");
+                    pilot.PerformClick();
+                    MainWindow.WaitFor(() => cs.NV_Mode == 8 && pilot.BackColor == Color.Green, 10, "Pilot mode reported back");
+                    var record = (Button)dock.Controls.Find("BTN_CamModeRec", true).Single();
+                    record.PerformClick();
+                    MainWindow.WaitFor(() => cs.NV_RecState == 1 && record.BackColor == Color.Red, 10, "recording reported back");
+
+                    Func<float> captures = () => MainView.MavInterface.MAV.getDebugPacket("PH1_CAP")?.ToStructure<mavlink_debug_vect_t>().y ?? -1;
+                    MainWindow.WaitFor(() => captures() == 0, 10, "the payload's capture count");
+                    var settings = (ToolStripDropDownButton)MainWindow.Item(main.TopMenuToolStrip.Items, "Settings");
+                    MainWindow.Item(settings.DropDownItems, "Test camera trigger").PerformClick();
+                    MainWindow.WaitFor(() => captures() == 1, 10, "the test trigger took a picture");
+
+                    ToolStripItem joystick = main.TopMenuToolStrip.Items["BTN_JoystickEnable"];
+                    joystick.PerformClick();
+                    Assert.IsTrue(MainView.Colibri.IsCameraControlEnabled, "joystick control on (no joystick attached)");
+                    joystick.PerformClick();
+                    Assert.IsFalse(MainView.Colibri.IsCameraControlEnabled);
+                    if (!shown) cameraDock.PerformClick();
+                });
         }
     }
 }
