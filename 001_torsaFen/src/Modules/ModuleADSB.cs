@@ -21,6 +21,7 @@ namespace torsaFen.Modules
             m_ADSBReceiver = new ADSBReader.ADSBReceiver();
             adsbTimer = new System.Windows.Forms.Timer();
             adsbTimer.Enabled = false;
+            adsbTimer.Tick += AdsbTimer_Tick;
             ADSB_Range = 50000;
         }
 
@@ -28,7 +29,6 @@ namespace torsaFen.Modules
         {
             adsbTimer.Enabled = false;
             adsbTimer.Interval = 1000;
-            adsbTimer.Tick += AdsbTimer_Tick;
 
             try
             {
@@ -84,10 +84,10 @@ namespace torsaFen.Modules
             {
                 foreach(var adsbTarget in MainView.MavInterface.MAV.cs.ADSB_Collection)
                 {
-                    if (new Utilities.PointLatLngAlt(MainView._dockMap.MainMap.Position.Lat, MainView._dockMap.MainMap.Position.Lng).GetDistance(new Utilities.PointLatLngAlt(adsbTarget.lat, adsbTarget.lon)) > ADSB_Range)
+                    if (new Utilities.PointLatLngAlt(MainView._dockMap.MainMap.Position.Lat, MainView._dockMap.MainMap.Position.Lng).GetDistance(new Utilities.PointLatLngAlt(adsbTarget.lat / 1e7, adsbTarget.lon / 1e7)) > ADSB_Range)
                         continue; // skip far away aircraft
 
-                    MainView._dockMap.GDMap.radaroverlay.Markers.Add(new Maps.GMapMarkerADSB(new GMap.NET.PointLatLng(adsbTarget.lat, adsbTarget.lon), adsbTarget.heading, adsbTarget.hor_velocity,""));
+                    MainView._dockMap.GDMap.radaroverlay.Markers.Add(new Maps.GMapMarkerADSB(new GMap.NET.PointLatLng(adsbTarget.lat / 1e7, adsbTarget.lon / 1e7), adsbTarget.heading / 100f, adsbTarget.hor_velocity * 0.0194384f,"")); // degE7, cdeg, cm/s to kt
                 }
             }
            
