@@ -1,36 +1,19 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-
 using System.Windows.Forms;
 using DarkUI.Docking;
-using DarkUI.Forms;
 using torsaFen.Forms.Dialogs;
 
 namespace torsaFen.Tests
 {
     static class MainWindow
     {
-        /// <summary>Captions of the message boxes answered (Ok/Yes) during the last Run.</summary>
-        internal static readonly List<string> Answered = new List<string>();
-
         // Runs the program as Program.Main does and hands its main window to check once it is up; then closes it.
         // Message boxes are answered with their first button.
         internal static void Run(Action<MainView> check)
         {
-            Answered.Clear();
-            var answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType() == typeof(DarkForm) && f.Modal && f.AcceptButton != null).ToList())
-                {
-                    Answered.Add(box.Text);
-                    box.AcceptButton.PerformClick();
-                }
-            };
-            answer.Start();
             // a main window run earlier in this process left its (closed) docks on the theme event
             typeof(MainView).GetField("ColorModeSwitched", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Exception failure = null;
@@ -45,19 +28,21 @@ namespace torsaFen.Tests
                     return;
                 }
                 timer.Stop();
-                try { check(main); }
-                catch (Exception ex) { failure = ex; }
-                if (MainView.MavInterface.BaseStream.IsOpen)   // the docks' threads stop before the window goes
+                MessageBoxes.Answer(() =>
                 {
-                    main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
-                    DateTime stopped = DateTime.Now.AddSeconds(2);
-                    WaitFor(() => DateTime.Now > stopped, 5, "");
-                }
+                    try { check(main); }
+                    catch (Exception ex) { failure = ex; }
+                    if (MainView.MavInterface.BaseStream.IsOpen)   // the docks' threads stop before the window goes
+                    {
+                        main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
+                        DateTime stopped = DateTime.Now.AddSeconds(2);
+                        WaitFor(() => DateTime.Now > stopped, 5, "");
+                    }
+                });
                 main.Close();
             };
             timer.Start();
             Application.Run(new SplashScreenEx());
-            answer.Dispose();
             if (failure != null)
                 throw failure;
         }

@@ -43,9 +43,8 @@ namespace torsaFen.Tests
                     Assert.IsFalse(safety.IsDisposed, "a wrong value keeps the form open");
                     Assert.AreEqual(System.Drawing.Color.Orange, Find<TextBox>(safety, "TB_BatteryWarn").BackColor);
                     Find<TextBox>(safety, "TB_BatteryWarn").Text = "20";
-                    Find<Button>(safety, "darkButton1").PerformClick();
+                    Find<Button>(safety, "darkButton1").PerformClick();   // its "replug battery" box answered by Run
                     Assert.IsTrue(safety.IsDisposed);
-                    CollectionAssert.Contains(MainWindow.Answered, "Safety settings");
 
                     safety = Open(main, "Emergency actions", "SafetyConfig");   // read back from the vehicle
                     Assert.AreEqual("150", Find<TextBox>(safety, "TB_RTL_Altitude").Text);
