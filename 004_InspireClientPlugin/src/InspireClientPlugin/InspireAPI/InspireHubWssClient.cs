@@ -59,16 +59,16 @@ namespace InspireClientPlugin.InspireAPI
         {
             Uri uri = new Uri(wssUri);
             CancellationTokenSource cts = new CancellationTokenSource();
-            wss = new ClientWebSocket();    // a closed socket does not connect again
-            await wss.ConnectAsync(uri, cts.Token);
+            ClientWebSocket socket = wss = new ClientWebSocket();    // a closed socket does not connect again; this loop keeps to its own
+            await socket.ConnectAsync(uri, cts.Token);
 
             byte[] receiveBuffer = new byte[2048];
 
-            if (wss.State == WebSocketState.Open && OnOpen != null)
+            if (socket.State == WebSocketState.Open && OnOpen != null)
             {
                 OnOpen(this, EventArgs.Empty);
             }
-            while (wss.State == WebSocketState.Open)
+            while (socket.State == WebSocketState.Open)
             {
 
 
@@ -77,14 +77,14 @@ namespace InspireClientPlugin.InspireAPI
                 WebSocketReceiveResult result;
                 do
                 {
-                    result = await wss.ReceiveAsync(receivedArraySegment, cts.Token);
+                    result = await socket.ReceiveAsync(receivedArraySegment, cts.Token);
                     frame.Write(receiveBuffer, 0, result.Count);
                 } while (!result.EndOfMessage);
                 string message = Encoding.UTF8.GetString(frame.ToArray());
                 ParseWssMessage(message);
 
             }
-            if (wss.State == WebSocketState.Closed && OnClose != null)
+            if (socket.State == WebSocketState.Closed && OnClose != null)
             {
                 OnClose(this, EventArgs.Empty);
             }
