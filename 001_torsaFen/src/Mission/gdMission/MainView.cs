@@ -212,7 +212,7 @@ namespace torsaFen
             }
 
             // Set port selector state
-            if (Settings.Instance["PortName"] != "")
+            if (!string.IsNullOrEmpty(Settings.Instance["PortName"]))
             {
                 CMB_serialport.Text = Settings.Instance["PortName"];
             }
@@ -1044,6 +1044,7 @@ namespace torsaFen
                     if (tmp <= 0 || tmp > 255)
                     {
                         DarkMessageBox.ShowError("Wrong UAV system ID. (must be in range 1-255)", "System ID error", DarkDialogButton.Ok);
+                        return;
                     }
                 }
                 bool saveConfig = false;
