@@ -406,6 +406,7 @@ namespace torsaFen.Forms.Docking
 				});
 
 				this.TelemetryGrid.Controls.Clear();
+				controlsSorted.ForEach(c => this.TelemetryGrid.SetCellPosition(c, new TableLayoutPanelCellPosition(-1, -1)));
 
 				// put our results back into the control
 				this.TelemetryGrid.Controls.AddRange(controlsSorted.ToArray());
