@@ -37,7 +37,7 @@ namespace torsaFen.Forms.Docking
         {
             batCurve.Clear();
             batDischarge.Clear();
-            string FilePath = @"xml_definitions\" + fileName;
+            string FilePath = Path.Combine("xml_definitions", fileName);
 
             if (File.Exists(FilePath))
             {
