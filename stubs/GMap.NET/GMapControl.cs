@@ -348,12 +348,6 @@ namespace GMap.NET.WindowsForms
             Invalidate();
         }
 
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            if (!DisableFocusOnMouseEnter) Focus();
-            base.OnMouseEnter(e);
-        }
-
         // The hovered marker stays picked until the mouse moves over the map again (a context menu opened over it acts on it).
         protected override void OnMouseLeave(EventArgs e)
         {

@@ -156,12 +156,10 @@ namespace GMap.NET.WindowsForms
     public abstract class MapRoute
     {
         public readonly List<PointLatLng> Points;
-        public string Name;
 
-        protected MapRoute(IEnumerable<PointLatLng> points, string name)
+        protected MapRoute(IEnumerable<PointLatLng> points)
         {
             Points = new List<PointLatLng>(points);
-            Name = name;
         }
     }
 
@@ -173,7 +171,7 @@ namespace GMap.NET.WindowsForms
         /// <summary>The leg from Points[i] to Points[i + 1] that is not drawn; -1 for none.</summary>
         public int RouteNoDrawIndex = -1;
 
-        public GMapRoute(string name) : base(new PointLatLng[0], name)
+        public GMapRoute(string name) : base(new PointLatLng[0])
         {
         }
     }
@@ -186,7 +184,7 @@ namespace GMap.NET.WindowsForms
         public Brush ToolTipFill = new SolidBrush(Color.FromArgb(200, Color.Navy));
         public string ToolTipText;
 
-        public GMapPolygon(List<PointLatLng> points, string name) : base(points, name)
+        public GMapPolygon(List<PointLatLng> points, string name) : base(points)
         {
         }
     }

@@ -39,7 +39,6 @@ namespace NextVisionControl
                 public const global::NextVisionControl.ColibriCamera.NvSystemModes Stow = global::NextVisionControl.ColibriCamera.NvSystemModes.Stow;
                 public const global::NextVisionControl.ColibriCamera.NvSystemModes Observe = global::NextVisionControl.ColibriCamera.NvSystemModes.Observe;
                 public const global::NextVisionControl.ColibriCamera.NvSystemModes Pilot = global::NextVisionControl.ColibriCamera.NvSystemModes.Pilot;
-                public const global::NextVisionControl.ColibriCamera.NvSystemModes TRACKING = global::NextVisionControl.ColibriCamera.NvSystemModes.TRACKING;
             }
         }
 

@@ -37,11 +37,11 @@ namespace OxyPlot.WindowsForms
             }
         }
 
-        // Cursors for the interactions a full plot view offers; shown by SetCursorType.
-        public Cursor PanCursor { get; set; } = Cursors.Hand;
-        public Cursor ZoomHorizontalCursor { get; set; } = Cursors.SizeWE;
-        public Cursor ZoomRectangleCursor { get; set; } = Cursors.SizeNWSE;
-        public Cursor ZoomVerticalCursor { get; set; } = Cursors.SizeNS;
+        // Cursors for the interactions a full plot view offers, only kept (there is no interaction here).
+        public Cursor PanCursor { get; set; }
+        public Cursor ZoomHorizontalCursor { get; set; }
+        public Cursor ZoomRectangleCursor { get; set; }
+        public Cursor ZoomVerticalCursor { get; set; }
 
         public PlotModel ActualModel { get { return model; } }
         OxyPlot.Model IView.ActualModel { get { return model; } }
@@ -60,12 +60,7 @@ namespace OxyPlot.WindowsForms
                 BeginInvoke(new MethodInvoker(Invalidate));
         }
 
-        public void SetCursorType(CursorType cursorType)
-        {
-            Cursor = cursorType == CursorType.Pan ? PanCursor : cursorType == CursorType.ZoomRectangle ? ZoomRectangleCursor :
-                cursorType == CursorType.ZoomHorizontal ? ZoomHorizontalCursor : cursorType == CursorType.ZoomVertical ? ZoomVerticalCursor : Cursors.Arrow;
-        }
-
+        public void SetCursorType(CursorType cursorType) { }
         public void ShowTracker(TrackerHitResult trackerHitResult) { }
         public void HideTracker() { }
         public void ShowZoomRectangle(OxyRect rectangle) { }

@@ -10,16 +10,15 @@ namespace Utilities
 {
     public static class Airports
     {
-        /// <summary>When set, an airport whose ident is already listed is not added again.</summary>
+        /// <summary>Only kept: the program sets it after its one read.</summary>
         public static bool checkdups;
 
         /// <summary>The airports read so far: position (Alt in metres) with the name in Tag.</summary>
         public static readonly List<PointLatLngAlt> airports = new List<PointLatLngAlt>();
 
-        static readonly HashSet<string> idents = new HashSet<string>();
         static readonly Regex csvField = new Regex("(?:^|,)(\"(?:[^\"]|\"\")*\"|[^,]*)");
 
-        /// <summary>Reads a CSV whose header names the columns ident, name, latitude_deg, longitude_deg and
+        /// <summary>Reads a CSV whose header names the columns name, latitude_deg, longitude_deg and
         /// elevation_ft (as OurAirports' airports.csv); a missing file leaves the list as it is.</summary>
         public static void ReadOurairports(string file)
         {
@@ -36,12 +35,7 @@ namespace Utilities
                     !double.TryParse(get("longitude_deg"), NumberStyles.Float, CultureInfo.InvariantCulture, out lng))
                     continue;
                 double.TryParse(get("elevation_ft"), NumberStyles.Float, CultureInfo.InvariantCulture, out elev);
-                lock (airports)
-                {
-                    if (!idents.Add(get("ident")) && checkdups)
-                        continue;
-                    airports.Add(new PointLatLngAlt(lat, lng, elev * 0.3048, get("name")));
-                }
+                airports.Add(new PointLatLngAlt(lat, lng, elev * 0.3048, get("name")));
             }
         }
     }

@@ -81,10 +81,7 @@ namespace Utilities
             XElement root;
             lock (config)
                 root = new XElement("Config", config.Select(kv => new XElement(XmlConvert.EncodeLocalName(kv.Key), kv.Value ?? "")));
-            string tmp = FileName + ".new";
-            root.Save(tmp);
-            File.Copy(tmp, FileName, true);
-            File.Delete(tmp);
+            root.Save(FileName);
         }
     }
 }
