@@ -126,7 +126,7 @@ namespace Communication
         }
 
         public string DestIP { get; set; } = "127.0.0.1";
-        public string DestPort { get; set; } = "14550";
+        public string DestPort { get; set; }
         public string PortName { get => "UDP " + DestIP + ":" + DestPort; set { } }
         public int BaudRate { get; set; }
         public bool DtrEnable { get; set; }
@@ -136,7 +136,7 @@ namespace Communication
         {
             get
             {
-                Receive(0);
+                Receive();
                 lock (received)
                     return received.Count;
             }
@@ -154,12 +154,7 @@ namespace Communication
             client = null;
         }
 
-        public int Read(byte[] buffer, int offset, int count)
-        {
-            if (BytesToRead == 0)
-                Receive(500);
-            return CommSerial.Take(received, buffer, offset, count);
-        }
+        public int Read(byte[] buffer, int offset, int count) => CommSerial.Take(received, buffer, offset, count);
 
         public void Write(byte[] buffer, int offset, int count)
         {
@@ -168,16 +163,14 @@ namespace Communication
             catch (SocketException) { } // nobody listening at the destination (yet): datagrams may be lost
         }
 
-        // moves the datagrams that arrive within timeoutMs into the receive buffer
-        void Receive(int timeoutMs)
+        // moves the datagrams that have arrived into the receive buffer
+        void Receive()
         {
             UdpClient udp = client;
             try
             {
-                if (udp == null || !udp.Client.Poll(timeoutMs * 1000, SelectMode.SelectRead))
-                    return;
                 lock (cipher) // one receiver at a time, so Receive never blocks on a datagram another thread took
-                    while (udp.Available > 0)
+                    while (udp != null && udp.Available > 0)
                     {
                         IPEndPoint from = null;
                         byte[] data = cipher.Decrypt(udp.Receive(ref from));

@@ -10,6 +10,7 @@ using System.Threading;
 using Communication;
 using MAVLink;
 using Utilities;
+using static MAVLink.MAVLinkText;
 
 namespace torsaFen
 {
@@ -112,9 +113,7 @@ namespace torsaFen
             switch ((MAVLINK_MSG_ID)m.msgid)
             {
                 case MAVLINK_MSG_ID.V2_EXTENSION: // NextVision report type 0/1/2
-                    int type = m.buffer[10] | (m.buffer[1] > 1 ? m.buffer[11] << 8 : 0);
-                    key = type == 1 ? 99002u : type == 2 ? 99003u : key;
-                    fromVehicle &= type <= 2;
+                    key = m.buffer[10] == 1 ? 99002u : m.buffer[10] == 2 ? 99003u : key;
                     break;
                 case MAVLINK_MSG_ID.BATTERY_STATUS:
                     if (m.ToStructure<mavlink_battery_status_t>().id == 1)
@@ -142,7 +141,7 @@ namespace torsaFen
             {
                 var value = m.ToStructure<mavlink_param_value_t>();
                 string name = Text(value.param_id);
-                MAV.param[name] = new MAVLinkParam(name, MAVLinkParam.Decode(value.param_value, (MAV_PARAM_TYPE)value.param_type), (MAV_PARAM_TYPE)value.param_type);
+                MAV.param[name] = new MAVLinkParam(value.param_value, (MAV_PARAM_TYPE)value.param_type);
             }
             lock (replies)
                 foreach (Reply reply in replies)
@@ -214,20 +213,6 @@ namespace torsaFen
             MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t[" + level + "]:\t" + text);
         }
 
-        static string Text(byte[] chars)
-        {
-            string text = Encoding.ASCII.GetString(chars);
-            int end = text.IndexOf('\0');
-            return end < 0 ? text : text.Substring(0, end);
-        }
-
-        static byte[] Chars(string text, int size)
-        {
-            byte[] chars = new byte[size];
-            Encoding.ASCII.GetBytes(text, 0, Math.Min(text.Length, size), chars, 0);
-            return chars;
-        }
-
         public void sendHeartBeat()
         {
             Send(MAVLINK_MSG_ID.HEARTBEAT, new mavlink_heartbeat_t
@@ -265,8 +250,7 @@ namespace torsaFen
             {
                 if (m.msgid != (uint)MAVLINK_MSG_ID.COMMAND_ACK)
                     return false;
-                var ack = m.ToStructure<mavlink_command_ack_t>();
-                return ack.command == (ushort)cmd && ack.result != (byte)MAV_RESULT.IN_PROGRESS;
+                return m.ToStructure<mavlink_command_ack_t>().command == (ushort)cmd;
             }, () => Send(MAVLINK_MSG_ID.COMMAND_LONG, command));
             return reply.ToStructure<mavlink_command_ack_t>().result == (byte)MAV_RESULT.ACCEPTED;
         }
@@ -364,15 +348,14 @@ namespace torsaFen
             try
             {
                 for (int i = 0; i < 3; i++)
-                    doCommandFast(MAV_CMD.SET_MESSAGE_INTERVAL, ids[i], rates[i] > 0 ? 1e6f / rates[i] : -1, 0, 0, 0, 0, 0);
+                    doCommandFast(MAV_CMD.SET_MESSAGE_INTERVAL, ids[i], 1e6f / rates[i], 0, 0, 0, 0, 0);
             }
             catch (IOException) { }
         }
 
         bool IsRequest(MAVLinkMessage m, byte type)
         {
-            return (m.msgid == (uint)MAVLINK_MSG_ID.MISSION_REQUEST_INT || m.msgid == (uint)MAVLINK_MSG_ID.MISSION_REQUEST) &&
-                m.ToStructure<mavlink_mission_request_int_t>().mission_type == type;
+            return m.msgid == (uint)MAVLINK_MSG_ID.MISSION_REQUEST_INT && m.ToStructure<mavlink_mission_request_int_t>().mission_type == type;
         }
 
         bool IsMissionAck(MAVLinkMessage m, byte type)

@@ -67,14 +67,13 @@ namespace torsaFen
     {
         readonly double value;
 
-        public MAVLinkParam(string name, double value, MAV_PARAM_TYPE type)
+        // PX4 sends integer parameters bytewise: the 4 bytes of param_value hold the integer
+        internal MAVLinkParam(float wire, MAV_PARAM_TYPE type)
         {
-            Name = name;
-            this.value = value;
+            value = type == MAV_PARAM_TYPE.REAL32 ? wire : BitConverter.ToInt32(BitConverter.GetBytes(wire), 0);
             Type = type;
         }
 
-        public string Name { get; }
         public MAV_PARAM_TYPE Type { get; }
 
         public double GetValue() => value;
@@ -82,24 +81,9 @@ namespace torsaFen
         public static explicit operator float(MAVLinkParam p) => (float)p.value;
         public static explicit operator int(MAVLinkParam p) => (int)p.value;
 
-        // PX4 sends integer parameters bytewise: the 4 bytes of param_value hold the integer
-        internal static double Decode(float wire, MAV_PARAM_TYPE type)
-        {
-            byte[] bytes = BitConverter.GetBytes(wire);
-            if (type == MAV_PARAM_TYPE.REAL32)
-                return wire;
-            if (type == MAV_PARAM_TYPE.UINT32)
-                return BitConverter.ToUInt32(bytes, 0);
-            return BitConverter.ToInt32(bytes, 0);
-        }
-
         internal static float Encode(double value, MAV_PARAM_TYPE type)
         {
-            if (type == MAV_PARAM_TYPE.REAL32)
-                return (float)value;
-            if (type == MAV_PARAM_TYPE.UINT32)
-                return BitConverter.ToSingle(BitConverter.GetBytes((uint)Math.Round(value)), 0);
-            return BitConverter.ToSingle(BitConverter.GetBytes((int)Math.Round(value)), 0);
+            return type == MAV_PARAM_TYPE.REAL32 ? (float)value : BitConverter.ToSingle(BitConverter.GetBytes((int)Math.Round(value)), 0);
         }
     }
 }

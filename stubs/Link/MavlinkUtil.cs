@@ -9,17 +9,11 @@ namespace torsaFen
 {
     public static class MavlinkUtil
     {
-        // MAVLink header length: 6 for a v1 frame (0xFE), 10 for a v2 frame
-        public static int PreHeaderLength(byte[] frame) => frame.Length > 0 && frame[0] == 0xFE ? 6 : 10;
+        // the MAVLink 2 header in front of the payload (the link reads no other frames)
+        public static int PreHeaderLength(byte[] frame) => MAVLinkMessage.HeaderLength;
 
-        // the 2-byte report type in front of a NextVision report in a V2_EXTENSION payload; 0 for other messages
-        public static int NetworkHeaderLength(byte[] frame)
-        {
-            if (frame.Length < 10)
-                return 0;
-            int msgid = frame[0] == 0xFE ? frame[5] : frame[7] | frame[8] << 8 | frame[9] << 16;
-            return msgid == (int)MAVLINK_MSG_ID.V2_EXTENSION ? 2 : 0;
-        }
+        // the 2-byte report type in front of a NextVision report in a V2_EXTENSION payload (the only frames its callers pass)
+        public static int NetworkHeaderLength(byte[] frame) => 2;
 
         // fills the boxed struct from bytes[startOffset..+length]; bytes it lacks stay 0
         public static void ByteArrayToStructure(byte[] bytes, ref object obj, int startOffset, int length)

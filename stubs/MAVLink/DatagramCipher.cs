@@ -11,8 +11,6 @@ namespace MAVLink
 
         public DatagramCipher(byte[] key)
         {
-            if (key.Length != 0 && key.Length != 32)
-                throw new ArgumentException("the AES-256 key must have 32 bytes");
             this.key = key;
         }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace MAVLink
 {
@@ -11,7 +12,6 @@ namespace MAVLink
         public const int HeaderLength = 10;
 
         public byte[] buffer { get; }
-        public byte seq => buffer[4];
         public byte sysid => buffer[5];
         public byte compid => buffer[6];
         public uint msgid => (uint)(buffer[7] | buffer[8] << 8 | buffer[9] << 16);
@@ -30,7 +30,7 @@ namespace MAVLink
         public static object FromBytes(Type type, byte[] data, int offset, int length)
         {
             byte[] raw = new byte[Marshal.SizeOf(type)];
-            Array.Copy(data, offset, raw, 0, Math.Max(0, Math.Min(Math.Min(length, raw.Length), data.Length - offset)));
+            Array.Copy(data, offset, raw, 0, Math.Min(length, raw.Length));
             GCHandle handle = GCHandle.Alloc(raw, GCHandleType.Pinned);
             try { return Marshal.PtrToStructure(handle.AddrOfPinnedObject(), type); }
             finally { handle.Free(); }
@@ -67,15 +67,10 @@ namespace MAVLink
         // payload: a message struct from this library, or the raw payload bytes (e.g. a V2_EXTENSION report). Trailing zeros are trimmed.
         public byte[] Pack(uint msgid, object payload, byte sysid, byte compid)
         {
-            byte crcExtra;
-            if (!MAVLinkInfo.CrcExtra.TryGetValue(msgid, out crcExtra))
-                throw new ArgumentException("unknown MAVLink message id " + msgid);
             byte[] data = payload as byte[] ?? MAVLinkMessage.ToBytes(payload);
             int len = data.Length;
             while (len > 1 && data[len - 1] == 0)
                 len--;
-            if (len > 255)
-                throw new ArgumentException("payload longer than 255 bytes");
             byte[] frame = new byte[MAVLinkMessage.HeaderLength + len + 2];
             frame[0] = 0xFD;
             frame[1] = (byte)len;
@@ -87,15 +82,15 @@ namespace MAVLink
             frame[8] = (byte)(msgid >> 8);
             frame[9] = (byte)(msgid >> 16);
             Array.Copy(data, 0, frame, MAVLinkMessage.HeaderLength, len);
-            ushort crc = MAVLinkMessage.Crc(frame, MAVLinkMessage.HeaderLength - 1 + len, crcExtra);
+            ushort crc = MAVLinkMessage.Crc(frame, MAVLinkMessage.HeaderLength - 1 + len, MAVLinkInfo.CrcExtra[msgid]);
             frame[frame.Length - 2] = (byte)crc;
             frame[frame.Length - 1] = (byte)(crc >> 8);
             return frame;
         }
     }
 
-    // Cuts MAVLink 2 frames out of a byte stream. Bytes may arrive in any pieces; garbage is skipped, and a frame with a
-    // bad CRC or an unknown message id is dropped and the search resumes at the byte after its start.
+    // Cuts MAVLink 2 frames (unsigned) out of a byte stream. Bytes may arrive in any pieces; garbage is skipped, and a frame
+    // with a bad CRC or an unknown message id is dropped and the search resumes at the byte after its start.
     public class MAVLinkParser
     {
         readonly List<byte> pending = new List<byte>();
@@ -117,12 +112,12 @@ namespace MAVLink
                 if (pending.Count < MAVLinkMessage.HeaderLength)
                     break;
                 byte crcExtra;
-                if ((pending[2] & ~1) != 0 || !MAVLinkInfo.CrcExtra.TryGetValue((uint)(pending[7] | pending[8] << 8 | pending[9] << 16), out crcExtra))
+                if (pending[2] != 0 || !MAVLinkInfo.CrcExtra.TryGetValue((uint)(pending[7] | pending[8] << 8 | pending[9] << 16), out crcExtra))
                 {
                     pending.RemoveAt(0);
                     continue;
                 }
-                int length = MAVLinkMessage.HeaderLength + pending[1] + 2 + ((pending[2] & 1) != 0 ? 13 : 0); // 13: signature
+                int length = MAVLinkMessage.HeaderLength + pending[1] + 2;
                 if (pending.Count < length)
                     break;
                 byte[] frame = pending.GetRange(0, length).ToArray();
@@ -138,6 +133,19 @@ namespace MAVLink
                 }
             }
             return messages;
+        }
+    }
+
+    // the fixed-size ASCII fields (param_id, name, text): zero-padded, zero-terminated only when shorter than the field
+    public static class MAVLinkText
+    {
+        public static string Text(byte[] chars) => Encoding.ASCII.GetString(chars).Split('\0')[0];
+
+        public static byte[] Chars(string text, int size)
+        {
+            byte[] chars = new byte[size];
+            Encoding.ASCII.GetBytes(text, 0, Math.Min(text.Length, size), chars, 0);
+            return chars;
         }
     }
 }

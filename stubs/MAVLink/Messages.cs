@@ -8,7 +8,7 @@ namespace MAVLink
     {
         HEARTBEAT = 0, SYS_STATUS = 1, PING = 4, SET_MODE = 11, PARAM_REQUEST_READ = 20, PARAM_REQUEST_LIST = 21, PARAM_VALUE = 22, PARAM_SET = 23,
         GPS_RAW_INT = 24, ATTITUDE = 30, LOCAL_POSITION_NED = 32, GLOBAL_POSITION_INT = 33, MISSION_WRITE_PARTIAL_LIST = 38,
-        MISSION_REQUEST = 40, MISSION_SET_CURRENT = 41, MISSION_CURRENT = 42, MISSION_REQUEST_LIST = 43, MISSION_COUNT = 44,
+        MISSION_SET_CURRENT = 41, MISSION_CURRENT = 42, MISSION_REQUEST_LIST = 43, MISSION_COUNT = 44,
         MISSION_ACK = 47, MISSION_REQUEST_INT = 51, NAV_CONTROLLER_OUTPUT = 62, RC_CHANNELS = 65, RC_CHANNELS_OVERRIDE = 70,
         MISSION_ITEM_INT = 73, VFR_HUD = 74, COMMAND_LONG = 76, COMMAND_ACK = 77, ATTITUDE_TARGET = 83,
         POSITION_TARGET_LOCAL_NED = 85, POSITION_TARGET_GLOBAL_INT = 87, HIGHRES_IMU = 105, RADIO_STATUS = 109,
@@ -24,7 +24,7 @@ namespace MAVLink
         public static readonly Dictionary<uint, byte> CrcExtra = new Dictionary<uint, byte>
         {
             {0, 50}, {1, 124}, {4, 237}, {11, 89}, {20, 214}, {21, 159}, {22, 220}, {23, 168}, {24, 24}, {30, 39}, {32, 185}, {33, 104},
-            {38, 9}, {40, 230}, {41, 28}, {42, 28}, {43, 132}, {44, 221}, {47, 153}, {51, 196}, {62, 183}, {65, 118}, {70, 124},
+            {38, 9}, {41, 28}, {42, 28}, {43, 132}, {44, 221}, {47, 153}, {51, 196}, {62, 183}, {65, 118}, {70, 124},
             {73, 38}, {74, 20}, {76, 152}, {77, 143}, {83, 22}, {85, 140}, {87, 150}, {105, 93}, {109, 185}, {117, 128},
             {118, 56}, {119, 116}, {120, 134}, {122, 203}, {124, 87}, {132, 85}, {141, 47}, {147, 154}, {148, 178}, {154, 84},
             {231, 105}, {241, 90}, {242, 104}, {245, 130}, {246, 184}, {248, 8}, {250, 49}, {251, 170}, {253, 83}, {265, 26},
@@ -149,7 +149,6 @@ namespace MAVLink
         public byte target_system, target_component, type, mission_type; public uint opaque_id;
     }
 
-    // also the layout of MISSION_REQUEST (40)
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct mavlink_mission_request_int_t
     {

@@ -19,7 +19,6 @@ namespace VehicleSim
         const double Earth = 6378137, TurnRate = 0.6, HoverSpeed = 8, TakeoffAltitude = 50; // m, rad/s, m/s, m
         // cell voltage at each 1/16 of the capacity used (xml_definitions/batt_8S16000.csv divided by 8 cells)
         static readonly double[] CellVolts = { 4.20, 4.13, 4.07, 4.02, 3.97, 3.93, 3.89, 3.86, 3.83, 3.80, 3.78, 3.75, 3.72, 3.67, 3.60, 3.48, 3.30 };
-        public const double PayloadCapacity = 5000; // mAh, the payload battery (4 cells)
 
         readonly Params param;
         readonly string logDir;
@@ -45,11 +44,11 @@ namespace VehicleSim
         public double Consumed, PayloadConsumed, Amps, PayloadAmps; // mAh, A
         // NextVision gimbal: mode 0 stow, 4 observe, 8 pilot, 10 point at the ROI; angles in deg (pan relative to the nose)
         public bool GimbalPower = true, Roi;
-        public int GimbalMode = 4, Recording, Sensor, Polarity;
-        public double Pan, Tilt = -45, PanRate, TiltRate, PilotAngle = -30, SnapshotUntil, RoiLat, RoiLon, RoiAlt;
+        public int GimbalMode = 4, Recording, Sensor;
+        public double Pan, Tilt = -45, PanRate, TiltRate, PilotAngle = -30, RoiLat, RoiLon, RoiAlt;
         // PhaseOne camera
         public bool PayloadPower = true;
-        public int Captures, Missed, Aperture = 56, Shutter = 1000, Iso = 100;
+        public int Captures, Missed;
         public double Focus = 100;
 
         public Aircraft(Params param, string logDir, double lat, double lon, double alt)
@@ -66,7 +65,6 @@ namespace VehicleSim
         public ulong Micros => (ulong)(Time * 1e6);
         public double Remaining => Math.Max(0, 1 - Consumed / param["BAT_CAPACITY"]);
         public double Volts => param["BAT_N_CELLS"] * CellVolt(1 - Remaining) - Amps * 0.01;
-        public double PayloadVolts => 4 * CellVolt(PayloadConsumed / PayloadCapacity);
         public bool Flying => !Landed && LandedState != TakingOff;
 
         static double CellVolt(double used)
@@ -133,7 +131,7 @@ namespace VehicleSim
             Battery(dt);
             Gimbal(dt);
             if (Armed && Landed && landedAt >= 0 && Time - landedAt > 2)
-                Disarm(false, "Disarmed by landing");
+                Disarm("Disarmed by landing");
         }
 
         void Navigate(double dt)
@@ -457,17 +455,15 @@ namespace VehicleSim
             return MAV_RESULT.ACCEPTED;
         }
 
-        MAV_RESULT Disarm(bool force, string why)
+        MAV_RESULT Disarm(string why)
         {
             if (!Armed)
                 return MAV_RESULT.ACCEPTED;
-            if (!Landed && !force)
+            if (!Landed)
             {
                 Say(MAV_SEVERITY.CRITICAL, "Disarming denied: not landed");
                 return MAV_RESULT.DENIED;
             }
-            if (!Landed)
-                Touchdown(); // forced in the air: it drops
             Armed = false;
             log.Dispose();
             log = null;
@@ -494,11 +490,9 @@ namespace VehicleSim
             switch (id)
             {
                 case 0: GimbalMode = (int)value; Roi = false; break; // system mode
-                case 1: SnapshotUntil = Time + 1; break;
                 case 2: Recording = (int)value; break;
                 case 3: Sensor = (int)value; break; // 0 day, 1 IR
                 case 4: PanRate = value; TiltRate = value2; break; // joystick rates, -1..1 of full rate
-                case 15: Polarity = (int)value; break;
                 case 26: GimbalMode = 8; PilotAngle = value; Roi = false; break; // pilot mode at a tilt
             }
         }
@@ -509,7 +503,7 @@ namespace VehicleSim
             switch (command)
             {
                 case MAV_CMD.COMPONENT_ARM_DISARM:
-                    return p[0] == 1 ? Arm() : Disarm(p[1] == 21196, "Disarmed by external command");
+                    return p[0] == 1 ? Arm() : Disarm("Disarmed by external command");
                 case MAV_CMD.DO_SET_MODE:
                     return SetMode((int)p[1], (int)p[2]) ? MAV_RESULT.ACCEPTED : MAV_RESULT.DENIED;
                 case MAV_CMD.DO_REPOSITION: // p3 loiter radius, p5/p6 position, p7 altitude AMSL; NaN keeps the value
@@ -555,8 +549,6 @@ namespace VehicleSim
                     triggerDistance = p[0];
                     sinceTrigger = 0;
                     return MAV_RESULT.ACCEPTED;
-                case MAV_CMD.DO_SET_MISSION_CURRENT:
-                    return SetCurrent((int)p[0]) ? MAV_RESULT.ACCEPTED : MAV_RESULT.DENIED;
                 case MAV_CMD.SET_CAMERA_FOCUS: // p1 3: focus distance p2 in m
                     Focus = Math.Max(1, Math.Min(1000, p[1]));
                     return MAV_RESULT.ACCEPTED;

@@ -55,8 +55,6 @@ namespace VehicleSim
                     catch (SocketException) { continue; } // an earlier datagram found nobody listening
                     if (data == null)
                         continue; // not encrypted with our key
-                    if (!from.Equals(peer))
-                        Console.WriteLine("GCS at udp " + from);
                     peer = from;
                     Received(data, data.Length);
                 }
@@ -94,7 +92,6 @@ namespace VehicleSim
                         Received(buffer, count);
                 }
                 catch (IOException) { }
-                Console.WriteLine("serial device " + path + " closed");
             });
             Start("serial out", () =>
             {

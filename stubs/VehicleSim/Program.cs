@@ -7,8 +7,8 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using MAVLink;
+using static MAVLink.MAVLinkText;
 
 namespace VehicleSim
 {
@@ -111,20 +111,6 @@ namespace VehicleSim
                 link.Send(frame);
         }
 
-        static byte[] Chars(string text, int size)
-        {
-            byte[] chars = new byte[size];
-            Encoding.ASCII.GetBytes(text, 0, Math.Min(text.Length, size), chars, 0);
-            return chars;
-        }
-
-        static string Text(byte[] chars)
-        {
-            string text = Encoding.ASCII.GetString(chars);
-            int end = text.IndexOf('\0');
-            return end < 0 ? text : text.Substring(0, end);
-        }
-
         bool ForMe(byte target) => target == 0 || target == sysid;
 
         void Handle(MAVLinkMessage m)
@@ -135,12 +121,10 @@ namespace VehicleSim
                     if (ForMe(m.ToStructure<mavlink_param_request_list_t>().target_system))
                         param.Names.ForEach(SendParam);
                     break;
-                case MAVLINK_MSG_ID.PARAM_REQUEST_READ: // by index, or by name when the index is -1
+                case MAVLINK_MSG_ID.PARAM_REQUEST_READ: // by name (the GCS sends index -1)
                     var read = m.ToStructure<mavlink_param_request_read_t>();
-                    List<string> names = param.Names;
-                    string name = read.param_index >= 0 && read.param_index < names.Count ? names[read.param_index] : Text(read.param_id);
-                    if (ForMe(read.target_system) && param.Has(name))
-                        SendParam(name);
+                    if (ForMe(read.target_system) && param.Has(Text(read.param_id)))
+                        SendParam(Text(read.param_id));
                     break;
                 case MAVLINK_MSG_ID.PARAM_SET:
                     var set = m.ToStructure<mavlink_param_set_t>();
@@ -168,14 +152,7 @@ namespace VehicleSim
                         plane.SetMode((int)(mode.custom_mode >> 16 & 0xFF), (int)(mode.custom_mode >> 24)))
                         Soon(MAVLINK_MSG_ID.HEARTBEAT);
                     break;
-                case MAVLINK_MSG_ID.DIGICAM_CONFIGURE: // the PhaseOne plug-in sends it with target 0
-                    var camera = m.ToStructure<mavlink_digicam_configure_t>();
-                    plane.Aperture = camera.aperture;
-                    plane.Shutter = camera.shutter_speed;
-                    plane.Iso = camera.iso;
-                    break;
                 case MAVLINK_MSG_ID.MISSION_REQUEST_LIST:
-                case MAVLINK_MSG_ID.MISSION_REQUEST:
                 case MAVLINK_MSG_ID.MISSION_REQUEST_INT:
                 case MAVLINK_MSG_ID.MISSION_COUNT:
                 case MAVLINK_MSG_ID.MISSION_ITEM_INT:
@@ -229,7 +206,6 @@ namespace VehicleSim
                             count = (ushort)plane.Items[type].Count, target_system = m.sysid, target_component = m.compid, mission_type = type
                         });
                     break;
-                case MAVLINK_MSG_ID.MISSION_REQUEST:
                 case MAVLINK_MSG_ID.MISSION_REQUEST_INT:
                     var request = m.ToStructure<mavlink_mission_request_int_t>();
                     type = request.mission_type;
@@ -289,7 +265,6 @@ namespace VehicleSim
                 target_system = m.sysid, target_component = m.compid, type = (byte)MAV_MISSION_RESULT.MAV_MISSION_ACCEPTED, mission_type = type
             });
             Soon(MAVLINK_MSG_ID.MISSION_CURRENT);
-            Console.WriteLine((type == 0 ? "mission" : "fence") + " of " + items.Count + " items received");
         }
 
         // the log protocol over the .ulg files in the log folder (ids 1..n in the order of their names)

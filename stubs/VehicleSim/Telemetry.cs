@@ -1,8 +1,10 @@
 // Stand-in for the aircraft's telemetry: the streams a PX4 VTOL with a NextVision gimbal, a PhaseOne camera, a payload
-// battery, a radio and an LTE modem sends, each at its own interval (SET_MESSAGE_INTERVAL changes it).
+// battery, a radio and an LTE modem sends, each at its own interval (SET_MESSAGE_INTERVAL changes it). Each message
+// carries the fields torsaFen reads.
 using System;
 using System.Collections.Generic;
 using MAVLink;
+using static MAVLink.MAVLinkText;
 
 namespace VehicleSim
 {
@@ -11,13 +13,12 @@ namespace VehicleSim
         class Stream
         {
             public uint Id;
-            public double Interval, Default, Due; // s; 0 = off
+            public double Interval, Due; // s
             public Action Send;
         }
 
-        const uint SensorsPresent = 0x3F; // gyro, accelerometer, magnetometer, barometer, airspeed, GPS
-        // the two aircraft ADS-B reports circling the home position: ICAO address, callsign, radius m, alt m, speed m/s
-        static readonly object[][] Traffic = { new object[] { 0x3C4D5Eu, "DLH4AB", 3000.0, 600.0, 60.0 }, new object[] { 0x4CA2B1u, "OKABC", -1500.0, 300.0, 40.0 } };
+        // the two aircraft ADS-B reports circling the home position: ICAO address, radius m (< 0 counter-clockwise), speed m/s
+        static readonly double[][] Traffic = { new[] { 0x3C4D5E, 3000.0, 60 }, new[] { 0x4CA2B1, -1500.0, 40 } };
         readonly List<Stream> streams = new List<Stream>();
         int traffic;
 
@@ -48,13 +49,13 @@ namespace VehicleSim
 
         void Add(MAVLINK_MSG_ID id, double interval, Action send)
         {
-            streams.Add(new Stream { Id = (uint)id, Interval = interval, Default = interval, Send = send });
+            streams.Add(new Stream { Id = (uint)id, Interval = interval, Send = send });
         }
 
         void SendStreams(double now)
         {
             foreach (Stream stream in streams)
-                if (stream.Interval > 0 && now >= stream.Due)
+                if (now >= stream.Due)
                 {
                     stream.Due = now + stream.Interval;
                     stream.Send();
@@ -66,13 +67,13 @@ namespace VehicleSim
             streams.Find(s => s.Id == (uint)id).Due = 0;
         }
 
-        // interval in microseconds; -1 stops the stream, 0 restores its default
+        // interval in microseconds
         bool SetInterval(uint id, float micros)
         {
             Stream stream = streams.Find(s => s.Id == id);
             if (stream == null)
                 return false;
-            stream.Interval = micros < 0 ? 0 : micros == 0 ? stream.Default : micros / 1e6;
+            stream.Interval = micros / 1e6;
             stream.Due = 0;
             return true;
         }
@@ -80,19 +81,15 @@ namespace VehicleSim
         static int E7(double degrees) => (int)Math.Round(degrees * 1e7);
         static float Deg(double radians) => (float)(radians * 180 / Math.PI);
         static ushort Cdeg(double radians) => (ushort)((Math.Round(Deg(radians) * 100) + 36000) % 36000);
-        uint BootMs => (uint)(plane.Time * 1000);
         double Rel => plane.Alt - plane.HomeAlt;
 
         void Heartbeat()
         {
-            MAV_MODE_FLAG mode = MAV_MODE_FLAG.CUSTOM_MODE_ENABLED | MAV_MODE_FLAG.STABILIZE_ENABLED |
-                (plane.MainMode == Aircraft.Auto ? MAV_MODE_FLAG.AUTO_ENABLED | MAV_MODE_FLAG.GUIDED_ENABLED : MAV_MODE_FLAG.MANUAL_INPUT_ENABLED) |
-                (plane.Armed ? MAV_MODE_FLAG.SAFETY_ARMED : 0);
             MAV_STATE state = !plane.Armed ? MAV_STATE.STANDBY : plane.Remaining < param["BAT_CRIT_THR"] ? MAV_STATE.CRITICAL : MAV_STATE.ACTIVE;
             Send(MAVLINK_MSG_ID.HEARTBEAT, new mavlink_heartbeat_t
             {
-                custom_mode = (uint)(plane.MainMode << 16 | plane.SubMode << 24), type = (byte)MAV_TYPE.VTOL_FIXEDROTOR,
-                autopilot = (byte)MAV_AUTOPILOT.PX4, base_mode = (byte)mode, system_status = (byte)state, mavlink_version = 3
+                custom_mode = (uint)(plane.MainMode << 16 | plane.SubMode << 24), autopilot = (byte)MAV_AUTOPILOT.PX4,
+                base_mode = (byte)(MAV_MODE_FLAG.CUSTOM_MODE_ENABLED | (plane.Armed ? MAV_MODE_FLAG.SAFETY_ARMED : 0)), system_status = (byte)state
             });
         }
 
@@ -100,9 +97,8 @@ namespace VehicleSim
         {
             Send(MAVLINK_MSG_ID.SYS_STATUS, new mavlink_sys_status_t
             {
-                onboard_control_sensors_present = SensorsPresent, onboard_control_sensors_enabled = SensorsPresent,
-                onboard_control_sensors_health = SensorsPresent, load = 310, voltage_battery = (ushort)(plane.Volts * 1000),
-                current_battery = (short)(plane.Amps * 100), battery_remaining = (sbyte)Math.Round(plane.Remaining * 100)
+                voltage_battery = (ushort)(plane.Volts * 1000), current_battery = (short)(plane.Amps * 100),
+                battery_remaining = (sbyte)Math.Round(plane.Remaining * 100)
             });
         }
 
@@ -110,37 +106,27 @@ namespace VehicleSim
         {
             Send(MAVLINK_MSG_ID.GPS_RAW_INT, new mavlink_gps_raw_int_t
             {
-                time_usec = plane.Micros, lat = E7(plane.Lat), lon = E7(plane.Lon), alt = (int)(plane.Alt * 1000), eph = 70, epv = 110,
-                vel = (ushort)(plane.Airspeed * 100), cog = Cdeg(plane.Heading), fix_type = 3, satellites_visible = 16,
-                alt_ellipsoid = (int)((plane.Alt + 47) * 1000), h_acc = 500, v_acc = 800, vel_acc = 150
+                lat = E7(plane.Lat), lon = E7(plane.Lon), alt = (int)(plane.Alt * 1000), eph = 70, cog = Cdeg(plane.Heading), fix_type = 3,
+                satellites_visible = 16
             });
         }
 
         void Attitude()
         {
-            Send(MAVLINK_MSG_ID.ATTITUDE, new mavlink_attitude_t
-            {
-                time_boot_ms = BootMs, roll = (float)plane.Roll, pitch = (float)plane.Pitch, yaw = (float)Aircraft.Wrap(plane.Heading)
-            });
+            Send(MAVLINK_MSG_ID.ATTITUDE, new mavlink_attitude_t { roll = (float)plane.Roll, pitch = (float)plane.Pitch, yaw = (float)Aircraft.Wrap(plane.Heading) });
         }
 
         void GlobalPosition()
         {
             Send(MAVLINK_MSG_ID.GLOBAL_POSITION_INT, new mavlink_global_position_int_t
             {
-                time_boot_ms = BootMs, lat = E7(plane.Lat), lon = E7(plane.Lon), alt = (int)(plane.Alt * 1000), relative_alt = (int)(Rel * 1000),
-                vx = (short)(plane.Airspeed * Math.Cos(plane.Heading) * 100), vy = (short)(plane.Airspeed * Math.Sin(plane.Heading) * 100),
-                vz = (short)(-plane.Climb * 100), hdg = Cdeg(plane.Heading)
+                lat = E7(plane.Lat), lon = E7(plane.Lon), alt = (int)(plane.Alt * 1000), relative_alt = (int)(Rel * 1000)
             });
         }
 
         void Altitude()
         {
-            Send(MAVLINK_MSG_ID.ALTITUDE, new mavlink_altitude_t
-            {
-                time_usec = plane.Micros, altitude_monotonic = (float)plane.Alt, altitude_amsl = (float)plane.Alt, altitude_local = (float)Rel,
-                altitude_relative = (float)Rel, altitude_terrain = (float)plane.HomeAlt, bottom_clearance = (float)Rel
-            });
+            Send(MAVLINK_MSG_ID.ALTITUDE, new mavlink_altitude_t { altitude_amsl = (float)plane.Alt, altitude_relative = (float)Rel });
         }
 
         void VfrHud()
@@ -148,8 +134,7 @@ namespace VehicleSim
             int throttle = !plane.Armed || plane.Landed ? 0 : plane.Vtol == (byte)MAV_VTOL_STATE.VTOL_STATE_MC ? 55 : (int)(45 + 5 * plane.Climb);
             Send(MAVLINK_MSG_ID.VFR_HUD, new mavlink_vfr_hud_t
             {
-                airspeed = (float)plane.Airspeed, groundspeed = (float)plane.Airspeed, alt = (float)plane.Alt, climb = (float)plane.Climb,
-                heading = (short)(Cdeg(plane.Heading) / 100), throttle = (ushort)Math.Max(0, Math.Min(100, throttle))
+                airspeed = (float)plane.Airspeed, groundspeed = (float)plane.Airspeed, throttle = (ushort)Math.Max(0, Math.Min(100, throttle))
             });
         }
 
@@ -163,30 +148,22 @@ namespace VehicleSim
             });
         }
 
-        // mission_state: 1 no mission, 2 not started, 3 active, 5 complete
         void MissionCurrent()
         {
-            int count = plane.Items[0].Count;
-            bool flying = plane.MainMode == Aircraft.Auto && plane.SubMode == Aircraft.Mission && plane.Armed;
-            Send(MAVLINK_MSG_ID.MISSION_CURRENT, new mavlink_mission_current_t
-            {
-                seq = (ushort)Math.Max(0, Math.Min(plane.Current, count - 1)), total = (ushort)count,
-                mission_state = (byte)(count == 0 ? 1 : plane.Current >= count ? 5 : flying ? 3 : 2), mission_mode = (byte)(flying ? 1 : 2)
-            });
+            Send(MAVLINK_MSG_ID.MISSION_CURRENT, new mavlink_mission_current_t { seq = (ushort)Math.Max(0, Math.Min(plane.Current, plane.Items[0].Count - 1)) });
         }
 
         void HomePosition()
         {
             Send(MAVLINK_MSG_ID.HOME_POSITION, new mavlink_home_position_t
             {
-                latitude = E7(plane.HomeLat), longitude = E7(plane.HomeLon), altitude = (int)(plane.HomeAlt * 1000), q = new float[] { 1, 0, 0, 0 },
-                time_usec = plane.Micros
+                latitude = E7(plane.HomeLat), longitude = E7(plane.HomeLon), altitude = (int)(plane.HomeAlt * 1000)
             });
         }
 
         void ExtendedSysState()
         {
-            Send(MAVLINK_MSG_ID.EXTENDED_SYS_STATE, new mavlink_extended_sys_state_t { vtol_state = plane.Vtol, landed_state = plane.LandedState });
+            Send(MAVLINK_MSG_ID.EXTENDED_SYS_STATE, new mavlink_extended_sys_state_t { vtol_state = plane.Vtol });
         }
 
         // the hold point while loitering (altitude above sea level)
@@ -195,36 +172,27 @@ namespace VehicleSim
             if (plane.MainMode == Aircraft.Auto && plane.SubMode == Aircraft.Loiter && plane.Flying)
                 Send(MAVLINK_MSG_ID.POSITION_TARGET_GLOBAL_INT, new mavlink_position_target_global_int_t
                 {
-                    time_boot_ms = BootMs, lat_int = E7(plane.HoldLat), lon_int = E7(plane.HoldLon), alt = (float)plane.HoldAlt,
-                    type_mask = 0xFF8, coordinate_frame = 5 // position only, MAV_FRAME_GLOBAL_INT
+                    lat_int = E7(plane.HoldLat), lon_int = E7(plane.HoldLon), alt = (float)plane.HoldAlt
                 });
         }
 
         // id 0 the flight battery, id 1 the payload battery
         void Batteries()
         {
-            Send(MAVLINK_MSG_ID.BATTERY_STATUS, Battery(0, plane.Consumed, plane.Amps, plane.Volts, plane.Remaining, param["BAT_CAPACITY"]));
-            Send(MAVLINK_MSG_ID.BATTERY_STATUS, Battery(1, plane.PayloadConsumed, plane.PayloadAmps, plane.PayloadVolts,
-                Math.Max(0, 1 - plane.PayloadConsumed / Aircraft.PayloadCapacity), Aircraft.PayloadCapacity));
-        }
-
-        static mavlink_battery_status_t Battery(byte id, double consumed, double amps, double volts, double remaining, double capacity)
-        {
-            var voltages = new ushort[10];
-            for (int i = 1; i < 10; i++)
-                voltages[i] = ushort.MaxValue; // cells unknown: [0] holds the whole battery
-            voltages[0] = (ushort)(volts * 1000);
-            return new mavlink_battery_status_t
+            double amps = plane.Amps, left = plane.Remaining * param["BAT_CAPACITY"]; // A, mAh
+            Send(MAVLINK_MSG_ID.BATTERY_STATUS, new mavlink_battery_status_t
             {
-                current_consumed = (int)consumed, energy_consumed = (int)(consumed * volts * 0.036), temperature = 2800, voltages = voltages,
-                current_battery = (short)(amps * 100), id = id, battery_function = 1, type = 3, battery_remaining = (sbyte)Math.Round(remaining * 100),
-                time_remaining = amps > 1 ? (int)(remaining * capacity / amps * 3.6) : 0, charge_state = 1, voltages_ext = new ushort[4]
-            };
+                current_consumed = (int)plane.Consumed, current_battery = (short)(amps * 100), time_remaining = amps > 1 ? (int)(left / amps * 3.6) : 0
+            });
+            Send(MAVLINK_MSG_ID.BATTERY_STATUS, new mavlink_battery_status_t
+            {
+                current_consumed = (int)plane.PayloadConsumed, current_battery = (short)(plane.PayloadAmps * 100), id = 1
+            });
         }
 
         void Wind()
         {
-            Send(MAVLINK_MSG_ID.WIND_COV, new mavlink_wind_cov_t { time_usec = plane.Micros, wind_x = 2.5f, wind_y = -3.2f, wind_alt = (float)plane.Alt });
+            Send(MAVLINK_MSG_ID.WIND_COV, new mavlink_wind_cov_t { wind_x = 2.5f, wind_y = -3.2f });
         }
 
         // the radio (component 1) weakens with the distance from home; the LTE modem (component 68) stays about the same
@@ -232,33 +200,29 @@ namespace VehicleSim
         {
             double distance = plane.Distance(plane.HomeLat, plane.HomeLon);
             byte rssi = (byte)Math.Max(40, 230 - distance / 50);
-            Send(MAVLINK_MSG_ID.RADIO_STATUS, new mavlink_radio_status_t { rssi = rssi, remrssi = (byte)(rssi - 6), txbuf = 95, noise = 32, remnoise = 36 });
-            Send(MAVLINK_MSG_ID.RADIO_STATUS, new mavlink_radio_status_t { rssi = 180, remrssi = 175, txbuf = 100, noise = 60, remnoise = 62 }, 68);
+            Send(MAVLINK_MSG_ID.RADIO_STATUS, new mavlink_radio_status_t { rssi = rssi, remrssi = (byte)(rssi - 6), noise = 32, remnoise = 36 });
+            Send(MAVLINK_MSG_ID.RADIO_STATUS, new mavlink_radio_status_t { rssi = 180, remrssi = 175, noise = 60, remnoise = 62 }, 68);
         }
 
         // one aircraft per call, so that each report reaches the GCS before the next one replaces it
         void Adsb()
         {
-            object[] aircraft = Traffic[traffic++ % Traffic.Length];
-            double radius = (double)aircraft[2], speed = (double)aircraft[4];
+            double[] aircraft = Traffic[traffic++ % Traffic.Length];
+            double radius = aircraft[1], speed = aircraft[2];
             double angle = plane.Time * speed / radius; // radius < 0: counter-clockwise
             double lat = plane.HomeLat + Math.Abs(radius) * Math.Cos(angle) / 6378137 * 180 / Math.PI;
             double lon = plane.HomeLon + Math.Abs(radius) * Math.Sin(angle) / (6378137 * Math.Cos(plane.HomeLat * Math.PI / 180)) * 180 / Math.PI;
             Send(MAVLINK_MSG_ID.ADSB_VEHICLE, new mavlink_adsb_vehicle_t
             {
-                ICAO_address = (uint)aircraft[0], lat = E7(lat), lon = E7(lon), altitude = (int)((plane.HomeAlt + (double)aircraft[3]) * 1000),
-                heading = Cdeg(angle + Math.Sign(radius) * Math.PI / 2), hor_velocity = (ushort)(speed * 100), flags = 0x1F, squawk = 7000,
-                altitude_type = 1, callsign = Chars((string)aircraft[1], 9), emitter_type = 1, tslc = 1
+                ICAO_address = (uint)aircraft[0], lat = E7(lat), lon = E7(lon), heading = Cdeg(angle + Math.Sign(radius) * Math.PI / 2),
+                hor_velocity = (ushort)(speed * 100)
             });
         }
 
         void MountOrientation()
         {
             if (plane.GimbalPower)
-                Send(MAVLINK_MSG_ID.MOUNT_ORIENTATION, new mavlink_mount_orientation_t
-                {
-                    time_boot_ms = BootMs, pitch = (float)plane.Tilt, yaw = (float)plane.Pan, yaw_absolute = (float)((Deg(plane.Heading) + plane.Pan + 360) % 360)
-                });
+                Send(MAVLINK_MSG_ID.MOUNT_ORIENTATION, new mavlink_mount_orientation_t { pitch = (float)plane.Tilt, yaw = (float)plane.Pan });
         }
 
         // NextVision reports: V2_EXTENSION payload = report type (ushort) + body
@@ -278,8 +242,7 @@ namespace VehicleSim
             Report(0, new mavlink_v2_extension_SysReport_t
             {
                 roll = (float)plane.Tilt, pitch = (float)plane.Pan, fov = plane.Sensor == 1 ? 24 : 40, trackerStatus = (byte)(plane.Roi ? 1 : 0),
-                recordingStatus = (byte)plane.Recording, activeSensor = (byte)plane.Sensor, irSensorPolarity = (byte)plane.Polarity,
-                systemMode = (byte)plane.GimbalMode, snapshot_busy = (byte)(plane.Time < plane.SnapshotUntil ? 1 : 0)
+                recordingStatus = (byte)plane.Recording, activeSensor = (byte)plane.Sensor, systemMode = (byte)plane.GimbalMode
             });
         }
 
@@ -299,14 +262,11 @@ namespace VehicleSim
         double CameraElevation => plane.Tilt * Math.PI / 180;
         double HalfFov => (plane.Sensor == 1 ? 24 : 40) * Math.PI / 360;
 
+        // the corners of the camera's footprint
         void LineOfSightReport()
         {
             double az = CameraAzimuth, el = CameraElevation, h = HalfFov, v = HalfFov * 0.75;
-            var report = new mavlink_v2_extension_LosReport_t
-            {
-                los312_x = (float)(Math.Cos(el) * Math.Cos(az)), los312_y = (float)(Math.Cos(el) * Math.Sin(az)), los312_z = (float)-Math.Sin(el),
-                losElevation = (float)plane.Tilt, losAzimuth = Deg(az)
-            };
+            var report = new mavlink_v2_extension_LosReport_t();
             Ground(az - h, el + v, out report.upperLeftLat, out report.upperLeftLon);
             Ground(az + h, el + v, out report.upperRightLat, out report.upperRightLon);
             Ground(az + h, el - v, out report.lowerRightLat, out report.lowerRightLon);
@@ -318,11 +278,6 @@ namespace VehicleSim
         {
             var report = new mavlink_v2_extension_GndCrsReport_t();
             Ground(CameraAzimuth, CameraElevation, out report.gndCrsLat, out report.gndCrsLon);
-            if (report.gndCrsLat != 400)
-            {
-                report.gndCrsAlt = (float)plane.HomeAlt;
-                report.gndCrsSlantRange = (float)(Rel / Math.Sin(-CameraElevation));
-            }
             Report(2, report);
         }
 
@@ -333,7 +288,7 @@ namespace VehicleSim
                 return;
             const int Capacity = 5000;
             Debug("PH1_CAP", Capacity - plane.Captures, plane.Captures, plane.Missed); // remaining, successful, missed captures
-            Debug("PH1_ASI", plane.Aperture, plane.Shutter, plane.Iso);
+            Debug("PH1_ASI", 56, 1000, 100); // aperture f/5.6, shutter 1/1000 s, ISO 100
             Debug("PH1_CL_ID", 7, 2, 80); // camera model, lens brand, focal length (mm)
             Debug("PH1_STORE", Capacity - plane.Captures, 256000 - 60 * plane.Captures, 1); // images left, MB free, status ready
             Debug("PH1_FOCUS", plane.Focus, 1, 1000); // focus distance, its minimum and maximum (m)
@@ -341,17 +296,14 @@ namespace VehicleSim
 
         void Debug(string name, double x, double y, double z)
         {
-            Send(MAVLINK_MSG_ID.DEBUG_VECT, new mavlink_debug_vect_t { time_usec = plane.Micros, x = (float)x, y = (float)y, z = (float)z, name = Chars(name, 10) });
+            Send(MAVLINK_MSG_ID.DEBUG_VECT, new mavlink_debug_vect_t { x = (float)x, y = (float)y, z = (float)z, name = Chars(name, 10) });
         }
 
         void AutopilotVersion()
         {
             Send(MAVLINK_MSG_ID.AUTOPILOT_VERSION, new mavlink_autopilot_version_t
             {
-                capabilities = 4 | 8 | 16 | 8192, // MISSION_INT, COMMAND_INT, MISSION_FENCE, MAVLINK2
-                uid = sysid, flight_sw_version = 0x010E00FF, // 1.14.0 official
-                flight_custom_version = new byte[] { 0, 0, 0, 0, 0x1c, 0x3f, 0x8a, 0x5e }, // git hash 5e8a3f1c, byte-reversed as PX4 sends it
-                middleware_custom_version = new byte[8], os_custom_version = new byte[8], uid2 = new byte[18]
+                flight_custom_version = new byte[] { 0, 0, 0, 0, 0x1c, 0x3f, 0x8a, 0x5e } // git hash 5e8a3f1c, byte-reversed as PX4 sends it
             });
         }
     }
