@@ -25,14 +25,14 @@ namespace torsaFen.Tests
             string source = Path.Combine(Path.GetTempPath(), "openair-" + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(source, OpenAir);
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "torsaFen"));
-            Utilities.Settings.Instance["AirspacesURL"] = new Uri(source).AbsoluteUri;
             try
             {
-                Assert.IsTrue(AirspacesProvider.Instance.RequestUpdate(), "download");
+                using (new TestSettings().Set("AirspacesURL", new Uri(source).AbsoluteUri))
+                    Assert.IsTrue(AirspacesProvider.Instance.RequestUpdate(), "download");
                 Assert.IsTrue(AirspacesProvider.Instance.ParseDataSetToDataBase(null), "parse");
                 return AirspacesProvider.Instance.ReadRecords(latMin, latMax, lngMin, lngMax);
             }
-            finally { Utilities.Settings.Instance["AirspacesURL"] = null; File.Delete(source); }
+            finally { File.Delete(source); }
         }
 
         [TestMethod]

@@ -31,23 +31,21 @@ namespace torsaFen.Tests
                     MainWindow.Run(main =>
                     {
                         MainWindow.Connect(main, sim);
-                        var tools = (ToolStripDropDownButton)MainWindow.Item(main.TopMenuToolStrip.Items, "Tools");
-                        MainWindow.Item(tools.DropDownItems, "Download log files").PerformClick();
-                        Form form = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "LogDownload");
-                        var table = (DataGridView)form.Controls.Find("LogsDataTable", true).Single();
+                        Form form = MainWindow.Open(main, "Tools", "Download log files", "LogDownload");
+                        var table = MainWindow.Find<DataGridView>(form, "LogsDataTable");
 
-                        ((Button)form.Controls.Find("BTN_Refresh", true).Single()).PerformClick();
+                        MainWindow.Find<Button>(form, "BTN_Refresh").PerformClick();
                         Assert.AreEqual(2, table.Rows.Count, "the vehicle's two logs");
                         table.ClearSelection();
                         table.Rows[1].Selected = true;
-                        ((Button)form.Controls.Find("BTN_Download", true).Single()).PerformClick();
+                        MainWindow.Find<Button>(form, "BTN_Download").PerformClick();
                         Assert.AreEqual(1, downloaded().Length);
                         StringAssert.StartsWith(Path.GetFileName(downloaded()[0]), "log_2_");
                         var decoded = new uLogGeoTagger();
                         decoded.FileOpen(downloaded()[0]);
                         Assert.AreEqual(3, decoded.captures.Count, "the downloaded log decodes");
 
-                        ((Button)form.Controls.Find("BTN_DownloadAll", true).Single()).PerformClick();
+                        MainWindow.Find<Button>(form, "BTN_DownloadAll").PerformClick();
                         CollectionAssert.AreEqual(Directory.GetFiles(logs).OrderBy(f => f).Select(File.ReadAllBytes).SelectMany(b => b).ToArray(),
                             downloaded().Select(File.ReadAllBytes).SelectMany(b => b).ToArray(), "both logs, byte for byte");
                         form.Close();

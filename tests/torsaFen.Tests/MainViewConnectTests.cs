@@ -24,7 +24,7 @@ namespace torsaFen.Tests
                     CollectionAssert.Contains(MainView.MavInterface.MAV.cs.messages.Select(m => m.Substring(m.LastIndexOf('\t') + 1)).ToList(),
                         "Aircraft battery capacity: 16000 mAh");
 
-                    var grid = (TableLayoutPanel)main.Controls.Find("TelemetryGrid", true).Single();
+                    var grid = MainWindow.Find<TableLayoutPanel>(main, "TelemetryGrid");
                     var voltage = (TelemetryModule)grid.Controls["TM1"];
                     MainWindow.WaitFor(() => voltage.Number.StartsWith("33."), 5, "battery voltage on its tile");
                     Assert.AreEqual(grid.ColumnCount, grid.Controls.Cast<Control>().Select(c => c.Left).Distinct().Count(), "tiles in the grid's columns");

@@ -11,7 +11,7 @@ namespace torsaFen.Tests
     static class MainWindow
     {
         // Runs the program as Program.Main does and hands its main window to check once it is up; then closes it.
-        // Message boxes are answered with their first button.
+        // Message boxes are answered with Ok (else their first button).
         internal static void Run(Action<MainView> check)
         {
             // a main window run earlier in this process left its (closed) docks on the theme event
@@ -87,6 +87,23 @@ namespace torsaFen.Tests
         internal static ToolStripItem Item(ToolStripItemCollection items, string text)
         {
             return items.Cast<ToolStripItem>().First(i => i.Text == text);
+        }
+
+        internal static ToolStripItem MenuItem(MainView main, string menu, string item)
+        {
+            return Item(((ToolStripDropDownButton)Item(main.TopMenuToolStrip.Items, menu)).DropDownItems, item);
+        }
+
+        /// <summary>Clicks item in the top menu's menu and returns the form it opened (by its class name).</summary>
+        internal static Form Open(MainView main, string menu, string item, string form)
+        {
+            MenuItem(main, menu, item).PerformClick();
+            return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == form);
+        }
+
+        internal static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -15,10 +13,7 @@ namespace torsaFen.Tests
         [TestMethod]
         public void OnlineCheckPingsTheSetHostsAndWeatherComesFromTheService()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = InspireTests.FreePort();
             string server = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../WeatherServer/WeatherServer.exe"));
             using (var weather = Process.Start(new ProcessStartInfo("mono", "\"" + server + "\" --port " + port) { UseShellExecute = false, RedirectStandardOutput = true }))
             using (new TestSettings().Set("InternetCheckHosts", "127.0.0.1, localhost").Set("WeatherURL", "http://127.0.0.1:" + port + "/data/2.5/weather"))

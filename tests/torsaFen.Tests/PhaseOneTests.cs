@@ -14,21 +14,14 @@ namespace torsaFen.Tests
     [TestClass]
     public class PhaseOneTests
     {
-        static string Value(Control dock, int row) { return dock.Controls.Find("value" + row, true).Single().Text; }
+        static string Value(Control dock, int row) { return MainWindow.Find<Control>(dock, "value" + row).Text; }
 
-        static void Click(Control parent, string name) { ((Button)parent.Controls.Find(name, true).Single()).PerformClick(); }
+        static void Click(Control parent, string name) { MainWindow.Find<Button>(parent, name).PerformClick(); }
 
         // Waits up to 10 s, reading the link as the main window's loop does.
-        static bool Until(Func<bool> condition)
+        static void Until(Func<bool> condition, string what)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end; Thread.Sleep(50))
-            {
-                MainView.MavInterface.ReadPacket();
-                Application.DoEvents();
-                if (condition())
-                    return true;
-            }
-            return false;
+            MainWindow.WaitFor(() => { MainView.MavInterface.ReadPacket(); return condition(); }, 10, what);
         }
 
         static bool Said(string text) { return MainView.MavInterface.MAV.cs.messages.ToArray().Any(m => m.EndsWith(text)); }
@@ -67,24 +60,24 @@ namespace torsaFen.Tests
             WithReporter((plugin, panel) =>
             {
                 Control dock = plugin.pluginUI;
-                Assert.IsTrue(Until(() => Value(dock, 1) == "5000" && Value(dock, 7) == "7" && Value(dock, 9) == "80" && Value(dock, 15) == "1000"),
+                Until(() => Value(dock, 1) == "5000" && Value(dock, 7) == "7" && Value(dock, 9) == "80" && Value(dock, 15) == "1000",
                     "remaining captures, camera model, focal length, focus max");
 
                 Click(dock, "BTN_TriggerCamera");
-                Assert.IsTrue(Until(() => Value(dock, 2) == "1" && Value(dock, 1) == "4999"), "test shot");
+                Until(() => Value(dock, 2) == "1" && Value(dock, 1) == "4999", "test shot");
                 Click(dock, "BTN_FormatSdCard");
-                Assert.IsTrue(Until(() => Value(dock, 2) == "0"), "formatted");
+                Until(() => Value(dock, 2) == "0", "formatted");
                 Click(dock, "BTN_TurnPayloadOff");
-                Assert.IsTrue(Until(() => Said("Payload power off")), "power off");
+                Until(() => Said("Payload power off"), "power off");
                 Click(dock, "BTN_TurnPayloadOn");
-                Assert.IsTrue(Until(() => Said("Payload power on")), "power on");
+                Until(() => Said("Payload power on"), "power on");
 
                 // 2.5 m typed, + pressed: 3.5 m, whatever the culture (the box writes invariant numbers)
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                var focus = (InteractiveTextBox)dock.Controls.Find("ITB_SetFocus", true).Single();
+                var focus = MainWindow.Find<InteractiveTextBox>(dock, "ITB_SetFocus");
                 focus.Value = "2.5";
                 Click(focus, "BTN_IncreaseValue");
-                Assert.IsTrue(Until(() => Value(dock, 13) == "3"), "focus distance 3.5 m, shown as " + Value(dock, 13));
+                Until(() => Value(dock, 13) == "3", "focus distance 3.5 m");
             });
         }
 
@@ -94,13 +87,13 @@ namespace torsaFen.Tests
             WithReporter((plugin, panel) =>
             {
                 DarkToolWindow dock = plugin.pluginUI;
-                Assert.IsTrue(Until(() => Value(dock, 1) == "5000"), "reporting");
+                Until(() => Value(dock, 1) == "5000", "reporting");
                 dock.Close();   // the menu item clicked again
                 IX_Protocol.DoTriggerCamera(MainView.MavInterface);
                 plugin.Run();   // and once more
                 Assert.AreSame(dock, plugin.pluginUI, "one dock");
                 panel.AddContent(plugin.pluginUI);
-                Assert.IsTrue(Until(() => Value(dock, 1) == "4999"), "reports again");
+                Until(() => Value(dock, 1) == "4999", "reports again");
             });
         }
     }

@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
@@ -7,18 +6,6 @@ namespace torsaFen.Tests
     [TestClass]
     public class VehicleSettingsTests
     {
-        static Form Open(MainView main, string item, string form)
-        {
-            var settings = (ToolStripDropDownButton)MainWindow.Item(main.TopMenuToolStrip.Items, "Settings");
-            MainWindow.Item(settings.DropDownItems, item).PerformClick();
-            return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == form);
-        }
-
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
         [TestMethod]
         public void FlightSettingsAndEmergencyActionsWriteTheVehiclesParameters()
         {
@@ -27,29 +14,29 @@ namespace torsaFen.Tests
                 {
                     MainWindow.Connect(main, sim);
 
-                    Form flight = Open(main, "Flight settings", "FlightSettings");
-                    Assert.AreEqual("20.00", Find<TextBox>(flight, "TB_CruiseAirspeed").Text, "read from the vehicle");
-                    Find<TextBox>(flight, "TB_CruiseAirspeed").Text = "23";
-                    Find<Button>(flight, "BTN_Apply").PerformClick();
+                    Form flight = MainWindow.Open(main, "Settings", "Flight settings", "FlightSettings");
+                    Assert.AreEqual("20.00", MainWindow.Find<TextBox>(flight, "TB_CruiseAirspeed").Text, "read from the vehicle");
+                    MainWindow.Find<TextBox>(flight, "TB_CruiseAirspeed").Text = "23";
+                    MainWindow.Find<Button>(flight, "BTN_Apply").PerformClick();
                     Assert.IsTrue(flight.IsDisposed);
                     Assert.AreEqual(23f, MainView.MavInterface.GetParam("FW_AIRSPD_TRIM"));
 
-                    Form safety = Open(main, "Emergency actions", "SafetyConfig");
-                    Assert.AreEqual("120", Find<TextBox>(safety, "TB_RTL_Altitude").Text, "read from the vehicle");
-                    Find<TextBox>(safety, "TB_BatteryWarn").Text = "150";   // not a percentage: refused, the form stays
-                    Find<TextBox>(safety, "TB_RTL_Altitude").Text = "150";
-                    Find<RadioButton>(safety, "TelemetryLossOption_3").Checked = true;
-                    Find<Button>(safety, "darkButton1").PerformClick();
+                    Form safety = MainWindow.Open(main, "Settings", "Emergency actions", "SafetyConfig");
+                    Assert.AreEqual("120", MainWindow.Find<TextBox>(safety, "TB_RTL_Altitude").Text, "read from the vehicle");
+                    MainWindow.Find<TextBox>(safety, "TB_BatteryWarn").Text = "150";   // not a percentage: refused, the form stays
+                    MainWindow.Find<TextBox>(safety, "TB_RTL_Altitude").Text = "150";
+                    MainWindow.Find<RadioButton>(safety, "TelemetryLossOption_3").Checked = true;
+                    MainWindow.Find<Button>(safety, "darkButton1").PerformClick();
                     Assert.IsFalse(safety.IsDisposed, "a wrong value keeps the form open");
-                    Assert.AreEqual(System.Drawing.Color.Orange, Find<TextBox>(safety, "TB_BatteryWarn").BackColor);
-                    Find<TextBox>(safety, "TB_BatteryWarn").Text = "20";
-                    Find<Button>(safety, "darkButton1").PerformClick();   // its "replug battery" box answered by Run
+                    Assert.AreEqual(System.Drawing.Color.Orange, MainWindow.Find<TextBox>(safety, "TB_BatteryWarn").BackColor);
+                    MainWindow.Find<TextBox>(safety, "TB_BatteryWarn").Text = "20";
+                    MainWindow.Find<Button>(safety, "darkButton1").PerformClick();   // its "replug battery" box answered by Run
                     Assert.IsTrue(safety.IsDisposed);
 
-                    safety = Open(main, "Emergency actions", "SafetyConfig");   // read back from the vehicle
-                    Assert.AreEqual("150", Find<TextBox>(safety, "TB_RTL_Altitude").Text);
-                    Assert.AreEqual("20", Find<TextBox>(safety, "TB_BatteryWarn").Text);
-                    Assert.IsTrue(Find<RadioButton>(safety, "TelemetryLossOption_3").Checked);
+                    safety = MainWindow.Open(main, "Settings", "Emergency actions", "SafetyConfig");   // read back from the vehicle
+                    Assert.AreEqual("150", MainWindow.Find<TextBox>(safety, "TB_RTL_Altitude").Text);
+                    Assert.AreEqual("20", MainWindow.Find<TextBox>(safety, "TB_BatteryWarn").Text);
+                    Assert.IsTrue(MainWindow.Find<RadioButton>(safety, "TelemetryLossOption_3").Checked);
                     Assert.AreEqual(150f, MainView.Mission.ReturnAltitude);
                     safety.Close();
                 });

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -15,9 +14,8 @@ namespace torsaFen.Tests
         {
             MainWindow.Run(main =>
             {
-                var view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
-                var camera = (ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Camera Control");
-                var telemetry = (ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Telemetry");
+                var camera = (ToolStripMenuItem)MainWindow.MenuItem(main, "View", "Camera Control");
+                var telemetry = (ToolStripMenuItem)MainWindow.MenuItem(main, "View", "Telemetry");
                 if (!camera.Checked) camera.PerformClick();
                 if (telemetry.Checked) telemetry.PerformClick();
                 Assert.IsTrue(camera.Checked && main.DockPanel.ContainsContent(MainWindow.Dock("_dockJoystick")), "Camera Control shown");
@@ -40,9 +38,7 @@ namespace torsaFen.Tests
                 dayNight.PerformClick();
                 Assert.AreEqual(Color.FromArgb(60, 63, 65).ToArgb(), main.TopMenuToolStrip.BackColor.ToArgb(), "second click: Night");
 
-                var tools = (ToolStripDropDownButton)main.TopMenuToolStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Tools");
-                MainWindow.Item(tools.DropDownItems, "Hardware update").PerformClick();
-                Form update = Application.OpenForms.OfType<Forms.HardwareUpdate>().Single();
+                Form update = MainWindow.Open(main, "Tools", "Hardware update", "HardwareUpdate");
                 Assert.IsTrue(update.Visible);
                 update.Close();
             });
@@ -50,9 +46,8 @@ namespace torsaFen.Tests
             {
                 Assert.IsTrue(main.DockPanel.ContainsContent(MainWindow.Dock("_dockJoystick")), "Camera Control restored");
                 Assert.IsFalse(main.DockPanel.ContainsContent(MainWindow.Dock("_dockTelemetry")), "Telemetry stays hidden");
-                var view = (ToolStripDropDownButton)main.TopMenuToolStrip.Items["viewToolStripMenuItem"];
-                ((ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Telemetry")).PerformClick();   // leave the usual layout
-                ((ToolStripMenuItem)MainWindow.Item(view.DropDownItems, "Camera Control")).PerformClick();
+                MainWindow.MenuItem(main, "View", "Telemetry").PerformClick();   // leave the usual layout
+                MainWindow.MenuItem(main, "View", "Camera Control").PerformClick();
             });
         }
     }
