@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using InspireClientPlugin.InspireAPI;
 using InspireClientPlugin.InspireAPI.Config;
 using InspireClientPlugin.InspireAPI.Model;
@@ -36,7 +35,7 @@ namespace torsaFen.Tests
             wsUri = "ws://127.0.0.1:" + wsPort + "/?type=drones&componentId=test";
             InspireHubConfig.SetEndpoint("http://" + hubUri);
             InspireHubConfig.SetToken("t0k");
-            Assert.IsTrue(WaitFor(() => Logged("Inspire hub on")), "the hub starts");
+            MainWindow.WaitFor(() => Logged("Inspire hub on"), 10, "the hub starts");
             const string point = "{\"type\":\"Point\",\"coordinates\":[0,0]}";
             Hub("POST", "urn:ngsi-ld:UAVStatus:uav-1", "{\"id\":\"urn:ngsi-ld:UAVStatus:uav-1\",\"type\":\"UAVStatus\",\"displayName\":{\"type\":\"Text\",\"value\":\"Hawk\"}}");
             Hub("POST", "urn:ngsi-ld:UAVStatus:0f3a9c2e-77aa", "{\"id\":\"urn:ngsi-ld:UAVStatus:0f3a9c2e-77aa\",\"type\":\"UAVStatus\"}");
@@ -48,7 +47,7 @@ namespace torsaFen.Tests
         [ClassCleanup]
         public static void StopHub() { if (hub != null && !hub.HasExited) hub.Kill(); }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -58,12 +57,6 @@ namespace torsaFen.Tests
         }
 
         static bool Logged(string text) { lock (hubLog) return hubLog.Any(l => l.Contains(text)); }
-
-        static bool WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
-            return condition();
-        }
 
         // POST creates the entity id; PATCH sets its attributes; GET reads it.
         static string Hub(string method, string id, string json = null)
@@ -116,13 +109,10 @@ namespace torsaFen.Tests
                     MainView.Mission.HomePosition = new Utilities.Locationwp { lat = 48.3, lng = 11.7 };
                     using (new InspireClientPlugin.InspireClientDock())
                     {
+                        lock (hubLog) hubLog.Clear();   // what the earlier tests published
                         MainView.MavInterface.doARM(true, false);
-                        Assert.IsTrue(System.Threading.Tasks.Task.Run(() => WaitFor(() =>   // as the main window's loop thread reads the link
-                        {
-                            MainView.MavInterface.ReadPacket();
-                            MainView.MavInterface.MAV.cs.UpdateCurrentState(true, MainView.MavInterface, MainView.MavInterface.MAV);
-                            return Logged("\"launchPoint\"");
-                        })).Result, "published on arming");
+                        System.Threading.Tasks.Task.Run(() => VehicleLinkTests.Run(MainView.MavInterface, 10, () => Logged("\"launchPoint\""))).Wait();   // as the main window's loop thread reads the link
+                        Assert.IsTrue(Logged("\"launchPoint\""), "published on arming");
                     }
                     JObject uav = JObject.Parse(Hub("GET", "urn:ngsi-ld:UAVStatus:uav-1"));
                     Assert.AreEqual((DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds, (double)uav["startTime"]["value"], 60);
@@ -144,20 +134,20 @@ namespace torsaFen.Tests
             InspireHubWssClient client = new InspireHubWssClient();   // reads the current command first
             BlockingCollection<object> received = new BlockingCollection<object>();
             client.OnMessage += (s, e) => received.Add(e.Command);
-            Assert.IsTrue(WaitFor(() => Logged("GET /v2/entities/urn:ngsi-ld:UAVCommand:uav-1?attrs=")), "first poll");
+            MainWindow.WaitFor(() => Logged("GET /v2/entities/urn:ngsi-ld:UAVCommand:uav-1?attrs="), 10, "first poll");
             object command;
 
             client.OpenConnection(wsUri);
-            Assert.IsTrue(WaitFor(() => client.IsConnected), "connected");
+            MainWindow.WaitFor(() => client.IsConnected, 10, "connected");
             Hub("PATCH", "urn:ngsi-ld:UAVCommand:uav-1", "{\"command\":{\"type\":\"StructuredValue\",\"value\":{\"commandName\":\"FLY_TO_POI\",\"uavPosition\":{\"type\":\"Point\",\"coordinates\":[11.55,48.15,120]}}}}");
             Assert.IsTrue(received.TryTake(out command, 10000), "fly to POI received");
             Assert.AreEqual("FLY_TO_POI", ((Command)command).value.commandName);
             Assert.AreEqual(48.15, ((Command)command).value.uavPosition.GetTargetPoint().Lat, 1e-4);
 
             client.CloseConnection();
-            Assert.IsTrue(WaitFor(() => !client.IsConnected && Logged("WebSocket client closed")), "stop closes the socket");
+            MainWindow.WaitFor(() => !client.IsConnected && Logged("WebSocket client closed"), 10, "stop closes the socket");
             client.OpenConnection(wsUri);
-            Assert.IsTrue(WaitFor(() => client.IsConnected), "connected again");
+            MainWindow.WaitFor(() => client.IsConnected, 10, "connected again");
             // a notification longer than the client's 2048-byte buffer
             Hub("PATCH", "urn:ngsi-ld:UAVCommand:uav-1", "{\"note\":{\"type\":\"Text\",\"value\":\"" + new string('x', 3000) + "\"}," +
                 "\"cameraCommand\":{\"type\":\"StructuredValue\",\"value\":{\"cameraCommandName\":\"POI\",\"cameraImageMode\":\"INFRARED\",\"cameraPosition\":{\"type\":\"Point\",\"coordinates\":[11.56,48.16]}}}}");
