@@ -8,6 +8,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using Communication;
+using DarkUI.Forms;
 using MAVLink;
 using Utilities;
 using static MAVLink.MAVLinkText;
@@ -59,7 +60,7 @@ namespace torsaFen
         public BufferedStream logfile { get; set; }
 
         // Opens BaseStream and waits up to 10 s for the autopilot's heartbeat (sending ours each second, so a UDP vehicle
-        // learns where to answer). On failure BaseStream is closed again and the reason goes to cs.messages.
+        // learns where to answer). On failure BaseStream is closed again and the reason goes to cs.messages and to the user.
         public void Open(bool skipconnectcheck)
         {
             try
@@ -76,13 +77,20 @@ namespace torsaFen
             {
                 Message("GCS", "No connection on " + BaseStream.PortName + ": " + e.Message);
                 try { BaseStream.Close(); } catch (Exception) { }
+                DarkMessageBox.ShowError("No connection on " + BaseStream.PortName + ": " + e.Message, "Communication error", DarkDialogButton.Ok);
             }
         }
 
+        // Closes the port and ends the .tlog (flushed whole: a frame being written finishes first).
         public void Close()
         {
             if (BaseStream.IsOpen)
                 BaseStream.Close();
+            BufferedStream log = logfile;
+            logfile = null;
+            if (log != null)
+                lock (log)
+                    log.Close();
         }
 
         // Reads what the port has and handles every complete frame in it; returns the last one (null if none).

@@ -80,7 +80,7 @@ namespace VehicleSim
 
         static int E7(double degrees) => (int)Math.Round(degrees * 1e7);
         static float Deg(double radians) => (float)(radians * 180 / Math.PI);
-        static ushort Cdeg(double radians) => (ushort)((Math.Round(Deg(radians) * 100) + 36000) % 36000);
+        static ushort Cdeg(double radians) => (ushort)((Math.Round(Deg(radians) * 100) % 36000 + 36000) % 36000);
         double Rel => plane.Alt - plane.HomeAlt;
 
         void Heartbeat()

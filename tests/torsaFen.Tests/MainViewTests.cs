@@ -19,6 +19,12 @@ namespace torsaFen.Tests
                 ToolStripDropDownButton menu = main.TopMenuToolStrip.Items["Plugins"] as ToolStripDropDownButton;
                 CollectionAssert.AreEqual(new[] { "Airspaces/Airspaces Overlay", "Inspire/Inspire Client", "PhaseOne/PhaseOne Reporter" },
                     menu?.DropDownItems.Cast<ToolStripMenuItem>().Select(i => i.Text + "/" + i.DropDownItems[0].Text).ToArray());
+
+                // the vehicle's loiter marker at the opening zoom, where its 80 m ring is under a pixel
+                var map = MainView._dockMap.MainMap;
+                MainView._dockMap.GDMap.addGotoHereMarker(-1, map.Position.Lng, map.Position.Lat, 80);
+                using (var shot = new System.Drawing.Bitmap(map.Width, map.Height))
+                    map.DrawToBitmap(shot, map.ClientRectangle);
             });
         }
     }

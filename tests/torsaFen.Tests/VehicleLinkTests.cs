@@ -70,10 +70,12 @@ namespace torsaFen.Tests
             byte[] key = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
             using (var sim = new VehicleSimRunner("--key", Convert.ToBase64String(key)))
             {
-                MAVLinkInterface plain = sim.Connect(1), otherSystem = sim.Connect(2, key);
+                MAVLinkInterface plain = null, otherSystem = null;
+                var shown = MessageBoxes.Answer(() => { plain = sim.Connect(1); otherSystem = sim.Connect(2, key); });
                 Assert.IsFalse(plain.BaseStream.IsOpen, "no key");
                 Assert.IsFalse(otherSystem.BaseStream.IsOpen, "system 2");
-                StringAssert.Contains(plain.MAV.cs.messages.Last(), "No connection on UDP 127.0.0.1:" + sim.Port);
+                Assert.AreEqual(2, shown.Count, "the user is told each time");
+                StringAssert.Contains(shown[0], "No connection on UDP 127.0.0.1:" + sim.Port);
             }
         }
 
@@ -136,13 +138,16 @@ namespace torsaFen.Tests
                 finally
                 {
                     logger.StopBackgroundLogger();
-                    mav.logfile.Close();
-                    mav.Close();
+                    mav.Close();   // ends the .tlog too
                     MainView.MavInterface = new MAVLinkInterface();
                 }
             }
             byte[] tlog = File.ReadAllBytes(log + ".tlog");
             Assert.AreEqual(0xFD, tlog[8], "8-byte time, then a MAVLink 2 frame");
+            int end = 0;
+            while (end + 10 < tlog.Length && tlog[end + 8] == 0xFD)
+                end += 8 + 12 + tlog[end + 9] + ((tlog[end + 10] & 1) != 0 ? 13 : 0);
+            Assert.AreEqual(tlog.Length, end, "whole frames to the last");
             string[] csv = File.ReadAllLines(log + ".csv");
             Assert.IsTrue(csv.Length >= 3, "a row a second");
             int latitude = Array.IndexOf(csv[0].Split(';'), "VehicleLatitude");

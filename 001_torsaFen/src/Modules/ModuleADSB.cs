@@ -82,6 +82,7 @@ namespace torsaFen.Modules
             }
             if (MainView.MavInterface.MAV.cs.ADSB_Collection.Count > 0)
             {
+                lock (MainView.MavInterface.MAV.cs.ADSB_Collection)
                 foreach(var adsbTarget in MainView.MavInterface.MAV.cs.ADSB_Collection)
                 {
                     if (new Utilities.PointLatLngAlt(MainView._dockMap.MainMap.Position.Lat, MainView._dockMap.MainMap.Position.Lng).GetDistance(new Utilities.PointLatLngAlt(adsbTarget.lat / 1e7, adsbTarget.lon / 1e7)) > ADSB_Range)

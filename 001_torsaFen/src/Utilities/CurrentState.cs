@@ -456,14 +456,17 @@ namespace torsaFen
             if (_adsb_collection == null)
                 return;
 
-            if (_adsb_collection.Exists(x => x.ICAO_address == adsb_vehicle.ICAO_address))
+            lock (_adsb_collection)
             {
-                MAVLink.mavlink_adsb_vehicle_t packet =
-                    _adsb_collection.Find(x => x.ICAO_address == adsb_vehicle.ICAO_address);
-                _adsb_collection.Remove(packet);
-            }
+                if (_adsb_collection.Exists(x => x.ICAO_address == adsb_vehicle.ICAO_address))
+                {
+                    MAVLink.mavlink_adsb_vehicle_t packet =
+                        _adsb_collection.Find(x => x.ICAO_address == adsb_vehicle.ICAO_address);
+                    _adsb_collection.Remove(packet);
+                }
 
-            _adsb_collection.Add(adsb_vehicle);
+                _adsb_collection.Add(adsb_vehicle);
+            }
             onADSB_Update(EventArgs.Empty);
         }
 
@@ -799,7 +802,7 @@ namespace torsaFen
             _heartBeat.base_mode = 0;
 
             if (_adsb_collection != null)
-                _adsb_collection?.Clear();
+                lock (_adsb_collection) _adsb_collection.Clear();
         }
 
         public object Clone()

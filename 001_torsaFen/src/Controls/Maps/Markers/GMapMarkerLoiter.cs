@@ -153,6 +153,7 @@ namespace torsaFen.Maps
                 if (!Single.IsNaN(m_loiterYaw)){
                     Draw8ShapePattern(g, iLoitRad1);
                     // Keep drawing a circle around for easier respecting of the loiter radius
+                    if (iRadiusMarker > 0)
                     g.DrawArc((new Pen(Color.FromArgb(150, 200, 200, 200), 1f)), LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 0, 359);
                 }else{
                     // Default, normal loiter arrow pattern
@@ -165,6 +166,7 @@ namespace torsaFen.Maps
                     {
                         loiterPen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
                     }
+                    if (iRadiusMarker > 0)
                     g.DrawArc(loiterPen, LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 0, 350);
                 }
 
