@@ -75,9 +75,10 @@ namespace torsaFen
             }
             catch (Exception e)
             {
-                Message("GCS", "No connection on " + BaseStream.PortName + ": " + e.Message);
+                string reason = "No connection on " + BaseStream.PortName + ": " + e.Message;
+                Message("GCS", reason);
                 try { BaseStream.Close(); } catch (Exception) { }
-                DarkMessageBox.ShowError("No connection on " + BaseStream.PortName + ": " + e.Message, "Communication error", DarkDialogButton.Ok);
+                DarkMessageBox.ShowError(reason, "Communication error", DarkDialogButton.Ok);
             }
         }
 

@@ -92,11 +92,11 @@ namespace VehicleSim
             return Math.Atan2((lon - Lon) * Math.Cos(Lat * Math.PI / 180), lat - Lat);
         }
 
-        // the point distance m away from here on the bearing (rad)
-        public void Offset(double bearing, double distance, out double lat, out double lon)
+        // the point distance m away from (fromLat, fromLon) on the bearing (rad)
+        public static void Offset(double fromLat, double fromLon, double bearing, double distance, out double lat, out double lon)
         {
-            lat = Lat + distance * Math.Cos(bearing) / Earth * 180 / Math.PI;
-            lon = Lon + distance * Math.Sin(bearing) / (Earth * Math.Cos(Lat * Math.PI / 180)) * 180 / Math.PI;
+            lat = fromLat + distance * Math.Cos(bearing) / Earth * 180 / Math.PI;
+            lon = fromLon + distance * Math.Sin(bearing) / (Earth * Math.Cos(fromLat * Math.PI / 180)) * 180 / Math.PI;
         }
 
         public static float[] Quaternion(double roll, double pitch, double yaw)
@@ -363,7 +363,7 @@ namespace VehicleSim
                 Airspeed = 0;
             Alt += Climb * dt;
             Pitch = Math.Atan2(Climb, Math.Max(Airspeed, 5)) * (hover ? 0.2 : 1);
-            Offset(Heading, Airspeed * dt, out Lat, out Lon);
+            Offset(Lat, Lon, Heading, Airspeed * dt, out Lat, out Lon);
             if (!Landed && Alt <= HomeAlt && LandedState != TakingOff)
                 Touchdown();
             if (triggerDistance > 0 && Flying && (sinceTrigger += Airspeed * dt) >= triggerDistance)

@@ -210,8 +210,8 @@ namespace VehicleSim
             double[] aircraft = Traffic[traffic++ % Traffic.Length];
             double radius = aircraft[1], speed = aircraft[2];
             double angle = plane.Time * speed / radius; // radius < 0: counter-clockwise
-            double lat = plane.HomeLat + Math.Abs(radius) * Math.Cos(angle) / 6378137 * 180 / Math.PI;
-            double lon = plane.HomeLon + Math.Abs(radius) * Math.Sin(angle) / (6378137 * Math.Cos(plane.HomeLat * Math.PI / 180)) * 180 / Math.PI;
+            double lat, lon;
+            Aircraft.Offset(plane.HomeLat, plane.HomeLon, angle, Math.Abs(radius), out lat, out lon);
             Send(MAVLINK_MSG_ID.ADSB_VEHICLE, new mavlink_adsb_vehicle_t
             {
                 ICAO_address = (uint)aircraft[0], lat = E7(lat), lon = E7(lon), heading = Cdeg(angle + Math.Sign(radius) * Math.PI / 2),
@@ -253,7 +253,7 @@ namespace VehicleSim
             if (elevation > -0.01 || Rel <= 0)
                 return;
             double a, b;
-            plane.Offset(azimuth, Rel / Math.Tan(-elevation), out a, out b);
+            Aircraft.Offset(plane.Lat, plane.Lon, azimuth, Rel / Math.Tan(-elevation), out a, out b);
             lat = (float)a;
             lon = (float)b;
         }
