@@ -165,9 +165,9 @@ namespace PhaseOnePlugin
                     {
                         PH1_FOCUS = message.ToStructure<MAVLink.mavlink_debug_vect_t>();
 
-                        UpdateValue(13, (int)PH1_FOCUS.x);
-                        UpdateValue(14, (int)PH1_FOCUS.y);
-                        UpdateValue(15, (int)PH1_FOCUS.z);
+                        UpdateValue(13, PH1_FOCUS.x);
+                        UpdateValue(14, PH1_FOCUS.y);
+                        UpdateValue(15, PH1_FOCUS.z);
 
                         MainView.MavInterface.MAV.clearDebugPacket("PH1_FOCUS");
                     }

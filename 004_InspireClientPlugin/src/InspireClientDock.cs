@@ -124,6 +124,8 @@ namespace InspireClientPlugin
             WindowClosed += (object sender, EventArgs e) =>
             {
                 inspireClientWorker.StopWorker();
+                if (inspireHubWssClient.IsConnected)
+                    inspireHubWssClient.CloseConnection();
             };
 
         }

@@ -106,5 +106,27 @@ namespace torsaFen.Tests
             StringAssert.StartsWith(report[2], Path.Combine(dir, "IMG_2.jpg") + ";-33.25;151.125;-12.25;");
             Directory.Delete(dir, true);
         }
+
+        [TestMethod]
+        public void TaggingAnUnreadablePhotoSaysSoAndFreesTheTool()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "geotag-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string log = Path.Combine(dir, "flight.ulg");
+            WriteLog(log, w => Capture(w, 1, 47.3977, -8.5456, 488.5f, 0f));
+            File.WriteAllText(Path.Combine(dir, "IMG_1.jpg"), "not a picture");
+            using (var tagger = new GeoTagger())
+            {
+                tagger.Show();
+                tagger.LogFileName = log;
+                tagger.ImagesSourcePath = dir;
+                tagger.ImagesTargetPath = Path.Combine(dir, "tagged");
+                var start = (Button)tagger.Controls["BTN_StartTagging"];
+                start.PerformClick();
+                MainWindow.WaitFor(() => tagger.Controls["LB_StatusString"].Text.StartsWith("Tagging failed"), 30, "the failure shown");
+                Assert.IsTrue(start.Enabled, "the tool freed");
+            }
+            Directory.Delete(dir, true);
+        }
     }
 }

@@ -6,6 +6,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DarkUI.Docking;
 using InspireClientPlugin.InspireAPI;
 using InspireClientPlugin.InspireAPI.Config;
 using InspireClientPlugin.InspireAPI.Model;
@@ -155,6 +160,61 @@ namespace torsaFen.Tests
             Assert.AreEqual("POI", ((CameraCommand)command).value.cameraCommandName);
             Assert.AreEqual(11.56, ((CameraCommand)command).value.cameraPosition.GetTargetPoint().Lng, 1e-4);
             client.CloseConnection();
+        }
+
+        // No hub to reach; then a hub that sends what is no command and closes: the client reads on and answers the close.
+        [TestMethod]
+        public void ClientOutlivesNoHubAndAnUnreadableMessageAndAnswersTheHubsClose()
+        {
+            var client = new InspireHubWssClient();
+            var closed = new ManualResetEventSlim();
+            client.OnClose += (s, e) => closed.Set();
+            client.OpenConnection("ws://127.0.0.1:" + FreePort() + "/");
+            MainWindow.Pause(1);
+            Assert.IsFalse(client.IsConnected, "no hub");
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            client.OpenConnection("ws://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/");
+            using (TcpClient hubEnd = listener.AcceptTcpClient())
+            {
+                NetworkStream stream = hubEnd.GetStream();
+                var request = new StreamReader(stream, Encoding.ASCII);
+                string line, key = null;
+                while (!string.IsNullOrEmpty(line = request.ReadLine()))
+                    if (line.StartsWith("Sec-WebSocket-Key:"))
+                        key = line.Substring(18).Trim();
+                string accept = Convert.ToBase64String(SHA1.Create().ComputeHash(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
+                byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
+                byte[] frames = { 0x81, 3, (byte)'o', (byte)'k', (byte)'?', 0x88, 2, 0x03, 0xE8 };   // text "ok?", then close 1000
+                stream.Write(reply, 0, reply.Length);
+                MainWindow.WaitFor(() => client.IsConnected, 10, "connected");
+                stream.Write(frames, 0, frames.Length);
+                MainWindow.WaitFor(() => stream.DataAvailable, 10, "the client's answer");
+                Assert.AreEqual(0x88, stream.ReadByte(), "the client's close frame");
+            }   // the hub ends the connection
+            listener.Stop();
+            MainWindow.WaitFor(() => closed.IsSet, 10, "OnClose");
+        }
+
+        [TestMethod]
+        public void ClosingTheDockStopsTheClientAndItsHubConnection()
+        {
+            InspireHubConfig.SetUavId("uav-1");
+            using (var form = new Form { Width = 300, Height = 600 })
+            {
+                var panel = new DarkDockPanel { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                form.Show();
+                var dock = new InspireClientPlugin.InspireClientDock();
+                InspireHubConfig.SetWssUri(wsUri);
+                panel.AddContent(dock);
+                lock (hubLog) hubLog.Clear();
+                MainWindow.Find<Button>(dock, "BTN_StartInspireClient").PerformClick();
+                MainWindow.WaitFor(() => Logged("WebSocket client connected"), 10, "the client's hub connection");
+                dock.Close();
+                MainWindow.WaitFor(() => Logged("WebSocket client closed"), 10, "closed with the dock");
+            }
         }
     }
 }

@@ -1,7 +1,9 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using torsaFen.Forms.CustomControls;
+using torsaFen.Forms.Docking;
 
 namespace torsaFen.Tests
 {
@@ -32,6 +34,29 @@ namespace torsaFen.Tests
                     Control start = MainView._dockMap.Controls["BTN_StartAutoMission"];
                     MainWindow.WaitFor(() => start.Visible, 5, "Start Mission offered");
                     Assert.IsTrue(MainView._dockMap.ClientRectangle.Contains(start.Bounds), "Start Mission on the map: " + start.Bounds);
+
+                    // a right-click off the mission's points picks no menu, and none takes its place while the map updates
+                    DockMap map = MainView._dockMap;
+                    typeof(DockMap).GetMethod("toggleContextMenu", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, null);
+                    MainWindow.Pause(1);
+                    Assert.IsNull(map.MainMap.ContextMenuStrip, "the right-click's menu: " + map.MainMap.ContextMenuStrip?.Name);
+
+                    // the battery plot, shown, adds one point a second (the battery parameters read on connect restart its thread)
+                    var plotMenu = (ToolStripMenuItem)MainWindow.MenuItem(main, "View", "Battery Plot");
+                    plotMenu.PerformClick();
+                    var plot = MainWindow.Dock("_dockBatteryPlot");
+                    FieldInfo counter = plot.GetType().GetField("second_counter", BindingFlags.NonPublic | BindingFlags.Instance);
+                    MainWindow.Pause(1.5);
+                    int before = (int)counter.GetValue(plot);
+                    MainWindow.Pause(5);
+                    Assert.AreEqual(5, (int)counter.GetValue(plot) - before, 1, "points in 5 s");
+                    plotMenu.PerformClick();
+
+                    // closing while connected, answered No: the window stays, and so do its loop and the session log
+                    CollectionAssert.AreEqual(new[] { "UAV is still connected. Exit GCS anyway?" }, MessageBoxes.Answer(main.Close, "No"));
+                    Assert.IsTrue(main.Visible);
+                    Assert.IsTrue((bool)typeof(MainView).GetField("MainLoopThreadRun", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main), "main loop");
+                    Assert.IsNotNull(MainView.MavInterface.logfile, "the session's .tlog");
                 });
             }
         }

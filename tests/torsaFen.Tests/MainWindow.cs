@@ -35,8 +35,7 @@ namespace torsaFen.Tests
                     if (MainView.MavInterface.BaseStream.IsOpen)   // the docks' threads stop before the window goes
                     {
                         main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
-                        DateTime stopped = DateTime.Now.AddSeconds(2);
-                        WaitFor(() => DateTime.Now > stopped, 5, "");
+                        Pause(2);
                     }
                 });
                 main.Close();
@@ -60,6 +59,13 @@ namespace torsaFen.Tests
             }
         }
 
+        /// <summary>Lets the window work for the given seconds.</summary>
+        internal static void Pause(double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            WaitFor(() => DateTime.Now > end, (int)seconds + 5, "");
+        }
+
         /// <summary>Connects the main window to the stand-in as a user does, through a saved UDP connection.</summary>
         internal static void Connect(MainView main, VehicleSimRunner sim)
         {
@@ -73,8 +79,7 @@ namespace torsaFen.Tests
                 main.TopMenuToolStrip.Items["BTN_Connect"].PerformClick();
                 WaitFor(() => main.TopMenuToolStrip.Items["BTN_Connect"].Text == "Disconnect" && !main.MainProgressBar.Visible
                     && MainView.MavInterface.MAV.param["LND_FLIGHT_COUNT"] != null, 30, "connected and the parameters read");
-                DateTime settled = DateTime.Now.AddSeconds(2);   // the mission download that follows
-                WaitFor(() => DateTime.Now > settled, 5, "");
+                Pause(2);   // the mission download that follows
             }
             finally { File.Delete(uav); }
         }

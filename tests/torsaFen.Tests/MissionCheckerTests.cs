@@ -84,6 +84,9 @@ namespace torsaFen.Tests
             // a leg into the hill, also when an action item stands between the two waypoints
             Assert.AreEqual("MISSION_FAIL_GROUND_CROSSING@3",
                 Check(0, false, Wp(VTOL_TAKEOFF, -3000, 0, 35), Wp(WAYPOINT, -2500, 0, 100), Wp(DO_CHANGE_SPEED, 0, 0, 0, 0, 18), Wp(WAYPOINT, -1000, 0, 100), Wp(VTOL_LAND, -2500, 600, 0)));
+            // a loiter ring round the hill's top, far below it
+            Assert.AreEqual("MISSION_FAIL_LOITER_GROUND_CROSSING@2",
+                Check(0, false, Wp(VTOL_TAKEOFF, -3000, 0, 70), Wp(WAYPOINT, -1600, 0, 250), Wp(LOITER_TIME, 0, 0, 200, 60, 0, 100), Wp(VTOL_LAND, -2500, 600, 0)));
             // a climb steeper than 16 degrees
             Assert.AreEqual("MISSION_FAIL_STALL@3",
                 Check(0, false, Wp(VTOL_TAKEOFF, -3000, 0, 35), Wp(WAYPOINT, -2500, 0, 100), Wp(WAYPOINT, -2000, 0, 200), Wp(WAYPOINT, -2000, 1000, 500), Wp(VTOL_LAND, -2500, 1000, 0)));

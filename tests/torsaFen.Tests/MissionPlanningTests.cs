@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using torsaFen.MissionStorage;
 using Utilities;
@@ -59,6 +62,37 @@ namespace torsaFen.Tests
             Assert.AreEqual("VTOL_TAKEOFF DO_LAND_START WAYPOINT DO_CHANGE_SPEED VTOL_LAND", Commands(mission));
             Assert.AreEqual(35, mission.Waypoints[0].Waypoint.alt);
             Assert.AreEqual(0, mission.Waypoints[4].Waypoint.alt);
+        }
+
+        // The waypoint card's latitude and longitude boxes: Enter moves the waypoint to the typed coordinate, and to none when empty.
+        [TestMethod]
+        public void WaypointCardMovesItsWaypointToTheTypedCoordinate()
+        {
+            Install();
+            Mission mission = MainView.Mission = new Mission();
+            mission.AddWP(Wp(VTOL_TAKEOFF, -5000, 0, 35), false, true);
+            mission.AddWP(Wp(WAYPOINT, -5000, 1000, 100), false, true);
+            Type cardType = typeof(MainView).Assembly.GetType("torsaFen.Forms.CustomControls.MissionElementEx");   // as the waypoint list makes it
+            using (var card = (Control)Activator.CreateInstance(cardType))
+            {
+                cardType.GetProperty("WaypointID").SetValue(card, (ushort)1);
+                cardType.GetProperty("CommandID").SetValue(card, (ushort)WAYPOINT);
+                cardType.GetMethod("UpdateUI").Invoke(card, null);
+                cardType.GetField("isActive").SetValue(card, true);   // picked in the list
+                cardType.GetMethod("UpdateLayout").Invoke(card, null);
+                MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (string box in new[] { "LatInput", "LonInput" })
+                {
+                    var input = MainWindow.Find<TextBox>(card, box);
+                    foreach (string typed in new[] { "10.25", "" })
+                    {
+                        input.Text = typed;
+                        keyPress.Invoke(input, new object[] { new KeyPressEventArgs('\r') });
+                        Locationwp wp = mission.Waypoints[1].Waypoint;
+                        Assert.AreEqual(10.25, box == "LatInput" ? wp.lat : wp.lng, box + " \"" + typed + "\"");
+                    }
+                }
+            }
         }
     }
 }

@@ -60,7 +60,7 @@ namespace torsaFen.Tests
             WithReporter((plugin, panel) =>
             {
                 Control dock = plugin.pluginUI;
-                Until(() => Value(dock, 1) == "5000" && Value(dock, 7) == "7" && Value(dock, 9) == "80" && Value(dock, 15) == "1000",
+                Until(() => Value(dock, 1) == "5000" && Value(dock, 7) == "7" && Value(dock, 9) == "80" && Value(dock, 15) == "1000.00",
                     "remaining captures, camera model, focal length, focus max");
 
                 Click(dock, "BTN_TriggerCamera");
@@ -77,7 +77,7 @@ namespace torsaFen.Tests
                 var focus = MainWindow.Find<InteractiveTextBox>(dock, "ITB_SetFocus");
                 focus.Value = "2.5";
                 Click(focus, "BTN_IncreaseValue");
-                Until(() => Value(dock, 13) == "3", "focus distance 3.5 m");
+                Until(() => Value(dock, 13) == "3.50", "focus distance 3.5 m");
             });
         }
 

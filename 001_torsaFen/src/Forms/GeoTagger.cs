@@ -279,11 +279,19 @@ namespace torsaFen.Forms
             ThreadPool.QueueUserWorkItem((state) =>
             {
                 BlockUI();
-                var imageFiles = getFiles(ImagesSourcePath);
-                List<Tuple<String, ULog_camera_capture, ULog_vehicle_attitude_s>> taggingMap = CreateTaggingMap(imageFiles.ToList(), _logDecoder.captures, _logDecoder.sensors);
-                DumpTaggingMap(taggingMap);
-                TagImages(taggingMap);
-                UnBlockUI();
+                try
+                {
+                    var imageFiles = getFiles(ImagesSourcePath);
+                    List<Tuple<String, ULog_camera_capture, ULog_vehicle_attitude_s>> taggingMap = CreateTaggingMap(imageFiles.ToList(), _logDecoder.captures, _logDecoder.sensors);
+                    DumpTaggingMap(taggingMap);
+                    TagImages(taggingMap);
+                    UnBlockUI();
+                }
+                catch (Exception ex)
+                {
+                    UnBlockUI();
+                    UpdateStatus("Tagging failed: " + ex.Message, 0);
+                }
             });
         }
 

@@ -248,7 +248,7 @@ namespace AirspacesPlugin
                                 float areaLowerConverted = AirspacesProvider.Instance.ConvertHeight(data.AreaLowest, localElevation); 
                                 float areaUpperConverted = AirspacesProvider.Instance.ConvertHeight(data.AreaHighest, localElevation);
 
-                                if (areaUpperConverted > MSL_LIMIT_METERS) continue;
+                                if (areaLowerConverted > MSL_LIMIT_METERS) continue;
                             }
 
                             RestrictedAreasOverlay.Polygons.Add(area);
@@ -461,10 +461,15 @@ namespace AirspacesPlugin
             IsCollectionUpdating = true;
 
             BackgroundWorker worker = sender as BackgroundWorker;
-            AirspacesProvider.Instance.ParseDataSetToDataBase(worker);
-
-            IsCollectionUpdating = false;
-            tsButton.Image = Resources.topMenuIcon;
+            try
+            {
+                AirspacesProvider.Instance.ParseDataSetToDataBase(worker);
+            }
+            finally
+            {
+                IsCollectionUpdating = false;
+                tsButton.Image = Resources.topMenuIcon;
+            }
         }
 
         public void Run()

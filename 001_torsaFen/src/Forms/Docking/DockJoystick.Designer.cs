@@ -91,8 +91,10 @@ namespace torsaFen.Forms.Docking
         
         private void InitializeToolTips()
         {
-            toolTip.AutoPopDelay = Int16.MaxValue; // The time that the tooltip is shown when the pointer is stationary.
             toolTip.AutomaticDelay = Int16.MaxValue;
+            toolTip.AutoPopDelay = Int16.MaxValue; // The time that the tooltip is shown when the pointer is stationary.
+            toolTip.InitialDelay = 500;
+            toolTip.ReshowDelay = 100;
 
             toolTip.SetToolTip(BTN_CamModeStow, "Point the camera forward with 0 tilt angle. No stabilization and no joystick control.");
             toolTip.SetToolTip(BTN_CamModeObserve, "Stabilization compensates for angular movement only. View direction can be changed by joystick.");
@@ -282,8 +284,8 @@ namespace torsaFen.Forms.Docking
             GND_Crs_Table.Controls.Add(GND_CRS_Lon_Value, 1, 1);
             GND_Crs_Table.Controls.Add(GND_CRS_Lat_Value, 0, 1);
             GND_Crs_Table.Controls.Add(GND_CRS_Alt_Name, 2, 0);
-            GND_Crs_Table.Controls.Add(GND_CRS_Lat_Name, 1, 0);
-            GND_Crs_Table.Controls.Add(GND_CRS_Lon_Name, 0, 0);
+            GND_Crs_Table.Controls.Add(GND_CRS_Lat_Name, 0, 0);
+            GND_Crs_Table.Controls.Add(GND_CRS_Lon_Name, 1, 0);
             GND_Crs_Table.Dock = System.Windows.Forms.DockStyle.Top;
             GND_Crs_Table.Location = new System.Drawing.Point(0, 111);
             GND_Crs_Table.Name = "GND_Crs_Table";

@@ -809,6 +809,7 @@ namespace torsaFen
             if (MavInterface.BaseStream.IsOpen)
             {
                 e.Cancel = DarkMessageBox.ShowWarning("UAV is still connected. Exit GCS anyway?", "Exit GCS?", DarkDialogButton.YesNo) == DialogResult.No;
+                if (e.Cancel) return;
             }
             MainLoopThreadRun = false;
             StopDeviceManager();

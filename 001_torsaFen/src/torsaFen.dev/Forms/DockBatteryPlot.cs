@@ -176,6 +176,7 @@ namespace torsaFen.Forms.Docking
 
             UI_UpdateThread = new Thread(mainloop) { IsBackground = true, Priority = ThreadPriority.Normal, Name = "BatteryPlot Thread" };
             UI_UpdateThreadRun = true;
+            battFaillTimeStart = DateTime.Now;
             UI_UpdateThread.Start();
         }
 
@@ -198,7 +199,7 @@ namespace torsaFen.Forms.Docking
 
         private void mainloop()
         {
-            while (UI_UpdateThreadRun)
+            while (UI_UpdateThreadRun && UI_UpdateThread == Thread.CurrentThread)
             {
                 if (!UI_UpdateThreadSuspended && this.Created)
                 {
@@ -257,11 +258,11 @@ namespace torsaFen.Forms.Docking
         {
             if (ExpVoltage.Points.Last().Y - Voltage.Points.Last().Y > BATT_FAIL_TRESHOLD)
             {
-                if ((battFaillTimeStart.AddSeconds(BATT_FAIL_TIME_LIMIT).Second > DateTime.Now.Second))
+                if (DateTime.Now > battFaillTimeStart.AddSeconds(BATT_FAIL_TIME_LIMIT))
                 {
                     IsBatteryWrong = true;
-                    return;
                 }
+                return;
             }
             battFaillTimeStart = DateTime.Now;
             IsBatteryWrong = false;

@@ -1680,16 +1680,15 @@ namespace torsaFen.Forms.Docking
 					continue;
 				}
 
-				if (MainView.MavInterface.MAV.cs.IsVehicleArmed)
-				{
-					MainMap.ContextMenuStrip = MapActionsMenu;
-				}
-				else
-				{
-					MainMap.ContextMenuStrip = MapPlanningToolsMenu;
-				}
-
 				this.Invoke((MethodInvoker)delegate {
+					if (MainView.MavInterface.MAV.cs.IsVehicleArmed)
+					{
+						MainMap.ContextMenuStrip = MapActionsMenu;
+					}
+					else if (MainMap.ContextMenuStrip == MapActionsMenu)
+					{
+						MainMap.ContextMenuStrip = MapPlanningToolsMenu;
+					}
 					updateWarning();
 					ToggleQuickActions(MainView.MavInterface.MAV.cs.VehicleFlightMode);
 					ToggleQuickControls(MainView.MavInterface.MAV.cs.VehicleFlightMode);

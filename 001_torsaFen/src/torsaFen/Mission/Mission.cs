@@ -1460,6 +1460,12 @@ namespace torsaFen.MissionStorage
                             geofence.Waypoint.id == (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_EXCLUSION)
                         {
                             result = port.setWaypoint((Locationwp)geofence.Waypoint, wpIndex++, MAVLink.MAV_FRAME.GLOBAL, 0, 1, wpLoadType);
+
+                            if (result != MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ACCEPTED)
+                            {
+                                DarkMessageBox.ShowError("Upload geofence failed: " + Enum.Parse(typeof(MAVLink.MAV_MISSION_RESULT), result.ToString()), "Error");
+                                return false;
+                            }
                         }
                     }
                 }

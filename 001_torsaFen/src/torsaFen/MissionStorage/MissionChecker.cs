@@ -260,7 +260,7 @@ namespace torsaFen.MissionStorage
                 Utilities.PointLatLngAlt newPosition = targetPosition.newpos(degree, radius);
                 float gndAltitude = (float)Utilities.srtm.getAltitude(newPosition.Lat, newPosition.Lng).alt;
                 int minimalAltitude = getMinimalAltitude(uavDistance);
-                if (Math.Abs(gndAltitude - targetAltitude) < minimalAltitude) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
+                if (targetAltitude - gndAltitude < minimalAltitude) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
             }
 
             return MissionCheckerStatus.MISSION_OK;

@@ -57,37 +57,49 @@ namespace InspireClientPlugin.InspireAPI
 
         public async void OpenConnection(string wssUri)
         {
-            Uri uri = new Uri(wssUri);
-            CancellationTokenSource cts = new CancellationTokenSource();
-            ClientWebSocket socket = wss = new ClientWebSocket();    // a closed socket does not connect again; this loop keeps to its own
-            await socket.ConnectAsync(uri, cts.Token);
-
-            byte[] receiveBuffer = new byte[2048];
-
-            if (socket.State == WebSocketState.Open && OnOpen != null)
+            try
             {
-                OnOpen(this, EventArgs.Empty);
-            }
-            while (socket.State == WebSocketState.Open)
-            {
+                Uri uri = new Uri(wssUri);
+                CancellationTokenSource cts = new CancellationTokenSource();
+                ClientWebSocket socket = wss = new ClientWebSocket();    // a closed socket does not connect again; this loop keeps to its own
+                await socket.ConnectAsync(uri, cts.Token);
 
+                byte[] receiveBuffer = new byte[2048];
 
-                ArraySegment<byte> receivedArraySegment = new ArraySegment<byte>(receiveBuffer);
-                var frame = new System.IO.MemoryStream();
-                WebSocketReceiveResult result;
-                do
+                if (socket.State == WebSocketState.Open && OnOpen != null)
                 {
-                    result = await socket.ReceiveAsync(receivedArraySegment, cts.Token);
-                    frame.Write(receiveBuffer, 0, result.Count);
-                } while (!result.EndOfMessage);
-                string message = Encoding.UTF8.GetString(frame.ToArray());
-                ParseWssMessage(message);
+                    OnOpen(this, EventArgs.Empty);
+                }
+                while (socket.State == WebSocketState.Open)
+                {
 
+
+                    ArraySegment<byte> receivedArraySegment = new ArraySegment<byte>(receiveBuffer);
+                    var frame = new System.IO.MemoryStream();
+                    WebSocketReceiveResult result;
+                    do
+                    {
+                        result = await socket.ReceiveAsync(receivedArraySegment, cts.Token);
+                        frame.Write(receiveBuffer, 0, result.Count);
+                    } while (!result.EndOfMessage);
+                    if (socket.State == WebSocketState.CloseReceived)
+                    {
+                        await socket.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);   // answer the hub's close
+                    }
+                    string message = Encoding.UTF8.GetString(frame.ToArray());
+                    try
+                    {
+                        ParseWssMessage(message);
+                    }
+                    catch (JsonException) { }
+
+                }
+                if (socket.State == WebSocketState.Closed && OnClose != null)
+                {
+                    OnClose(this, EventArgs.Empty);
+                }
             }
-            if (socket.State == WebSocketState.Closed && OnClose != null)
-            {
-                OnClose(this, EventArgs.Empty);
-            }
+            catch (Exception) { }   // no hub, or the connection lost: the socket stays closed
         }
 
         private void ParseWssMessage(String message)

@@ -371,6 +371,14 @@ namespace AirspacesPlugin
         {
             List<GMap.NET.PointLatLng> retVal = new List<GMap.NET.PointLatLng>();
 
+            if (direction < 0)
+            {
+                // counter clockwise: the clockwise arc from the end to the start, reversed below
+                GMap.NET.PointLatLng swap = startPoint;
+                startPoint = endPoint;
+                endPoint = swap;
+            }
+
             double azimuthStart = GetBearing(centerPoint, startPoint);
             double azimuthEnd = GetBearing(centerPoint, endPoint);
 

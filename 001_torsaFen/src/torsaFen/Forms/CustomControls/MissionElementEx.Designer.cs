@@ -500,7 +500,7 @@ namespace torsaFen.Forms.CustomControls
                 if (e.KeyChar == '\r')
                 {
                     double latitude;
-                    double.TryParse(LatInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out latitude);
+                    if (!double.TryParse(LatInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out latitude)) return;
                     Utilities.PointLatLngAlt position = MainView.Mission.GetWaypoint(WaypointID).Waypoint.toLatLonAlt();
                     MainView.Mission.ModifyPosition(WaypointID, new Utilities.PointLatLngAlt(latitude, position.Lng, position.Alt), true);
                 }
@@ -522,7 +522,7 @@ namespace torsaFen.Forms.CustomControls
                 if (e.KeyChar == '\r')
                 {
                     double longitude;
-                    double.TryParse(LonInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out longitude);
+                    if (!double.TryParse(LonInput.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out longitude)) return;
                     Utilities.PointLatLngAlt position = MainView.Mission.GetWaypoint(WaypointID).Waypoint.toLatLonAlt();
                     MainView.Mission.ModifyPosition(WaypointID, new Utilities.PointLatLngAlt(position.Lat, longitude, position.Alt), true);
                 }

@@ -504,22 +504,22 @@ namespace torsaFen.Forms.Docking
 			int colCountTmp = this.TelemetryGrid.ColumnCount;
 
 			// get new value from user
-			ValueInputDialog VID_colCount = new ValueInputDialog("Enter columns count:", colCountTmp.ToString(), float.MinValue, float.MaxValue, true, false, "Confirm", "Cancel");
+			ValueInputDialog VID_colCount = new ValueInputDialog("Enter columns count:", colCountTmp.ToString(), 1, float.MaxValue, true, false, "Confirm", "Cancel");
 
-			if (VID_colCount.Result == DialogResult.OK)
+			if (VID_colCount.Result == DialogResult.OK && int.TryParse(VID_colCount.Value, out int newColCount))
 			{
-				colCountTmp = int.Parse(VID_colCount.Value);
+				colCountTmp = newColCount;
 			}
 			else
 			{
 				return;
 			}
 			
-			ValueInputDialog VID_rowCount = new ValueInputDialog("Enter rows count:", rowCountTmp.ToString(), float.MinValue, float.MaxValue, true, false, "Confirm", "Cancel");
+			ValueInputDialog VID_rowCount = new ValueInputDialog("Enter rows count:", rowCountTmp.ToString(), 1, float.MaxValue, true, false, "Confirm", "Cancel");
 
-			if (VID_rowCount.Result == DialogResult.OK)
+			if (VID_rowCount.Result == DialogResult.OK && int.TryParse(VID_rowCount.Value, out int newRowCount))
 			{
-				rowCountTmp = int.Parse(VID_rowCount.Value);
+				rowCountTmp = newRowCount;
 			}
 			else
 			{
