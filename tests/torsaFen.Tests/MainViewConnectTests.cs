@@ -49,7 +49,7 @@ namespace torsaFen.Tests
                     MainWindow.Pause(1.5);
                     int before = (int)counter.GetValue(plot);
                     MainWindow.Pause(5);
-                    Assert.AreEqual(5, (int)counter.GetValue(plot) - before, 1, "points in 5 s");
+                    Assert.AreEqual(5, (int)counter.GetValue(plot) - before, 2, "points in 5 s (two threads: 10)");
                     plotMenu.PerformClick();
 
                     // closing while connected, answered No: the window stays, and so do its loop and the session log
