@@ -108,7 +108,7 @@ namespace torsaFen.Tests
         }
 
         [TestMethod]
-        public void TaggingAnUnreadablePhotoSaysSoAndFreesTheTool()
+        public void TaggingAnUnreadablePhotoSaysSoAndFreesTheToolAndClosingItMeanwhileEndsIt()
         {
             string dir = Path.Combine(Path.GetTempPath(), "geotag-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -125,6 +125,9 @@ namespace torsaFen.Tests
                 start.PerformClick();
                 MainWindow.WaitFor(() => tagger.Controls["LB_StatusString"].Text.StartsWith("Tagging failed"), 30, "the failure shown");
                 Assert.IsTrue(start.Enabled, "the tool freed");
+                start.PerformClick();
+                tagger.Close();   // while tagging
+                MainWindow.Pause(2);
             }
             Directory.Delete(dir, true);
         }

@@ -278,9 +278,9 @@ namespace torsaFen.Forms
 
             ThreadPool.QueueUserWorkItem((state) =>
             {
-                BlockUI();
                 try
                 {
+                    BlockUI();
                     var imageFiles = getFiles(ImagesSourcePath);
                     List<Tuple<String, ULog_camera_capture, ULog_vehicle_attitude_s>> taggingMap = CreateTaggingMap(imageFiles.ToList(), _logDecoder.captures, _logDecoder.sensors);
                     DumpTaggingMap(taggingMap);
@@ -289,6 +289,7 @@ namespace torsaFen.Forms
                 }
                 catch (Exception ex)
                 {
+                    if (IsDisposed) return;   // the tool was closed while tagging
                     UnBlockUI();
                     UpdateStatus("Tagging failed: " + ex.Message, 0);
                 }
