@@ -1,7 +1,10 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using OxyPlot;
+using OxyPlot.Series;
 using torsaFen.Forms.CustomControls;
 using torsaFen.Forms.Docking;
 
@@ -58,6 +61,25 @@ namespace torsaFen.Tests
                     Assert.IsTrue((bool)typeof(MainView).GetField("MainLoopThreadRun", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main), "main loop");
                     Assert.IsNotNull(MainView.MavInterface.logfile, "the session's .tlog");
                 });
+            }
+        }
+
+        // The battery plot's check: the voltage more than 2 V under the expected one for over 10 s marks the battery wrong.
+        [TestMethod]
+        public void BatteryCheckFlagsAVoltageLowForMoreThanTenSeconds()
+        {
+            Type type = typeof(MainView).Assembly.GetType("torsaFen.Forms.Docking.DockBatteryPlot");
+            using (var plot = (Control)Activator.CreateInstance(type, true))
+            {
+                Func<string, FieldInfo> field = name => type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                ((AreaSeries)field("ExpVoltage").GetValue(plot)).Points.Add(new DataPoint(0, 33));
+                ((AreaSeries)field("Voltage").GetValue(plot)).Points.Add(new DataPoint(0, 30));
+                foreach (int seconds in new[] { 5, 11 })
+                {
+                    field("battFaillTimeStart").SetValue(plot, DateTime.Now.AddSeconds(-seconds));
+                    type.GetMethod("CheckBattery", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(plot, null);
+                    Assert.AreEqual(seconds > 10, field("IsBatteryWrong").GetValue(plot), "low for " + seconds + " s");
+                }
             }
         }
     }
