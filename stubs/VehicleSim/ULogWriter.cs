@@ -1,5 +1,5 @@
 // Stand-in for the aircraft's flight log: writes a ULog (.ulg) file of one flight with the topics vehicle_attitude and
-// camera_capture, in the layouts 002_Source's ULogDecoder reads (header, flag bits, formats, subscriptions, data).
+// camera_capture, in the layouts ULogDecoder reads (header, flag bits, formats, subscriptions, data).
 using System;
 using System.IO;
 using System.Text;

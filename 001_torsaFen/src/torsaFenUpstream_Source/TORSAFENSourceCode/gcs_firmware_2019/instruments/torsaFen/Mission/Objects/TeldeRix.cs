@@ -1,5 +1,0 @@
-using Utilities;
-
-namespace torsaFen
-{
-}
