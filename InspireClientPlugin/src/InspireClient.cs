@@ -1,4 +1,3 @@
-using FlightControllerPlugin;
 using FenvaRa;
 using DarkUI.Docking;
 

@@ -1,6 +1,5 @@
 using DarkUI.Controls;
 using DarkUI.Forms;
-using torsaFen.Comms;
 using torsaFen.Forms.Dialogs;
 using torsaFen.SeldaTra;
 using MAVLink;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MissionPlanner.Utilities;
 using OxyPlot;
 using Utilities;
 

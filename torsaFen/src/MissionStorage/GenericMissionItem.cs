@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MissionPlanner.Utilities;
 using Utilities;
 
 namespace torsaFen.MissionStorage

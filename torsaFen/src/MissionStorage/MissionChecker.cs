@@ -1,5 +1,3 @@
-using MissionPlanner;
-using MissionPlanner.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using FlightData;
 using System.Timers;
 using System.Windows.Forms;
 

@@ -1,5 +1,4 @@
 using DarkUI.Docking;
-using ExtLibrary;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;

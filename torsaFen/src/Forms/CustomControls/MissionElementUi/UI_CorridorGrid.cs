@@ -1,4 +1,3 @@
-using solreNor.CommonControls;
 using torsaFen.SeldaTra;
 using torsaFen.MissionStorage;
 using System;

@@ -1,4 +1,0 @@
-// LogDownload.cs imports this namespace; nothing in it is used.
-namespace torsaFen.Comms
-{
-}
