@@ -475,7 +475,7 @@ namespace AirspacesPlugin
                 {
                     //table structure:
                     //Primary Key, Airspace Type, Name, Highest, Lowest, GPS-Coordinate
-                    cmd.CommandText = @"SELECT * FROM sqlite_master WHERE type='table' AND name='" + @"airspaces" + @"'";
+                    cmd.CommandText = @"SELECT * FROM sqlite_master WHERE type='table' AND name='" + DB_TABLE_NAME + @"'";
                     using (SQLiteDataReader reader = cmd.ExecuteReader())
                     {
                         retVal = reader.HasRows;
@@ -499,7 +499,7 @@ namespace AirspacesPlugin
                 {
                     //table structure:
                     //Primary Key, Airspace Type, Name, Highest, Lowest, GPS-Coordinate
-                    cmd.CommandText = @"CREATE TABLE IF NOT EXISTS '" + @"airspaces" + @"' (RecordID INTEGER PRIMARY KEY AUTOINCREMENT, AreaType VARCHAR(1), AreaName VARCHAR(50), AreaHighest VARCHAR(50), AreaLowest VARCHAR(50), Latitude REAL, Longitude REAL);";
+                    cmd.CommandText = @"CREATE TABLE IF NOT EXISTS '" + DB_TABLE_NAME + @"' (RecordID INTEGER PRIMARY KEY AUTOINCREMENT, AreaType VARCHAR(1), AreaName VARCHAR(50), AreaHighest VARCHAR(50), AreaLowest VARCHAR(50), Latitude REAL, Longitude REAL);";
                     retVal = cmd.ExecuteNonQuery() > 0;
                 }
 
@@ -520,7 +520,7 @@ namespace AirspacesPlugin
                 {
                     for (int x = 0; x < dataEntry.PolygonsCount; x++)
                     {
-                        cmd.CommandText = @"INSERT INTO '" + @"airspaces" + @"' (AreaType, AreaName, AreaHighest, AreaLowest, Latitude, Longitude) VALUES (@areaType, @areaName, @areaHighest, @areaLowest, @latitude, @longitude);";
+                        cmd.CommandText = @"INSERT INTO '" + DB_TABLE_NAME + @"' (AreaType, AreaName, AreaHighest, AreaLowest, Latitude, Longitude) VALUES (@areaType, @areaName, @areaHighest, @areaLowest, @latitude, @longitude);";
                         cmd.Parameters.Clear();
                         cmd.Parameters.AddWithValue("@areaType", dataEntry.AreaType);
                         cmd.Parameters.AddWithValue("@areaName", dataEntry.AreaName);
@@ -558,7 +558,7 @@ namespace AirspacesPlugin
                     float lngMinRange = lngMin > lngMax ? lngMax : lngMin;
                     float lngMaxRange = lngMax < lngMin ? lngMin : lngMax;
 
-                    cmd.CommandText = @"SELECT * FROM '" + @"airspaces" + @"' WHERE Latitude BETWEEN @latMin AND @latMax AND Longitude BETWEEN @lngMin AND @lngMax";
+                    cmd.CommandText = @"SELECT * FROM '" + DB_TABLE_NAME + @"' WHERE Latitude BETWEEN @latMin AND @latMax AND Longitude BETWEEN @lngMin AND @lngMax";
                     cmd.Parameters.AddWithValue("@latMin", latMinRange);
                     cmd.Parameters.AddWithValue("@latMax", latMaxRange);
                     cmd.Parameters.AddWithValue("@lngMin", lngMinRange);
@@ -579,7 +579,7 @@ namespace AirspacesPlugin
                             //load all polygons from data base to zone
                             using(SQLiteCommand c = new SQLiteCommand(connection))
                             {
-                                c.CommandText = @"SELECT * FROM '" + @"airspaces" + @"' WHERE AreaName=@areaName;";
+                                c.CommandText = @"SELECT * FROM '" + DB_TABLE_NAME + @"' WHERE AreaName=@areaName;";
                                 c.Parameters.AddWithValue("@areaName", areaName);
                                 SQLiteDataReader r = c.ExecuteReader();
                                 while (r.Read())
@@ -609,7 +609,7 @@ namespace AirspacesPlugin
 
                 using(SQLiteCommand cmd = new SQLiteCommand(connection))
                 {
-                    cmd.CommandText = @"DROP TABLE '" + @"airspaces" + @"';";
+                    cmd.CommandText = @"DROP TABLE '" + DB_TABLE_NAME + @"';";
                     retVal = cmd.ExecuteNonQuery() > 0;
                 }
 
