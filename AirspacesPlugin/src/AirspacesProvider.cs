@@ -43,8 +43,7 @@ namespace AirspacesPlugin
             string revisionNumber = "20201109";
             string year = "2020";
             string fileName = revisionNumber + "_Airspace_Germany" + year + ".txt";
-            Uri endPoint = new Uri(Utilities.Settings.Instance["AirspacesURL"] ?? END_POINT + @"/" + fileName);
-            return endPoint;
+            return new Uri(Utilities.Settings.Instance["AirspacesURL"] ?? END_POINT + @"/" + fileName);
         }
 
         private bool DoWriteTest(string path)
@@ -356,8 +355,7 @@ namespace AirspacesPlugin
                         else if (line.IndexOf("DP") == 0)
                         {
                             //zone segment point
-                            GMap.NET.PointLatLng point = ParseCoordinateString(line);
-                            points.Add(point);
+                            points.Add(ParseCoordinateString(line));
                         }
 
                     }
@@ -399,8 +397,7 @@ namespace AirspacesPlugin
 
             for (int x = 0; x < Math.Abs(steps); x++)
             {
-                GMap.NET.PointLatLng result = NewPosition(centerPoint, azimuth, radius);
-                retVal.Add(result);
+                retVal.Add(NewPosition(centerPoint, azimuth, radius));
 
                 azimuth += 10;
                 if (azimuth >= 360)
