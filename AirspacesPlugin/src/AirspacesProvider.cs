@@ -433,8 +433,8 @@ namespace AirspacesPlugin
             double lat1 = p1.Lat * deg2rad;
             double lng1 = p1.Lng * deg2rad;
             double lat2 = p2.Lat * deg2rad;
-            double lng2 = p2.Lng * deg2rad - lng1;
-            double term = Math.Pow(Math.Sin((lat2 - lat1) / 2), 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin(lng2 / 2), 2);
+            double dLon = p2.Lng * deg2rad - lng1;
+            double term = Math.Pow(Math.Sin((lat2 - lat1) / 2), 2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Pow(Math.Sin(dLon / 2), 2);
             double arc = 2 * Math.Atan2(Math.Sqrt(term), Math.Sqrt(1 - term));
             return 6371.0 * arc * 1000;
         }
