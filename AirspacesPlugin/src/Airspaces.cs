@@ -340,7 +340,7 @@ namespace AirspacesPlugin
             int currentLimit = MSL_LIMIT_METERS;
             if (currentLimit >= int.MaxValue || currentLimit < 0) currentLimit = 500;
 
-            ValueInputDialog dialog = new ValueInputDialog("Enter max altitude limit MSL(m):", currentLimit.ToString(), 0f, 2147483647f, true, false, "Apply", "Cancel");
+            ValueInputDialog dialog = new ValueInputDialog("Enter max altitude limit MSL(m):", currentLimit.ToString(), 0f, int.MaxValue, true, false, "Apply", "Cancel");
             if (dialog.Result == DialogResult.OK)
             {
                 try
