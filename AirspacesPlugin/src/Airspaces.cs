@@ -162,9 +162,9 @@ namespace AirspacesPlugin
                     RestrictedAreasOverlay.Polygons.Clear();
                     foreach (DataEntry data in dataList)
                     {
-                        if (data.PolygonsCount > 2)
+                        if (data.PointCount > 2)
                         {
-                            GMapPolygon area = new GMapPolygon(data.Polygons, data.AreaName);
+                            GMapPolygon area = new GMapPolygon(data.Points, data.AreaName);
                             area.ShowToolTip = true;
 
                             switch (data.AreaType)
@@ -241,7 +241,7 @@ namespace AirspacesPlugin
                             // then validate against our limit
                             if (!data.AreaLowest.Equals("GND"))
                             {
-                                float localElevation = (float)srtm.getAltitude(data.Polygons[0].Lat, data.Polygons[0].Lng, 16).alt;
+                                float localElevation = (float)srtm.getAltitude(data.Points[0].Lat, data.Points[0].Lng, 16).alt;
 
                                 // Conversion is quite inaccurate since for SFC|F|G requires additional elevation recognition for area
                                 // and not exact if FL units is chosen

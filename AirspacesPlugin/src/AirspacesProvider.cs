@@ -190,7 +190,7 @@ namespace AirspacesPlugin
                 //variables for current vector
                 AreaVariable zoneVariable = new AreaVariable();
 
-                //polygons for current airspace zone
+                //points of the current airspace zone
                 List<GMap.NET.PointLatLng> points = new List<GMap.NET.PointLatLng>();
 
                 while (file.Peek() >= 0 || zoneType.Length > 0)
@@ -214,8 +214,8 @@ namespace AirspacesPlugin
                             entry.AreaName = zoneName;
                             entry.AreaHighest = zoneHighest;
                             entry.AreaLowest = zoneLowest;
-                            entry.PolygonsCount = points.Count();
-                            entry.Polygons = points;
+                            entry.PointCount = points.Count();
+                            entry.Points = points;
 
                             WriteRecord(entry);
                         }
@@ -515,7 +515,7 @@ namespace AirspacesPlugin
 
                 using(SQLiteCommand cmd = new SQLiteCommand(connection))
                 {
-                    for (int x = 0; x < dataEntry.PolygonsCount; x++)
+                    for (int x = 0; x < dataEntry.PointCount; x++)
                     {
                         cmd.CommandText = @"INSERT INTO '" + DB_TABLE_NAME + @"' (AreaType, AreaName, AreaHighest, AreaLowest, Latitude, Longitude) VALUES (@areaType, @areaName, @areaHighest, @areaLowest, @latitude, @longitude);";
                         cmd.Parameters.Clear();
@@ -523,8 +523,8 @@ namespace AirspacesPlugin
                         cmd.Parameters.AddWithValue("@areaName", dataEntry.AreaName);
                         cmd.Parameters.AddWithValue("@areaHighest", dataEntry.AreaHighest);
                         cmd.Parameters.AddWithValue("@areaLowest", dataEntry.AreaLowest);
-                        cmd.Parameters.AddWithValue("@latitude", dataEntry.Polygons[x].Lat);
-                        cmd.Parameters.AddWithValue("@longitude", dataEntry.Polygons[x].Lng);
+                        cmd.Parameters.AddWithValue("@latitude", dataEntry.Points[x].Lat);
+                        cmd.Parameters.AddWithValue("@longitude", dataEntry.Points[x].Lng);
                         retVal = cmd.ExecuteNonQuery() > 0;
                     }
                     
@@ -571,9 +571,9 @@ namespace AirspacesPlugin
                             data.AreaType = reader["AreaType"].ToString();
                             data.AreaHighest = reader["AreaHighest"].ToString();
                             data.AreaLowest = reader["AreaLowest"].ToString();
-                            data.Polygons = new List<GMap.NET.PointLatLng>();
+                            data.Points = new List<GMap.NET.PointLatLng>();
 
-                            //load all polygons from data base to zone
+                            //load all points from data base to zone
                             using(SQLiteCommand c = new SQLiteCommand(connection))
                             {
                                 c.CommandText = @"SELECT * FROM '" + DB_TABLE_NAME + @"' WHERE AreaName=@areaName;";
@@ -581,10 +581,10 @@ namespace AirspacesPlugin
                                 SQLiteDataReader r = c.ExecuteReader();
                                 while (r.Read())
                                 {
-                                    data.Polygons.Add(new GMap.NET.PointLatLng(float.Parse(r["Latitude"].ToString()), float.Parse(r["Longitude"].ToString())));
+                                    data.Points.Add(new GMap.NET.PointLatLng(float.Parse(r["Latitude"].ToString()), float.Parse(r["Longitude"].ToString())));
                                 }
                             }
-                            data.PolygonsCount = data.Polygons.Count;
+                            data.PointCount = data.Points.Count;
 
                             areas.Add(data);
                         }

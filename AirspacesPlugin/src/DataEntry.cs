@@ -15,7 +15,7 @@ namespace AirspacesPlugin
         public string AreaName;
         public string AreaHighest;
         public string AreaLowest;
-        public int PolygonsCount;
-        public List<GMap.NET.PointLatLng> Polygons;
+        public int PointCount;
+        public List<GMap.NET.PointLatLng> Points;
     }
 }

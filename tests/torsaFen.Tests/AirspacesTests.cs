@@ -44,9 +44,9 @@ namespace torsaFen.Tests
             Assert.AreEqual("Test R", near.Single().AreaName);
             Assert.AreEqual("R", near[0].AreaType);
             Assert.AreEqual("2000ft MSL", near[0].AreaHighest);
-            Assert.AreEqual(3, near[0].PolygonsCount);
-            Assert.AreEqual(50.0, near[0].Polygons[1].Lat, 1e-4);
-            Assert.AreEqual(10.1667, near[0].Polygons[1].Lng, 1e-4);
+            Assert.AreEqual(3, near[0].PointCount);
+            Assert.AreEqual(50.0, near[0].Points[1].Lat, 1e-4);
+            Assert.AreEqual(10.1667, near[0].Points[1].Lng, 1e-4);
             Assert.AreEqual(0, AirspacesProvider.Instance.ReadRecords(40, 41, 10, 11).Count);
         }
 
@@ -61,13 +61,13 @@ namespace torsaFen.Tests
                     Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
                     var areas = UpdateAndRead(49, 51, 9, 11);
                     CollectionAssert.AreEquivalent(new[] { "Test R", "Test CTR", "Test W", "Test D" }, areas.Select(a => a.AreaName).ToArray(), name);
-                    var ctr = areas.Single(a => a.AreaName == "Test CTR").Polygons;   // 2.5 NM around 50°10'30.5"
+                    var ctr = areas.Single(a => a.AreaName == "Test CTR").Points;   // 2.5 NM around 50°10'30.5"
                     Assert.AreEqual(50.175139 + 0.04159, ctr.Max(p => p.Lat), 0.001, name + ": circle top");
                     Assert.AreEqual(50.175139 - 0.04159, ctr.Min(p => p.Lat), 0.001, name + ": circle bottom");
-                    var arc = areas.Single(a => a.AreaName == "Test W").Polygons;
+                    var arc = areas.Single(a => a.AreaName == "Test W").Points;
                     Assert.AreEqual(50.3333, arc.Last().Lat, 0.001, name + ": arc end");
                     Assert.AreEqual(10.1306, arc.Last().Lng, 0.001, name + ": arc end");
-                    var counterClockwise = areas.Single(a => a.AreaName == "Test D").Polygons;   // north round by west and south to east
+                    var counterClockwise = areas.Single(a => a.AreaName == "Test D").Points;   // north round by west and south to east
                     Assert.AreEqual(50.75, counterClockwise.First().Lat, 0.001, name + ": from the arc's start");
                     Assert.AreEqual(9.87, counterClockwise.Min(p => p.Lng), 0.01, name + ": by the west");
                     Assert.AreEqual(10.1306, counterClockwise.Last().Lng, 0.001, name + ": to the arc's end");
