@@ -535,7 +535,7 @@ namespace ULogDecoder
                                 ULog_message_i ulog_message_i = new ULog_message_i();
                                 ulog_message_i.key_len = (char)reader.ReadByte();
                                 ulog_message_i.key = Array.ConvertAll(reader.ReadBytes(ulog_message_i.key_len), b => (char)b);
-                                ulog_message_i.value = Array.ConvertAll(reader.ReadBytes((int)(header.msg_size - ulog_message_i.key_len - 1)), b => (char)b);
+                                ulog_message_i.value = Array.ConvertAll(reader.ReadBytes(header.msg_size - ulog_message_i.key_len - 1), b => (char)b);
                                 break;
                             }
                         // F: Format definition for a ADDLOGGED_MSG
