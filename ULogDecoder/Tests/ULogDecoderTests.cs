@@ -36,19 +36,19 @@ namespace UnitTests
         }
 
         [TestMethod, ExpectedException(typeof(ArgumentException))]
-        public void OpenLog_Fail1()
+        public void OpenLog_FailsOnEmptyName()
         {
             dt.FileOpen("");
         }
 
         [TestMethod, ExpectedException(typeof(FileLoadException))]
-        public void OpenLog_Fail2()
+        public void OpenLog_FailsOnMissingFile()
         {
             dt.FileOpen("<File not exists>");
         }
 
         [TestMethod, ExpectedException(typeof(ArgumentException))]
-        public void OpenLog_Fail3()
+        public void OpenLog_FailsOnNullName()
         {
             dt.FileOpen(null);
         }
