@@ -34,7 +34,7 @@ namespace PhaseOnePlugin
                 iso = iso,
                 exposure_type = exposure_type
             };
-            mavInterface.sendPacket(154, configure, false, false);
+            mavInterface.sendPacket((int)MAVLINK_MSG_ID.DIGICAM_CONFIGURE, configure, false, false);
         }
 
         /// <summary>
