@@ -52,13 +52,13 @@ namespace PhaseOnePlugin
             catch { mavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t[GCS]:\tCamera trigger command failed"); return; }
         }
 
-        public static void DoSetCameraFocus(MAVLinkInterface mavInterface, float focusLength)
+        public static void DoSetCameraFocus(MAVLinkInterface mavInterface, float focusDistance)
         {
             if (mavInterface == null) return;
 
             try
             {
-                mavInterface.doCommandFast(MAV_CMD.SET_CAMERA_FOCUS, 3, focusLength, 0, 0, 0, 0, 0, false);
+                mavInterface.doCommandFast(MAV_CMD.SET_CAMERA_FOCUS, 3, focusDistance, 0, 0, 0, 0, 0, false);
                 mavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t[GCS]:\tSet camera focus succeed.");
             }
             catch { mavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t[GCS]:\tSet camera focus command failed"); return; }
