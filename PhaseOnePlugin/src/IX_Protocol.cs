@@ -73,8 +73,7 @@ namespace PhaseOnePlugin
 
             try
             {
-                bool state = mavInterface.doCommand(MAV_CMD.PAYLOAD_FORMAT_STORAGE, float.NaN, 87342f, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, false);
-                if (!state) throw new Exception();
+                if (!mavInterface.doCommand(MAV_CMD.PAYLOAD_FORMAT_STORAGE, float.NaN, 87342f, float.NaN, float.NaN, float.NaN, float.NaN, float.NaN, false)) throw new Exception();
             }
             catch { mavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t[PH1]:\tSD Card format command failed."); return; }
         }
