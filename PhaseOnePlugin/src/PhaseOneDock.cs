@@ -107,8 +107,7 @@ namespace PhaseOnePlugin
                 try
                 {
                     // Get the PH1_CAP message
-                    MAVLinkMessage message = null;
-                    message = MainView.MavInterface.MAV.getDebugPacket("PH1_CAP");
+                    MAVLinkMessage message = MainView.MavInterface.MAV.getDebugPacket("PH1_CAP");
                     if (message != null)
                     {
                         PH1_CAP = message.ToStructure<MAVLink.mavlink_debug_vect_t>();
@@ -233,8 +232,7 @@ namespace PhaseOnePlugin
         private bool ChangeValueByID(int id, string value)
         {
             // Find and update the data value
-            int i = -1;
-            i = ReportFields.FindIndex(s => s.Item1 == id);
+            int i = ReportFields.FindIndex(s => s.Item1 == id);
             if (i >= 0)
             {
                 string name = ReportFields[i].Item2;
@@ -280,7 +278,7 @@ namespace PhaseOnePlugin
                 1, ReporterTable.RowCount - 1);
             }
 
-            ReporterTable.Height = (int)(ReporterTable.RowCount * 20);
+            ReporterTable.Height = ReporterTable.RowCount * 20;
 
         }
         #endregion
