@@ -316,17 +316,17 @@ namespace torsaFen
         public int VehicleGPS2_Count => _gps2_raw.satellites_visible;
 
         [DisplayTextAttribute("Roll (deg)")]
-        public float VehicleRoll => (float)(_attitude.roll * 57.295779513082320876798154814105);
+        public float VehicleRoll => (float)(_attitude.roll * MathHelper.rad2deg);
 
         [DisplayTextAttribute("Pitch (deg)")]
-        public float VehiclePitch => (float)(_attitude.pitch * 57.295779513082320876798154814105);
+        public float VehiclePitch => (float)(_attitude.pitch * MathHelper.rad2deg);
 
         [DisplayTextAttribute("Yaw (deg)")]
         public float VehicleYaw
         {
             get
             {
-                var hdg = (float)(_attitude.yaw * 57.295779513082320876798154814105);
+                var hdg = (float)(_attitude.yaw * MathHelper.rad2deg);
                 if (hdg < 0)
                     return hdg + 360;
                 return hdg;
