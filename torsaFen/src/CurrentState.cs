@@ -915,7 +915,7 @@ namespace torsaFen
 
                         if (gndCrsLat != 400f && gndCrsLon != 400f)
                         {
-                            gndCrsAlt = (float)srtm.getAltitude((float)gndCrsLat, (float)gndCrsLon, 16).alt;
+                            gndCrsAlt = (float)srtm.getAltitude(gndCrsLat, gndCrsLon, 16).alt;
                         }
 
                         // Received message, set message seen as current time.
@@ -993,19 +993,19 @@ namespace torsaFen
                         MAVLink.mavlink_autopilot_version_t version =
                             packet.ToStructure<MAVLink.mavlink_autopilot_version_t>();
 
-                        byte[] temp = new byte[8];
+                        byte[] customVersion = new byte[8];
                         for (int i = 7; i >= 0; i--)
                         {
-                            temp[Math.Abs(i - 7)] = version.flight_custom_version[i];
+                            customVersion[Math.Abs(i - 7)] = version.flight_custom_version[i];
                         }
 
                         var fwVersion = "";
 
                         StringBuilder builder = new StringBuilder();
 
-                        for (int i = 0; i < temp.Length; i++)
+                        for (int i = 0; i < customVersion.Length; i++)
                         {
-                            builder.Append(temp[i].ToString("x2"));
+                            builder.Append(customVersion[i].ToString("x2"));
                         }
 
                         fwVersion = builder.ToString().Substring(0, 7);
@@ -1235,7 +1235,7 @@ namespace torsaFen
                     if (packet != null)
                     {
                         var distance_sensor  = packet.ToStructure<MAVLink.mavlink_distance_sensor_t>();
-                        dist_sensor = (float)(distance_sensor.current_distance * 0.01f);
+                        dist_sensor = distance_sensor.current_distance * 0.01f;
                         MAV.clearPacket((uint)MAVLink.MAVLINK_MSG_ID.DISTANCE_SENSOR);
                     }
 
