@@ -94,16 +94,16 @@ namespace torsaFen.Forms.Docking
 			this.ModeStatus2.Cursor = Cursors.Hand;
 			this.ModeStatus1.Click += (object sender, EventArgs e) => 
 			{
-				Label ModeStatus2 = (Label)sender;
-				Point pos = new Point(0, ModeStatus2.Height);
-				pos = ModeStatus2.PointToScreen(pos);
+				Label label = (Label)sender;
+				Point pos = new Point(0, label.Height);
+				pos = label.PointToScreen(pos);
 				this.ChangeModeMenu.Show(pos);
 			};
 			this.ModeStatus2.Click += (object sender, EventArgs e) => 
 			{
-				Label ModeStatus1 = (Label)sender;
-				Point pos = new Point(0, ModeStatus1.Height);
-				pos = ModeStatus1.PointToScreen(pos);
+				Label label = (Label)sender;
+				Point pos = new Point(0, label.Height);
+				pos = label.PointToScreen(pos);
 				this.ChangeVTOL_Mode.Show(pos);
 			};
 			
@@ -130,17 +130,17 @@ namespace torsaFen.Forms.Docking
 			{
 				if (Settings.Instance.ContainsKey(TM.Name))
 				{ 
-					string test = Settings.Instance[TM.Name];
-					TM.Tag = test;
-					TM.Description = this.GetNameandUnit(test);
+					string propertyName = Settings.Instance[TM.Name];
+					TM.Tag = propertyName;
+					TM.Description = this.GetNameandUnit(propertyName);
 					float tmpTresholdMin;
 					float tmpTresholdMax;
-					this.GetTresholds(test, out tmpTresholdMin, out tmpTresholdMax);
+					this.GetTresholds(propertyName, out tmpTresholdMin, out tmpTresholdMax);
 					TM.TresholdMin = tmpTresholdMin;
 					TM.TresholdMax = tmpTresholdMax;
 
 					int tmpDecimals;
-					this.GetDecimalPlaces(test, out tmpDecimals);
+					this.GetDecimalPlaces(propertyName, out tmpDecimals);
 					TM.Decimals = tmpDecimals;
 				}
 
@@ -572,11 +572,11 @@ namespace torsaFen.Forms.Docking
 			// collect displayable properties
 			foreach (System.Reflection.PropertyInfo propInfo in props)
 			{
-				object tmp3 = propInfo.GetValue(cs, null);
+				object value = propInfo.GetValue(cs, null);
 
-				if (tmp3 != null)
+				if (value != null)
 				{
-					TypeCode typeCode = Type.GetTypeCode(tmp3.GetType());
+					TypeCode typeCode = Type.GetTypeCode(value.GetType());
 					if (typeCode == TypeCode.Single || typeCode == TypeCode.Double || typeCode == TypeCode.Int32 || typeCode == TypeCode.UInt16 || typeCode == TypeCode.String)
 					{
 						maxwidth = Math.Max(maxwidth, TextRenderer.MeasureText(propInfo.Name, window.Font).Width);
@@ -614,13 +614,13 @@ namespace torsaFen.Forms.Docking
 			for (int idx = 0; idx < labelNames.Count; idx++)
 			{
 				//use orginal sorted value sorted by unit name also for keys to write them down again properly
-				string tmp = (dictionary.Values.ToArray())[idx];
+				string nameAndUnit = (dictionary.Values.ToArray())[idx];
 				int key = (dictionary.Keys.ToArray())[idx];
 
 				CheckBox chk_box = new CheckBox()
 				{
 					Checked = TM.Tag != null && TM.Tag.ToString() == labelNames[key],
-					Text =  tmp,
+					Text =  nameAndUnit,
 					Name = labelNames[key],
 					Tag = TM,
 					Location = new Point(5 + ((idx / rows) * (maxwidth + 5)), 2 + (idx % rows) * ySpacing),
