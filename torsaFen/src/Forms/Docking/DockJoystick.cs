@@ -54,9 +54,9 @@ namespace torsaFen.Forms.Docking
 
                     int curCameraMode = MainView.MavInterface.MAV.cs.NV_Mode;
 
-                    BTN_CamModeStow.BackColor = curCameraMode == 0 ? Color.Green : Colors.LightBackground;
-                    BTN_CamModePilot.BackColor = curCameraMode == 8 ? Color.Green : Colors.LightBackground;
-                    BTN_CamModeObserve.BackColor = curCameraMode == 4 ? Color.Green : Colors.LightBackground;
+                    BTN_CamModeStow.BackColor = curCameraMode == (int)NvSystemModes.Stow ? Color.Green : Colors.LightBackground;
+                    BTN_CamModePilot.BackColor = curCameraMode == (int)NvSystemModes.Pilot ? Color.Green : Colors.LightBackground;
+                    BTN_CamModeObserve.BackColor = curCameraMode == (int)NvSystemModes.Observe ? Color.Green : Colors.LightBackground;
 
                     // Recording
                     BTN_CamModeRec.BackColor = MainView.MavInterface.MAV.cs.NV_RecState == 1 ? Color.Red : Colors.LightBackground;
@@ -143,7 +143,7 @@ namespace torsaFen.Forms.Docking
             try {
                 MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 15, (float)MainView.Colibri.Camera.ThermalColorType, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
                 
-                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 3, (float)p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
+                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 3, p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
             } catch (Exception ex) { MainView.log.Info("DockJoystick. CamIR_Click", ex); }
 
             
@@ -157,7 +157,7 @@ namespace torsaFen.Forms.Docking
             float p1 = MainView.Colibri.Camera.SetRecordStatus ? 1.0f : 0.0f;
             try
             {
-                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 2, (float)p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
+                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 2, p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
             }
             catch (Exception ex) { MainView.log.Info("DockJoystick. CamRec_Click", ex); }
         }
@@ -176,7 +176,7 @@ namespace torsaFen.Forms.Docking
             try {
                 MainView.Colibri.Camera.SetDerotation = !MainView.Colibri.Camera.SetDerotation;
                 float p1 = MainView.Colibri.Camera.SetDerotation ? 1.0f : 0.0f;
-                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 18, (float)p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
+                MainView.MavInterface.doCommandFast(MAV_CMD.NV_COMMAND_SET, 18, p1, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f);
             } catch (Exception ex) { MainView.log.Info("DockJoystick. CamDerotation_Click", ex); }
         }
 
