@@ -43,16 +43,16 @@ namespace torsaFen.Forms.Docking
                 var lines = File.ReadLines(FilePath);
                 foreach (var line in lines.Select(a => a.Split(';')))
                 {
-                    string temp = line[1].Replace('"', ' ');
-                    temp = temp.Replace(',', '.');
+                    string valueText = line[1].Replace('"', ' ');
+                    valueText = valueText.Replace(',', '.');
 
                     if (int.Parse(line[0], NumberStyles.Any, CultureInfo.InvariantCulture) == -1)
                     {
-                        _batteryInternalResitanceOhm = float.Parse(temp, NumberStyles.Any, CultureInfo.InvariantCulture);
+                        _batteryInternalResitanceOhm = float.Parse(valueText, NumberStyles.Any, CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        batCurve.Add(int.Parse(line[0], NumberStyles.Any, CultureInfo.InvariantCulture), float.Parse(temp, NumberStyles.Any, CultureInfo.InvariantCulture));
+                        batCurve.Add(int.Parse(line[0], NumberStyles.Any, CultureInfo.InvariantCulture), float.Parse(valueText, NumberStyles.Any, CultureInfo.InvariantCulture));
                         batDischarge.Add(int.Parse(line[0], NumberStyles.Any, CultureInfo.InvariantCulture));
                     }
                 }
@@ -73,10 +73,8 @@ namespace torsaFen.Forms.Docking
 
         private float GetVoltageLoad(float U0_a, float I)
         {
-            float Rib = (float)_batteryInternalResitanceOhm;
-            float U = U0_a - (I * Rib);
-
-            return U;
+            float Rib = _batteryInternalResitanceOhm;
+            return U0_a - (I * Rib);
         }
 
         public void SetBatteryCells(int bat_n_cells)
