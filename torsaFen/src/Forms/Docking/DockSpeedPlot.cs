@@ -13,7 +13,7 @@ namespace torsaFen.Forms.Docking
         private OxyPlot.Series.AreaSeries Groundspeed;
         private OxyPlot.Series.AreaSeries Windspeed;
         private PlotModel Plot;
-        private int i = 0;
+        private int second_counter = 0;
 
         private Thread UI_UpdateThread;
         private bool UI_UpdateThreadRun = false;
@@ -121,9 +121,9 @@ namespace torsaFen.Forms.Docking
                 {
                     if (!UI_UpdateThreadSuspended && IsOnDock)
                     {
-                        Airspeed.Points.Add(new DataPoint(i, MainView.MavInterface.MAV.cs.VehicleAirSpeed));
-                        Groundspeed.Points.Add(new DataPoint(i, MainView.MavInterface.MAV.cs.VehicleGroundSpeed));
-                        Windspeed.Points.Add(new DataPoint(i, MainView.MavInterface.MAV.cs.WindSpeed));
+                        Airspeed.Points.Add(new DataPoint(second_counter, MainView.MavInterface.MAV.cs.VehicleAirSpeed));
+                        Groundspeed.Points.Add(new DataPoint(second_counter, MainView.MavInterface.MAV.cs.VehicleGroundSpeed));
+                        Windspeed.Points.Add(new DataPoint(second_counter, MainView.MavInterface.MAV.cs.WindSpeed));
 
                         // 10 minute line
                         if (Airspeed.Points.Count > /* 10 * 60 (seconds) */ 600)
@@ -139,7 +139,7 @@ namespace torsaFen.Forms.Docking
                             Windspeed.Points.RemoveAt(0);
                         }
 
-                        i++;
+                        second_counter++;
                         Plot.InvalidatePlot(true);
                     }
                 });
