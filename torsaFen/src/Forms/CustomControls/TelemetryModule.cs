@@ -19,7 +19,7 @@ namespace torsaFen.Forms.CustomControls
         {
             Controls.Add(Value);
             Controls.Add(Caption);
-            Resize += (sender, e) => GetFontSize();
+            Resize += (sender, e) => FitFontSize();
         }
 
         public string Description { get { return Caption.Text; } set { Caption.Text = value; } }
@@ -37,12 +37,12 @@ namespace torsaFen.Forms.CustomControls
                     (number < TresholdMin || number > TresholdMax);
                 Value.ForeColor = alarm ? Color.Red : ForeColor;
                 if (fit)
-                    GetFontSize();
+                    FitFontSize();
             }
         }
 
         // Largest font (up to 26 pt) with which the value fits the tile.
-        public void GetFontSize()
+        public void FitFontSize()
         {
             if (Value.Width <= 0 || Value.Height <= 0)
                 return;

@@ -472,7 +472,7 @@ namespace torsaFen.Forms.Docking
 				TM.Caption.DoubleClick += TM_DoubleClick;
 				this.TelemetryGrid.Controls.Add(TM);
 
-				TM.GetFontSize();
+				TM.FitFontSize();
 			}
 
 			//update TelemetryGrid height
