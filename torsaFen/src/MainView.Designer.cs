@@ -564,8 +564,8 @@ namespace torsaFen
             this.sQualityIndicator.RSSI = 0;
             this.sQualityIndicator.Size = new System.Drawing.Size(35, 35);
             this.sQualityIndicator.ToolTipText = "Signal quality indicator";
-            this.sQualityIndicator.Value1 = 0;
-            this.sQualityIndicator.Value2 = 0;
+            this.sQualityIndicator.RssiPercent = 0;
+            this.sQualityIndicator.RemoteRssiPercent = 0;
             // 
             // MissionWarning
             //

@@ -1273,8 +1273,8 @@ namespace torsaFen
                             int rssi = MavInterface.MAV.cs.Radio_RSSI == 0 ? MavInterface.MAV.cs.LTE_RSSI : MavInterface.MAV.cs.Radio_RSSI;
                             int rem_rssi = MavInterface.MAV.cs.Radio_RemRSSI == 0 ? MavInterface.MAV.cs.LTE_RemRSSI : MavInterface.MAV.cs.Radio_RemRSSI;
 
-                            sQualityIndicator.Value1 = (int)Math.Round((double)(((float)rssi / 255.0f) * 100.0f));
-                            sQualityIndicator.Value2 = (int)Math.Round((double)(((float)rem_rssi / 255.0f) * 100.0f));
+                            sQualityIndicator.RssiPercent = (int)Math.Round((double)(((float)rssi / 255.0f) * 100.0f));
+                            sQualityIndicator.RemoteRssiPercent = (int)Math.Round((double)(((float)rem_rssi / 255.0f) * 100.0f));
                             sQualityIndicator.Invalidate();
                         });
                     }

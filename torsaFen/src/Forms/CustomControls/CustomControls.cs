@@ -307,14 +307,14 @@ namespace torsaFen.Forms.CustomControls
             set { if (value != this._RSSI) { this._RSSI = value; } }
         }
 
-        public int Value1 { get; set; }
-        public int Value2 { get; set; }
+        public int RssiPercent { get; set; }
+        public int RemoteRssiPercent { get; set; }
 
         public SignalQuality()
         {
             this._RSSI = 0;
-            Value1 = 0;
-            Value2 = 0;
+            RssiPercent = 0;
+            RemoteRssiPercent = 0;
         }
 
         private void DrawIndicator(Graphics g, int treshold)
