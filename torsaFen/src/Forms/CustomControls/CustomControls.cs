@@ -319,8 +319,8 @@ namespace torsaFen.Forms.CustomControls
 
         private void DrawIndicator(Graphics g, int treshold)
         {
-            int paddingX = (int)Math.Floor((double)((Math.Abs(this.Width - 22) * 0.5f)));
-            int paddingY = (int)Math.Floor((double)((Math.Abs(this.Height - 22) * 0.5f)));
+            int paddingX = (int)Math.Floor(Math.Abs(this.Width - 22) * 0.5f);
+            int paddingY = (int)Math.Floor(Math.Abs(this.Height - 22) * 0.5f);
             Rectangle size = new Rectangle(paddingX, paddingY, 22 + paddingX, 22 + paddingY);
             Pen pen_default = new Pen(Color.Gray, 4f);
             Pen pen_active = new Pen(Color.Lime, 4f);
@@ -335,9 +335,9 @@ namespace torsaFen.Forms.CustomControls
 
             if (treshold <= 0)
             {
-                int munch = 5;
-                g.DrawLine(new Pen(Color.Red, 2f), size.X + munch, size.Y + munch, size.Width - munch, size.Height - munch);
-                g.DrawLine(new Pen(Color.Red, 2f), size.Width - munch, size.Y + munch, size.X + munch, size.Height - munch);
+                int margin = 5;
+                g.DrawLine(new Pen(Color.Red, 2f), size.X + margin, size.Y + margin, size.Width - margin, size.Height - margin);
+                g.DrawLine(new Pen(Color.Red, 2f), size.Width - margin, size.Y + margin, size.X + margin, size.Height - margin);
             }
         }
         private void DrawTextInfo(Graphics g, string textLine1, string textLine2)
