@@ -65,7 +65,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
                 MainView._dockMap.GenerateFlightRoute();
             };
 
-            var CameraSetting = new UI_CameraSettings((float)sGrid.Camera.focalLength, (float)sGrid.Camera.sensorWidth, (float)sGrid.Camera.sensorHeight);
+            var CameraSetting = new UI_CameraSettings(sGrid.Camera.focalLength, sGrid.Camera.sensorWidth, sGrid.Camera.sensorHeight);
             CameraSetting.ValuesChanged += (object sender, EventArgs e) =>
             {
                 sGrid.Camera.focalLength = (sender as UI_CameraSettings).FocalLength;
@@ -96,8 +96,8 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
 
             };
 
-            var OffsetSwapButton = new SingleRowButton("Swap start point", true);
-            OffsetSwapButton.OnPressed += (object sender, EventArgs e) =>
+            var swapStartPointButton = new SingleRowButton("Swap start point", true);
+            swapStartPointButton.OnPressed += (object sender, EventArgs e) =>
             {
                 sGrid.SwitchGridStartPoint();
                 sGrid.Update();
@@ -115,7 +115,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             con.Add(CameraSetting);
             con.Add(CameraPreset);
             con.Add(FootprintDrawRow);
-            con.Add(OffsetSwapButton);
+            con.Add(swapStartPointButton);
             con.Add(surveySeparationRow);
             con.Add(surveyAirspeedRow);
             con.Add(surveyTurnaroundDistanceRow);
