@@ -103,8 +103,8 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             };
 
             // Crear un control para seleccionar el tipo de corredor (grid/line)
-            Panel pn3 = new Panel() { Dock = DockStyle.Top, Height = 27, Padding = new Padding(3) };
-            pn3.Controls.Add(
+            Panel corridorTypePanel = new Panel() { Dock = DockStyle.Top, Height = 27, Padding = new Padding(3) };
+            corridorTypePanel.Controls.Add(
                 new Label()
                 {
                     Text = "Corridor type:",
@@ -118,7 +118,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
                 Width = 110,
                 Text = "Grid Mode"
             };
-            pn3.Controls.Add(CorridorTypeCB);
+            corridorTypePanel.Controls.Add(CorridorTypeCB);
             CorridorTypeCB.CheckedChanged += (sender, e) =>
             {
                 cGrid.isGrid = ((CheckBox)sender).Checked;
@@ -142,7 +142,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             Controls.Add(CameraPreset);
             Controls.Add(corridorSwapStartPoint);
 
-            Controls.Add(pn3);
+            Controls.Add(corridorTypePanel);
             Controls.Add(corridorAirspeedRow);
             Controls.Add(corridorTurnaroundRow);
             Controls.Add(corridorWidthRow);
