@@ -14,11 +14,11 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             List<Control> con = new List<Control>();
 
             string modeString = "";
-            if (wp.p1 == 3)
+            if (wp.p1 == (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC)
             {
                 modeString = "Copter mode";
             }
-            else if (wp.p1 == 4)
+            else if (wp.p1 == (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
             {
                 modeString = "Airplane mode";
             } else
@@ -29,7 +29,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
             var transitionModeRow = new SingleRowComboBox("Mode:", modeString, new[] { "Copter mode", "Airplane mode" });
             transitionModeRow.OnValueChanged += (object sender, EventArgs e) =>
             {
-                MainView.Mission.ModifyParam1(WaypointID, transitionModeRow.SelectedIndex + 3);
+                MainView.Mission.ModifyParam1(WaypointID, transitionModeRow.SelectedIndex + (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC);
             };
             con.Add(transitionModeRow);
 
