@@ -144,7 +144,7 @@ namespace torsaFen
                         {
                             if ((mode.Key.main_mode << 16) + (mode.Key.sub_mode << 24) == _heartBeat.custom_mode)
                             {
-                                if (mode.Value.ToString() != "LOITER" && MainView.isGuidedModeSetTime.AddSeconds(2) < DateTime.Now)
+                                if (mode.Value.ToString() != "LOITER" && MainView.guidedModeSetTime.AddSeconds(2) < DateTime.Now)
                                 { MainView.isGuidedModeSet = false; }
                                 return mode.Value.ToString();
                             }

@@ -29,7 +29,7 @@ namespace torsaFen
         public static bool isDayMode = false;
         public static bool isRadioLinkShow = false;
         public static bool isGuidedModeSet = false;
-        public static DateTime isGuidedModeSetTime;
+        public static DateTime guidedModeSetTime;
         public static bool drawAltitudeButtons = false;
         public static bool isNetworkAvailable = false;
         public static float MissionMinAirspeed = 16f;   // 16 m/s is minimal acceptable airspeed by default

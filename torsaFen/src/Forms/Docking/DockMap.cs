@@ -1960,7 +1960,7 @@ namespace torsaFen.Forms.Docking
 					{
 						MainView.MavInterface.MAV.cs.SetTargetGlobalInt(newLocation.lat, newLocation.lng, newLocation.alt, newRadius, newLocation.p4);
 						MainView.isGuidedModeSet = true;
-						MainView.isGuidedModeSetTime = DateTime.Now;
+						MainView.guidedModeSetTime = DateTime.Now;
 					}
 				}
 				catch
@@ -2136,7 +2136,7 @@ namespace torsaFen.Forms.Docking
 							(Math.Abs(MainView.MavInterface.MAV.cs.GuidedPositionRadius) < 80 ? 80 : (float)MainView.MavInterface.MAV.cs.GuidedPositionRadius),
 							MainView.MavInterface.MAV.cs.GuidedPositionYaw);
 					MainView.isGuidedModeSet = true;
-					MainView.isGuidedModeSetTime = DateTime.Now;
+					MainView.guidedModeSetTime = DateTime.Now;
 				}
 				catch
 				{
