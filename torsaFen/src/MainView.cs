@@ -88,10 +88,10 @@ namespace torsaFen
         //-------------------------------------
         private string getAppVersion()
         {
-            string[] gs_array = Application.ProductVersion.Split('.');
-            if (gs_array.Length > 3)
+            string[] versionParts = Application.ProductVersion.Split('.');
+            if (versionParts.Length > 3)
             {
-                return " " + gs_array[0] + "." + gs_array[1] + "." + gs_array[2];
+                return " " + versionParts[0] + "." + versionParts[1] + "." + versionParts[2];
             }
             else
             {
@@ -391,8 +391,8 @@ namespace torsaFen
                         {
                             string FullPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "torsaFen" + Path.DirectorySeparatorChar), "dockpanel.config");
                             string PluginContentKey = "PG_" + plugin.Name.Replace(" ", "_");
-                            DockPanelState nn = SerializerHelper.Deserialize<DockPanelState>(FullPath);
-                            foreach (DockRegionState drs in nn.Regions)
+                            DockPanelState savedLayout = SerializerHelper.Deserialize<DockPanelState>(FullPath);
+                            foreach (DockRegionState drs in savedLayout.Regions)
                             {
                                 foreach (DockGroupState dgs in drs.Groups)
                                 {
@@ -1040,9 +1040,9 @@ namespace torsaFen
                 if (dialog.Result == DialogResult.OK)
                 {
                     cc.SystemID = dialog.Value;
-                    byte tmp;
-                    byte.TryParse(cc.SystemID, out tmp);
-                    if (tmp <= 0 || tmp > 255)
+                    byte parsedSystemId;
+                    byte.TryParse(cc.SystemID, out parsedSystemId);
+                    if (parsedSystemId <= 0 || parsedSystemId > 255)
                     {
                         DarkMessageBox.ShowError("Wrong UAV system ID. (must be in range 1-255)", "System ID error", DarkDialogButton.Ok);
                         return;
