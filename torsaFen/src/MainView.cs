@@ -296,7 +296,7 @@ namespace torsaFen
 
             if (plugins.Count > 0)
             {
-                TopMenuToolStrip.Items.Add((ToolStripItem)pluginsRoot);
+                TopMenuToolStrip.Items.Add(pluginsRoot);
             }
 
             foreach (FenvaRa.IPlugin plugin in plugins)
@@ -332,7 +332,7 @@ namespace torsaFen
                             Text = plugin.MenuPath
                         };
 
-                        pluginsRoot.DropDownItems.Add((ToolStripItem)parent);
+                        pluginsRoot.DropDownItems.Add(parent);
                     }
 
                     var newItem = new ToolStripMenuItem(plugin.Name);
@@ -722,15 +722,13 @@ namespace torsaFen
         {
             try
             {
-                bool result = false;
                 Ping p = new Ping();
                 byte[] buffer = new byte[32];
                 PingOptions options = new PingOptions();
                 foreach (string host in (Settings.Instance["InternetCheckHosts"] ?? "google.com,youtube.com,8.8.8.8").Split(','))
                     if (p.Send(host.Trim(), 1000, buffer, options).Status != IPStatus.Success)
                         return false;
-                result = true;
-                return result;
+                return true;
             }
             catch (Exception)
             {
@@ -1704,9 +1702,7 @@ namespace torsaFen
 
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            UpdateWizard updateWizard = new UpdateWizard();
-            updateWizard.updateURL = Settings.Instance["UpdateURL"] ?? "https://updates.example/test/";
-            using (UpdateWizard wizard = updateWizard)
+            using (UpdateWizard wizard = new UpdateWizard { updateURL = Settings.Instance["UpdateURL"] ?? "https://updates.example/test/" })
             {
                 bool updateAvailable = false;
                 try
