@@ -234,11 +234,11 @@ namespace torsaFen.Forms.Docking
 		{
 			ITB_ChangeAltitude.OnMainButtonClicked += (sender, e) =>
 			{
-				if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+				if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 				{
 					ITB_ChangeAltitude.AllowedRange = new List<InteractiveTextBox.Range> { new InteractiveTextBox.Range { minValue = 35, maxValue = float.MaxValue } };
 				}
-				else if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 3)
+				else if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC)
 				{
 					ITB_ChangeAltitude.AllowedRange = new List<InteractiveTextBox.Range> { new InteractiveTextBox.Range { minValue = 3, maxValue = float.MaxValue } };
 				}
@@ -435,7 +435,7 @@ namespace torsaFen.Forms.Docking
 					MainMap.Invalidate();
 				}
 
-				if (MainView.MavInterface.MAV.cs.VehicleAltitudeAGLExpected < 30 && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+				if (MainView.MavInterface.MAV.cs.VehicleAltitudeAGLExpected < 30 && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 				{
 					double value = MainView.MavInterface.MAV.cs.VehicleAltitudeAGLExpected;
 					MainMap.ShowWarningOverlay = true;
@@ -1556,7 +1556,7 @@ namespace torsaFen.Forms.Docking
 							break;
 						case (ushort)CMDLib.MAV_CMD.SURVEY_GRID:// add path
 						case (ushort)CMDLib.MAV_CMD.CORIDOR_SCAN:
-						case 50002:
+						case (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_STRUCTURE:
 							GenericMissionItem sItem = MainView.Mission.GetWaypoint(i);
 							Route.AddRange(sItem.Grid);
 							if(sItem.Grid.Count > 0) {lastNavPoint = sItem.Grid[sItem.Grid.Count - 1]; }
@@ -1876,7 +1876,7 @@ namespace torsaFen.Forms.Docking
 				}
 			}
 
-			if (askRadius && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+			if (askRadius && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 			{
 				ValueInputDialog valDialog = new ValueInputDialog("Enter loiter radius (meters):", MainView.MavInterface.MAV.cs.GuidedPositionRadius.ToString(), -999f, 999f, true, true);
 				if (valDialog.Result == DialogResult.OK)
@@ -1902,7 +1902,7 @@ namespace torsaFen.Forms.Docking
 
 			if (checkTerrainCollision(new PointLatLngAlt(MainView.MavInterface.MAV.cs.VehicleLatitude, MainView.MavInterface.MAV.cs.VehicleLongitude, MainView.MavInterface.MAV.cs.VehicleAltitudeAbs), new PointLatLngAlt(newLocation.lat, newLocation.lng, 0), 50) || checkTerrainRadiusCollision(new PointLatLngAlt(newLocation.lat, newLocation.lng, MainView.MavInterface.MAV.cs.VehicleAltitudeAbs), (int)newRadius, 50))
 			{
-				if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+				if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 				{
 					ConfirmationDialog confirmationResult = new ConfirmationDialog("WARNING!", "Dangerous altitude! Proceed anyway?", "", "");
 					if (confirmationResult.Result == DialogResult.Abort)
@@ -1917,7 +1917,7 @@ namespace torsaFen.Forms.Docking
 
 				if (newaltoffset > 0)
 				{
-					if (uavAltitudeRelative - newaltoffset < 35 && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+					if (uavAltitudeRelative - newaltoffset < 35 && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 					{
 						int minimumAllowedAltitude = (int)Math.Floor(newaltoffset + 35);
 						ValueInputDialog altDialog = new ValueInputDialog("Enter new loiter altitude (meters):", uavAltitudeRelative < minimumAllowedAltitude ? minimumAllowedAltitude.ToString() : ((int)uavAltitudeRelative).ToString(),  minimumAllowedAltitude, float.MaxValue, true, false);
@@ -2053,7 +2053,7 @@ namespace torsaFen.Forms.Docking
 			}
 
 			//Get custom value from textBox
-			if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+			if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 			{
 				int newAlt = (int)Math.Round(MainView.MavInterface.MAV.cs.VehicleAltitude + ITB_ChangeAltitude.Increment);
 				if ((sender as InteractiveTextBox).IsInputActive)
@@ -2084,7 +2084,7 @@ namespace torsaFen.Forms.Docking
 				return;
 			}
 
-			if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+			if (MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 			{
 				int newAlt = (int)Math.Round(MainView.MavInterface.MAV.cs.VehicleAltitude - ITB_ChangeAltitude.Increment);
 				if ((sender as InteractiveTextBox).IsInputActive)
@@ -2115,7 +2115,7 @@ namespace torsaFen.Forms.Docking
 
 			newAlt += aslOffset;
 
-			if (doCheckAltitude && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == 4)
+			if (doCheckAltitude && MainView.MavInterface.MAV.cs.VehicleVTOL_Status == (uint)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW)
 			{
 				if (checkTerrainRadiusCollision(new PointLatLngAlt(MainView.MavInterface.MAV.cs.GuidedPositionLat, MainView.MavInterface.MAV.cs.GuidedPositionLon, newAlt), (int)MainView.MavInterface.MAV.cs.GuidedPositionRadius, 50))
 				{
@@ -2694,12 +2694,12 @@ namespace torsaFen.Forms.Docking
 			{
 				case "do_TransitionToPlane":
 					MainView.Mission.ModifyCommand(wpNo, (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION);
-					MainView.Mission.ModifyParams(wpNo, 4, 0, 0, 0);
+					MainView.Mission.ModifyParams(wpNo, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW, 0, 0, 0);
 					break;
 
 				case "do_TransitionToCopter":
 					MainView.Mission.ModifyCommand(wpNo, (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION);
-					MainView.Mission.ModifyParams(wpNo, 3, 0, 0, 0);
+					MainView.Mission.ModifyParams(wpNo, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC, 0, 0, 0);
 					break;
 
 				case "do_ChangeSpeed":
