@@ -770,7 +770,7 @@ namespace torsaFen.Forms.Docking
 			// Display altitude
 			GMap.NET.PointLatLng cursorLocation = GDMap.MapControl.FromLocalToLatLng(e.X, e.Y);
 
-			if ((object)srtm.getAltitude(cursorLocation.Lat, cursorLocation.Lng) != (object)srtm.altresponce.Invalid)
+			if (srtm.getAltitude(cursorLocation.Lat, cursorLocation.Lng) != srtm.altresponce.Invalid)
 			{
 				LBL_ASL.Text = ((int)Math.Floor(srtm.getAltitude(cursorLocation.Lat, cursorLocation.Lng).alt)).ToString() + " m";
 			}
@@ -1719,8 +1719,7 @@ namespace torsaFen.Forms.Docking
 		// Jump to GOTO Position features
 		private int getDistance(PointLatLngAlt vehiclePosition, PointLatLngAlt targetPosition)
 		{
-			int result = (int)vehiclePosition.GetDistance(targetPosition);
-			return result;
+			return (int)vehiclePosition.GetDistance(targetPosition);
 		}
 		
 		private bool checkTerrainCollision(PointLatLngAlt vehiclePosition, PointLatLngAlt targetPosition, int minHeight = 50)
@@ -1776,7 +1775,7 @@ namespace torsaFen.Forms.Docking
 
 		void pointCamera(object sender, EventArgs e)
 		{
-			pointCameraAction((PointLatLngAlt)new GMap.NET.PointLatLng(GDMap.MouseDownStart.Lat, GDMap.MouseDownStart.Lng));
+			pointCameraAction(new GMap.NET.PointLatLng(GDMap.MouseDownStart.Lat, GDMap.MouseDownStart.Lng));
 		}
 
 		void goToLocation(object sender, EventArgs e)
@@ -1980,7 +1979,7 @@ namespace torsaFen.Forms.Docking
 			// if desired, aim the camera
 			if (doPTC)
 			{
-				pointCameraAction((PointLatLngAlt)new GMap.NET.PointLatLng(GDMap.MouseDownStart.Lat, GDMap.MouseDownStart.Lng));
+				pointCameraAction(new GMap.NET.PointLatLng(GDMap.MouseDownStart.Lat, GDMap.MouseDownStart.Lng));
 			}
 		}
 
