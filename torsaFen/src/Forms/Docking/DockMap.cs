@@ -1181,16 +1181,16 @@ namespace torsaFen.Forms.Docking
 			{
 				if (GDMap.CurrentRectMarker.InnerMarker is GMapMarkerFenceCircle)
 				{
-					int GuidPointtoInsert = 0;
+					int fenceIndex = 0;
 					try
 					{
-						int.TryParse(GDMap.CurrentRectMarker.Tag.ToString(), out GuidPointtoInsert);
+						int.TryParse(GDMap.CurrentRectMarker.Tag.ToString(), out fenceIndex);
 					}
 					catch { }
 
 					try
 					{
-						MainView.Mission.ModifyFencePosition(GuidPointtoInsert, new PointLatLngAlt(GDMap.MouseDownEnd.Lat, GDMap.MouseDownEnd.Lng, 0));
+						MainView.Mission.ModifyFencePosition(fenceIndex, new PointLatLngAlt(GDMap.MouseDownEnd.Lat, GDMap.MouseDownEnd.Lng, 0));
 					}
 					catch { }
 				}
@@ -1223,35 +1223,35 @@ namespace torsaFen.Forms.Docking
 
 		private void AddWPToMap(double lat, double lng, int alt)
 		{
-			Locationwp temp = new Locationwp();
+			Locationwp waypoint = new Locationwp();
 
-			temp.lat = (lat);
-			temp.lng = (lng);
-			temp.alt = (alt);
+			waypoint.lat = lat;
+			waypoint.lng = lng;
+			waypoint.alt = alt;
 
 			//Apply default command and default parameters for each!
 			switch (SelectedTool)
 			{
 				case gdPlannerTools.LAND:
-					temp.id = ((ushort)MAVLink.MAV_CMD.VTOL_LAND);
-					temp.alt = 0f;
-					temp.p4 = float.NaN;
+					waypoint.id = (ushort)MAVLink.MAV_CMD.VTOL_LAND;
+					waypoint.alt = 0f;
+					waypoint.p4 = float.NaN;
 					break;
 				case gdPlannerTools.TAKEOFF:
-					temp.id = ((ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF);
-					temp.alt = 35f;
-					temp.p4 = float.NaN;
+					waypoint.id = (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF;
+					waypoint.alt = 35f;
+					waypoint.p4 = float.NaN;
 					break;
 				case gdPlannerTools.LOITER:
-					temp.id = ((ushort)MAVLink.MAV_CMD.LOITER_TIME);
-					temp.alt = 100f;
-					temp.p1 = 60f;
-					temp.p3 = 100f;
-					temp.p4 = float.NaN;
+					waypoint.id = (ushort)MAVLink.MAV_CMD.LOITER_TIME;
+					waypoint.alt = 100f;
+					waypoint.p1 = 60f;
+					waypoint.p3 = 100f;
+					waypoint.p4 = float.NaN;
 					break;
 				case gdPlannerTools.SURVEY:
-					temp.id = ((ushort)CMDLib.MAV_CMD.SURVEY_GRID);
-					temp.alt = 100f;
+					waypoint.id = (ushort)CMDLib.MAV_CMD.SURVEY_GRID;
+					waypoint.alt = 100f;
 					break;
 				case gdPlannerTools.CORIDOR:
 					if (MainView.Mission.Waypoints.Count > 0)
@@ -1266,58 +1266,58 @@ namespace torsaFen.Forms.Docking
 						}
 						else
 						{
-							temp.id = ((ushort)CMDLib.MAV_CMD.CORIDOR_SCAN);
-							temp.alt = 100f;
+							waypoint.id = (ushort)CMDLib.MAV_CMD.CORIDOR_SCAN;
+							waypoint.alt = 100f;
 						}
 					}
 					break;
 				case gdPlannerTools.GEOFENCE:
-					temp.id = (ushort)CMDLib.MAV_CMD.POLYNAV_FENCE_VERTEX_EXCLUSION;
-					temp.alt = 35f;
+					waypoint.id = (ushort)CMDLib.MAV_CMD.POLYNAV_FENCE_VERTEX_EXCLUSION;
+					waypoint.alt = 35f;
 					break;
 				case gdPlannerTools.GEOFENCE_CIRCLE:
-					temp.id = (ushort)CMDLib.MAV_CMD.CIRCLE_FENCE_EXCLUSION;
-					temp.alt = 35f;
-					temp.p1 = 100f;
+					waypoint.id = (ushort)CMDLib.MAV_CMD.CIRCLE_FENCE_EXCLUSION;
+					waypoint.alt = 35f;
+					waypoint.p1 = 100f;
 					break;
 				case gdPlannerTools.POI:
-					temp.id = (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION;
-					temp.alt = (float)srtm.getAltitude(temp.lat, temp.lng).alt;
+					waypoint.id = (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION;
+					waypoint.alt = (float)srtm.getAltitude(waypoint.lat, waypoint.lng).alt;
 					break;
 				default:
-					temp.id = ((ushort)MAVLink.MAV_CMD.WAYPOINT);
-					temp.alt = 100f;
-					temp.p4 = float.NaN;
+					waypoint.id = (ushort)MAVLink.MAV_CMD.WAYPOINT;
+					waypoint.alt = 100f;
+					waypoint.p4 = float.NaN;
 					break;
 			}
 
 			// setup waypoint to takeoff if mission is empty and not specified
 			if (SelectedTool != gdPlannerTools.TAKEOFF && MainView.Mission.WPcount == 0)
 			{
-				temp.id = ((ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF);
-				temp.alt = 35f;
+				waypoint.id = (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF;
+				waypoint.alt = 35f;
 			}
 			else if (SelectedTool == gdPlannerTools.TAKEOFF && MainView.Mission.WPcount > 0)
 			{
-				temp.id = ((ushort)MAVLink.MAV_CMD.WAYPOINT);
-				temp.p4 = float.NaN;
+				waypoint.id = (ushort)MAVLink.MAV_CMD.WAYPOINT;
+				waypoint.p4 = float.NaN;
 			}
 
 			switch (SelectedTool)
 			{
 				case gdPlannerTools.GEOFENCE:
-					temp.id = (ushort)CMDLib.MAV_CMD.POLYNAV_FENCE_VERTEX_EXCLUSION;
-					MainView.Mission.AddFence(temp);
+					waypoint.id = (ushort)CMDLib.MAV_CMD.POLYNAV_FENCE_VERTEX_EXCLUSION;
+					MainView.Mission.AddFence(waypoint);
 					break;
 				case gdPlannerTools.GEOFENCE_CIRCLE:
-					temp.id = (ushort)CMDLib.MAV_CMD.CIRCLE_FENCE_EXCLUSION;
-					MainView.Mission.AddFence(temp);
+					waypoint.id = (ushort)CMDLib.MAV_CMD.CIRCLE_FENCE_EXCLUSION;
+					MainView.Mission.AddFence(waypoint);
 					break;
 				case gdPlannerTools.POI:
-					MainView.Mission.AddWP(temp, false, false);
+					MainView.Mission.AddWP(waypoint, false, false);
 					break;
 				default:
-					MainView.Mission.AddWP(temp, false, true);
+					MainView.Mission.AddWP(waypoint, false, true);
 					break;
 			}
 		}
@@ -2678,7 +2678,7 @@ namespace torsaFen.Forms.Docking
 			{
 				return;
 			}
-			ToolStripMenuItem parent = sender as ToolStripMenuItem;
+			ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
 			int wpNo;
 
 			if ((sender as ToolStripMenuItem).Name == "do_LandStart")
@@ -2689,7 +2689,7 @@ namespace torsaFen.Forms.Docking
 				wpNo = MainView.Mission.InsertWaypointAfter();
 			}
 
-			switch (parent.Name)
+			switch (menuItem.Name)
 			{
 				case "do_TransitionToPlane":
 					MainView.Mission.ModifyCommand(wpNo, (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION);
