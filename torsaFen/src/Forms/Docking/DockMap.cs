@@ -1787,7 +1787,7 @@ namespace torsaFen.Forms.Docking
 			goToLocationAction(new GMap.NET.PointLatLng(GDMap.MouseDownStart.Lat, GDMap.MouseDownStart.Lng), true, true);
 		}
 
-		float toggleLoiterYaw()
+		float currentLoiterYaw()
 		{
 			if (!MainView.MavInterface.MAV.cs.VehicleFlightMode.Contains("LOITER") && !MainView.MavInterface.MAV.cs.VehicleFlightMode.Contains("GUIDED"))
 			{
@@ -1855,7 +1855,7 @@ namespace torsaFen.Forms.Docking
 			newLocation.lng = (targetPosition.Lng);
 			newLocation.alt = MainView.MavInterface.MAV.cs.VehicleAltitudeAMSL;
 
-			newLocation.p4 = toggleLoiterYaw();
+			newLocation.p4 = currentLoiterYaw();
 
 			float newRadius = 0;
 
