@@ -105,8 +105,7 @@ namespace torsaFen.Forms.Docking
 
 		protected virtual void onFollowUAV_StatusChanged(EventArgs e)
 		{
-			EventHandler handler = FollowUAV_StatusChanged;
-			handler?.Invoke(this, e);
+			FollowUAV_StatusChanged?.Invoke(this, e);
 		}
 
 		public bool FollowUAV = false;
