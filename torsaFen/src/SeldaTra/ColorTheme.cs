@@ -12,7 +12,7 @@ namespace torsaFen.SeldaTra
         {
             Night,
             Day,
-            EvbeBex
+            Unchanged
         }
         private ColorScheme _theme = 0;
 
@@ -30,7 +30,7 @@ namespace torsaFen.SeldaTra
         {
             switch (scheme)
             {         
-                case ColorScheme.EvbeBex:
+                case ColorScheme.Unchanged:
                     {
                         break;
                     }
@@ -119,7 +119,7 @@ namespace torsaFen.SeldaTra
         {
             switch (scheme)
             {
-                case ColorScheme.EvbeBex:
+                case ColorScheme.Unchanged:
                     {
                         break;
                     }
@@ -193,7 +193,7 @@ namespace torsaFen.SeldaTra
                         MainView._dockJoystick.onScreenJoystickControl.RayColor = Color.DarkGray;
                         break;
                     }
-                case ColorScheme.EvbeBex:
+                case ColorScheme.Unchanged:
                     {
                         break;
                     }
