@@ -14,7 +14,7 @@ namespace torsaFen.SeldaTra
             Day,
             Unchanged
         }
-        private ColorScheme _theme = 0;
+        private ColorScheme _theme = ColorScheme.Night;
 
         public Color BackColor { get; set; }
         public Color BackColorLight { get; set; }
@@ -232,7 +232,7 @@ namespace torsaFen.SeldaTra
                 if(c is Forms.CustomControls.MissionElementEx)
                 {
                     var item = c as Forms.CustomControls.MissionElementEx;
-                    (c as Forms.CustomControls.MissionElementEx).BTN_MoveUp.BackgroundImage = _theme == ColorScheme.Day? Properties.Resources.moveUp_b : Properties.Resources.moveUp;
+                    item.BTN_MoveUp.BackgroundImage = _theme == ColorScheme.Day? Properties.Resources.moveUp_b : Properties.Resources.moveUp;
                     item.BTN_MoveDown.BackgroundImage = _theme == ColorScheme.Day? Properties.Resources.moveDown_b : Properties.Resources.moveDown;
                     item.BTN_Menu.BackgroundImage = _theme == ColorScheme.Day? Properties.Resources.more_b : Properties.Resources.more;
                 }
