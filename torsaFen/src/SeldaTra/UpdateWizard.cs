@@ -55,7 +55,7 @@ namespace torsaFen.SeldaTra
             {
                 using(StreamReader sr = new StreamReader(wres.GetResponseStream()))
                 {
-                    versionLatest = new Version((string)sr.ReadLine());
+                    versionLatest = new Version(sr.ReadLine());
 
                     // is new update available 
                     if(versionThis < versionLatest)
