@@ -90,8 +90,7 @@ namespace torsaFen.Forms
                     prevSeq = (int)cap.seq;
                 }
             }
-            int tagsCount = _logDecoder.captures.Count();
-            return tagsCount;
+            return _logDecoder.captures.Count();
         }
 
         private int getImagesCount(String imagesSourcePath)
@@ -102,8 +101,7 @@ namespace torsaFen.Forms
                 return 0;
             }
 
-            int imagesCount = (getFiles(imagesSourcePath)).Count();
-            return imagesCount;
+            return getFiles(imagesSourcePath).Count();
         }
 
         public GeoTagger()
@@ -427,20 +425,20 @@ namespace torsaFen.Forms
         private static byte[] coordtobytearray(double coordin)
         {
             double coord = Math.Abs(coordin);
-            byte[] coorda = new byte[24];
+            byte[] rationals = new byte[24];
 
-            int coordd = (int)coord;
-            int coorddd = (int)((coord - coordd) * 60);
-            double coordddd = ((((coord - coordd) * 60) - coorddd) * 60);
+            int degrees = (int)coord;
+            int minutes = (int)((coord - degrees) * 60);
+            double seconds = ((((coord - degrees) * 60) - minutes) * 60);
 
-            Array.Copy(BitConverter.GetBytes((uint)coordd), 0, coorda, 0, 4);
-            Array.Copy(BitConverter.GetBytes((uint)1), 0, coorda, 4, 4);
-            Array.Copy(BitConverter.GetBytes((uint)coorddd), 0, coorda, 8, 4);
-            Array.Copy(BitConverter.GetBytes((uint)1), 0, coorda, 12, 4);
-            Array.Copy(BitConverter.GetBytes((uint)(coordddd * 10000000)), 0, coorda, 16, 4);
-            Array.Copy(BitConverter.GetBytes((uint)10000000), 0, coorda, 20, 4);
+            Array.Copy(BitConverter.GetBytes((uint)degrees), 0, rationals, 0, 4);
+            Array.Copy(BitConverter.GetBytes((uint)1), 0, rationals, 4, 4);
+            Array.Copy(BitConverter.GetBytes((uint)minutes), 0, rationals, 8, 4);
+            Array.Copy(BitConverter.GetBytes((uint)1), 0, rationals, 12, 4);
+            Array.Copy(BitConverter.GetBytes((uint)(seconds * 10000000)), 0, rationals, 16, 4);
+            Array.Copy(BitConverter.GetBytes((uint)10000000), 0, rationals, 20, 4);
 
-            return coorda;
+            return rationals;
         }
 
         #region EVENTS
