@@ -129,8 +129,7 @@ namespace torsaFen.Forms
                 }
                 foreach (KeyValuePair<ushort, mavlink_log_entry_t> log in logList)
                 {
-                    mavlink_log_entry_t entry = log.Value;
-                    AddTableRow(entry.id.ToString(), getFormatedDate(log.Value.time_utc), string.Format("{0:F2}", (log.Value.size / 1024.0f / 1024.0f)));
+                    AddTableRow(log.Value.id.ToString(), getFormatedDate(log.Value.time_utc), string.Format("{0:F2}", (log.Value.size / 1024.0f / 1024.0f)));
                 }
                 UpdateStatusLabel("Log files total " + logList.Count.ToString());
             }
