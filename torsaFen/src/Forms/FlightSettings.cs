@@ -45,7 +45,7 @@ namespace torsaFen.Forms
                     Theme = MainView.isDayMode ? ColorTheme.ColorScheme.Day : ColorTheme.ColorScheme.Night,
                 }.ApplyTheme((dialog as torsaFen.Forms.Dialogs.ProgressReporterDialog).Controls);
 
-                dialog.DoWork += RequestSafetyParams;
+                dialog.DoWork += RequestFlightParams;
                 dialog.UpdateStatus("Reading UAV safety settings");
                 dialog.RunBackgroundOperation();
                 dialog.Dispose();
@@ -136,7 +136,7 @@ namespace torsaFen.Forms
         /// Request parameters from APM.
         /// </summary>
         /// <param name="progress_sender">IProgressReporterDialog interface</param>
-        private void RequestSafetyParams(IProgressReporterDialog progress_sender)
+        private void RequestFlightParams(IProgressReporterDialog progress_sender)
         {
             try
             {
@@ -220,10 +220,10 @@ namespace torsaFen.Forms
 
                 if (tb.Text.Length == 0) retValue = false;
 
-                float retVal;
-                if (float.TryParse(tb.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out retVal))
+                float parsedValue;
+                if (float.TryParse(tb.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out parsedValue))
                 {
-                    if (retVal > maxValue || retVal < minValue) retValue = false;
+                    if (parsedValue > maxValue || parsedValue < minValue) retValue = false;
                 }
                 else
                 {
