@@ -563,7 +563,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_BatteryWarn, 0, 100))
                         {
-                            Double.TryParse(TB_BatteryWarn.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_BatteryWarn.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("BAT_LOW_THR", fValue * 0.01f, false); // Do not retry
@@ -572,7 +572,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_BatteryFailsafe, 0, 100))
                         {
-                            Double.TryParse(TB_BatteryFailsafe.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_BatteryFailsafe.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("BAT_CRIT_THR", fValue * 0.01f, false); // Do not retry
@@ -581,7 +581,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_BatteryEmergency, 0, 100))
                         {
-                            Double.TryParse(TB_BatteryEmergency.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_BatteryEmergency.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("BAT_EMERGEN_THR", fValue * 0.01f, false); // Do not retry
@@ -615,7 +615,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_RcLossTimeout, 0, 300))
                         {
-                            Double.TryParse(TB_RcLossTimeout.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_RcLossTimeout.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("COM_RC_LOSS_T", fValue, false); // Do not retry
@@ -649,7 +649,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_DataLinkLossTimeout, 0, 300))
                         {
-                            Double.TryParse(TB_DataLinkLossTimeout.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_DataLinkLossTimeout.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("COM_DL_LOSS_T", fValue, false); // Do not retry
@@ -683,7 +683,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_GeofenceRadius))
                         {
-                            Double.TryParse(TB_GeofenceRadius.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_GeofenceRadius.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("GF_MAX_HOR_DIST", fValue, false); // Do not retry
@@ -692,7 +692,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_GeofenceAltitude))
                         {
-                            Double.TryParse(TB_GeofenceAltitude.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_GeofenceAltitude.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("GF_MAX_VER_DIST", fValue, false); // Do not retry
@@ -720,7 +720,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_RTL_Altitude, 0))
                         {
-                            Double.TryParse(TB_RTL_Altitude.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_RTL_Altitude.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("RTL_RETURN_ALT", fValue, false); // Do not retry
@@ -731,7 +731,7 @@ namespace torsaFen.Forms
                         // value range check
                         if (ValidateFields(TB_RTL_LoiterAltitude, 0))
                         {
-                            Double.TryParse(TB_RTL_LoiterAltitude.Text.ToString(), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
+                            Double.TryParse(TB_RTL_LoiterAltitude.Text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out fValue);
 
                             // Write parameter to FW if changed
                             _interface.setParam("RTL_DESCEND_ALT", fValue, false); // Do not retry
