@@ -281,7 +281,7 @@ namespace torsaFen.Forms
         }
 
         //Close
-        private void darkButton2_Click(object sender, EventArgs e)
+        private void BTN_Close_Click(object sender, EventArgs e)
         {
             m_NextVision.StopJoystickThread();
             m_NextVision.gotJoystickUpdate -= UpdateUI;
@@ -365,11 +365,11 @@ namespace torsaFen.Forms
         }
         private void doValidateFields()
         {
-            foreach (GroupBox groupBox1 in this.Controls.OfType<GroupBox>().ToList())
+            foreach (GroupBox groupBox in this.Controls.OfType<GroupBox>().ToList())
             {
-                foreach (ComboBox cb in groupBox1.Controls.OfType<ComboBox>().ToList().Cast<Control>())
+                foreach (ComboBox cb in groupBox.Controls.OfType<ComboBox>().ToList())
                 {
-                    if (cb is ComboBox && cb.Name != "CMB_JoyDevId")
+                    if (cb.Name != "CMB_JoyDevId")
                         ValidateFields(cb);
                 }
             }
@@ -477,7 +477,7 @@ namespace torsaFen.Forms
             HookEvents();
         }
 
-        private void comboBox1_Click(object sender, EventArgs e)
+        private void CMB_JoyDevId_Click(object sender, EventArgs e)
         {
             if (RB_USBJoystick.Checked)
             {
@@ -725,7 +725,7 @@ namespace torsaFen.Forms
             this.BTN_Close.Size = new System.Drawing.Size(100, 26);
             this.BTN_Close.TabIndex = 1;
             this.BTN_Close.Text = "Close";
-            this.BTN_Close.Click += new System.EventHandler(this.darkButton2_Click);
+            this.BTN_Close.Click += new System.EventHandler(this.BTN_Close_Click);
             // 
             // groupBox1
             // 
@@ -954,7 +954,7 @@ namespace torsaFen.Forms
             this.CMB_JoyDevId.Name = "CMB_JoyDevId";
             this.CMB_JoyDevId.Size = new System.Drawing.Size(97, 21);
             this.CMB_JoyDevId.TabIndex = 17;
-            this.CMB_JoyDevId.Click += new System.EventHandler(this.comboBox1_Click);
+            this.CMB_JoyDevId.Click += new System.EventHandler(this.CMB_JoyDevId_Click);
             this.CMB_JoyDevId.SelectedValueChanged += new System.EventHandler(this.CMB_JoyDevId_SelectedValueChanged);
             // 
             // CMB_ComJoystickPort
