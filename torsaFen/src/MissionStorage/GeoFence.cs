@@ -40,22 +40,22 @@ namespace torsaFen.MissionStorage
         {
             switch (Waypoint.id)
             {
-                case 5001:
+                case (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION:
                     // Allow Inside
                     if (IsPointInPolygon(point))
                         return false;
                     return true;
-                case 5002:
+                case (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION:
                     // Prohibited Inside
                     if (IsPointInPolygon(point))
                         return true;
                     return false;
-                case 5003:
+                case (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_INCLUSION:
                     // Allow inside
                     if (IsPointInCircle(point, Waypoint.p1))
                         return false;
                     return true;
-                case 5004:
+                case (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_EXCLUSION:
                     // Prohibited inside
                     if (IsPointInCircle(point, Waypoint.p1))
                         return true;
