@@ -402,33 +402,33 @@ namespace torsaFen.MissionStorage
         public void ModifyFence(int index, bool exclusion)
         {
             var fw = GeoFences[index].Waypoint;
-            bool circle = false;
+            bool polygon = false;
 
-            if(fw.id == 5002 || fw.id == 5001)
+            if(fw.id == (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION || fw.id == (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION)
             {
-                circle = true;
+                polygon = true;
             }
 
-            if(circle)
+            if(polygon)
             {
                 if (exclusion)
                 {
-                    fw.id = 5002; // exclusion
+                    fw.id = (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION;
                 }
                 else
                 {
-                    fw.id = 5001; // inclusion
+                    fw.id = (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION;
                 }
             }
             else
             {
                 if (exclusion)
                 {
-                    fw.id = 5004; // exclusion
+                    fw.id = (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_EXCLUSION;
                 }
                 else
                 {
-                    fw.id = 5003; // inclusion
+                    fw.id = (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_INCLUSION;
                 }
             }
 
@@ -635,7 +635,7 @@ namespace torsaFen.MissionStorage
         public void IncreaseAltitude(int wpID, float increment)
         {
             var wp = _waypoints[wpID].Waypoint;
-            if (wp.id == 50000 || wp.id == 50001)
+            if (wp.id == (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_SURVEY || wp.id == (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_CORRIDOR)
             {
                 return;
             }
@@ -651,7 +651,7 @@ namespace torsaFen.MissionStorage
         public void DecreaseAltitude(int wpID, float increment)
         {
             var wp = _waypoints[wpID].Waypoint;
-            if (wp.id == 50000 || wp.id == 50001)
+            if (wp.id == (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_SURVEY || wp.id == (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_CORRIDOR)
             {
                 return;
             }
