@@ -360,9 +360,7 @@ namespace torsaFen.MissionStorage
                 throw new IndexOutOfRangeException();
             }
 
-            int wayPointIndex = index;
-
-            GeoFences.RemoveAt(wayPointIndex);
+            GeoFences.RemoveAt(index);
 
             onWaypointInserted(EventArgs.Empty);
         }
@@ -529,7 +527,7 @@ namespace torsaFen.MissionStorage
             
 
             var wp = _waypoints[item].Waypoint;
-            wp.id = (ushort)id;
+            wp.id = id;
 
             if (wp.id == (ushort) MAVLink.MAV_CMD.DO_SET_ROI_LOCATION)
             {
@@ -856,9 +854,7 @@ namespace torsaFen.MissionStorage
                 throw new IndexOutOfRangeException();
             }
 
-            int wayPointIndex = _currentWaypoint;
-            
-            _waypoints.RemoveAt(wayPointIndex);
+            _waypoints.RemoveAt(_currentWaypoint);
 
             onWaypointInserted(EventArgs.Empty);
         }
@@ -870,9 +866,7 @@ namespace torsaFen.MissionStorage
                 return;
             }
 
-            int wayPointIndex = index;
-
-            _waypoints.RemoveAt(wayPointIndex);
+            _waypoints.RemoveAt(index);
 
             onWaypointInserted(EventArgs.Empty);
         }
@@ -1086,7 +1080,7 @@ namespace torsaFen.MissionStorage
 
                 for (ushort wpIndex = 0; wpIndex < wpCount; wpIndex++)
                 {
-                    ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)((wpIndex * 100) / (wpCount) > progressBar.Maximum ? progressBar.Maximum : (wpIndex * 100) / (wpCount)));
+                    ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (wpIndex * 100) / (wpCount) > progressBar.Maximum ? progressBar.Maximum : (wpIndex * 100) / (wpCount));
 
                     Locationwp wp = port.getWaypoint(wpIndex, wpLoadType);
 
@@ -1123,7 +1117,7 @@ namespace torsaFen.MissionStorage
                     if (geofence.Waypoint.id != (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION
                         && geofence.Waypoint.id != (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION)
                     {
-                        ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)((i * 100) / (geofenceCount) > progressBar.Maximum ? progressBar.Maximum : (i * 100) / (geofenceCount)));
+                        ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (i * 100) / (geofenceCount) > progressBar.Maximum ? progressBar.Maximum : (i * 100) / (geofenceCount));
                     }
                     else
                     {
@@ -1132,7 +1126,7 @@ namespace torsaFen.MissionStorage
                         {
                             Locationwp gpoint = port.getWaypoint(++i, wpLoadType);
                             geofence.Bounds.Add(new PointLatLngAlt(gpoint.lat, gpoint.lng, gpoint.alt));
-                            ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)((i * 100) / (geofenceCount) > progressBar.Maximum ? progressBar.Maximum : (i * 100) / (geofenceCount)));
+                            ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (i * 100) / (geofenceCount) > progressBar.Maximum ? progressBar.Maximum : (i * 100) / (geofenceCount));
                         }
                     }
                     GeoFences.Add(geofence);
@@ -1338,20 +1332,20 @@ namespace torsaFen.MissionStorage
                     var temp = waypoints[a];
                     System.Threading.Thread.Sleep(100);
                     
-                    ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)(((a * 100) / (waypoints.Count)) > progressBar.Maximum ? progressBar.Maximum : ((a * 100) / waypoints.Count)));
+                    ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", ((a * 100) / (waypoints.Count)) > progressBar.Maximum ? progressBar.Maximum : ((a * 100) / waypoints.Count));
 
                     addrFrame = (MAVLink.MAV_FRAME)MissionStorage.Common.getWaypointFrame(temp.id);
 
 
-                    MAVLink.MAV_MISSION_RESULT result = port.setWaypoint((Locationwp)temp, (ushort)a, addrFrame, 1, 1, wpLoadType);
+                    MAVLink.MAV_MISSION_RESULT result = port.setWaypoint(temp, (ushort)a, addrFrame, 1, 1, wpLoadType);
 
-                    if ((byte)result == (byte)MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ERROR)
+                    if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ERROR)
                     {
                         port.setWPPartialUpdate((ushort)a, waypointCount);
 
-                        result = port.setWaypoint((Locationwp)temp, (ushort)a, addrFrame, 0, 1, wpLoadType);
+                        result = port.setWaypoint(temp, (ushort)a, addrFrame, 0, 1, wpLoadType);
                     }
-                    else if ((byte)result == (byte)MAVLink.MAV_MISSION_RESULT.MAV_MISSION_NO_SPACE)
+                    else if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_NO_SPACE)
                     {
                         DarkMessageBox.ShowWarning("Upload failed, please reduce the number of wp's", "Warning");
                         return false;
@@ -1409,7 +1403,7 @@ namespace torsaFen.MissionStorage
                     ushort wpIndex = 0;
                     foreach (GeoFence geofence in GeoFences)
                     {
-                        ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)(((wpIndex * 100) / (GeoFences.Count)) > progressBar.Maximum ? progressBar.Maximum : ((wpIndex * 100) / GeoFences.Count)));
+                        ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", ((wpIndex * 100) / (GeoFences.Count)) > progressBar.Maximum ? progressBar.Maximum : ((wpIndex * 100) / GeoFences.Count));
 
                         if (geofence.Waypoint.id == (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION ||
                             geofence.Waypoint.id == (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION)
@@ -1424,11 +1418,11 @@ namespace torsaFen.MissionStorage
                                 wp.lng = point.Lng;
                                 wp.p1 = (ushort)geofence.Bounds.Count();
 
-                                result = port.setWaypoint((Locationwp)wp, wpIndex++, MAVLink.MAV_FRAME.GLOBAL, 0, 1, wpLoadType);
+                                result = port.setWaypoint(wp, wpIndex++, MAVLink.MAV_FRAME.GLOBAL, 0, 1, wpLoadType);
 
-                                ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", (object)(((wpIndex * 100) / (geofence.Bounds.Count)) > progressBar.Maximum ? progressBar.Maximum : ((wpIndex * 100) / geofence.Bounds.Count)));
+                                ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", ((wpIndex * 100) / (geofence.Bounds.Count)) > progressBar.Maximum ? progressBar.Maximum : ((wpIndex * 100) / geofence.Bounds.Count));
 
-                                if ((byte)result == (byte)MAVLink.MAV_MISSION_RESULT.MAV_MISSION_NO_SPACE)
+                                if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_NO_SPACE)
                                 {
                                     DarkMessageBox.ShowWarning("Geofence upload failed, please try again.", "Warning");
                                     return false;
@@ -1459,7 +1453,7 @@ namespace torsaFen.MissionStorage
                         else if (geofence.Waypoint.id == (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_INCLUSION ||
                             geofence.Waypoint.id == (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_EXCLUSION)
                         {
-                            result = port.setWaypoint((Locationwp)geofence.Waypoint, wpIndex++, MAVLink.MAV_FRAME.GLOBAL, 0, 1, wpLoadType);
+                            result = port.setWaypoint(geofence.Waypoint, wpIndex++, MAVLink.MAV_FRAME.GLOBAL, 0, 1, wpLoadType);
 
                             if (result != MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ACCEPTED)
                             {
