@@ -1329,21 +1329,21 @@ namespace torsaFen.MissionStorage
                 
                 for (int a = 0; a < waypoints.Count; a++)
                 {
-                    var temp = waypoints[a];
+                    var wp = waypoints[a];
                     System.Threading.Thread.Sleep(100);
                     
                     ControlPropertyHelper.SetControlPropertyThreadSafe(progressBar, "Value", ((a * 100) / (waypoints.Count)) > progressBar.Maximum ? progressBar.Maximum : ((a * 100) / waypoints.Count));
 
-                    addrFrame = (MAVLink.MAV_FRAME)MissionStorage.Common.getWaypointFrame(temp.id);
+                    addrFrame = (MAVLink.MAV_FRAME)MissionStorage.Common.getWaypointFrame(wp.id);
 
 
-                    MAVLink.MAV_MISSION_RESULT result = port.setWaypoint(temp, (ushort)a, addrFrame, 1, 1, wpLoadType);
+                    MAVLink.MAV_MISSION_RESULT result = port.setWaypoint(wp, (ushort)a, addrFrame, 1, 1, wpLoadType);
 
                     if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ERROR)
                     {
                         port.setWPPartialUpdate((ushort)a, waypointCount);
 
-                        result = port.setWaypoint(temp, (ushort)a, addrFrame, 0, 1, wpLoadType);
+                        result = port.setWaypoint(wp, (ushort)a, addrFrame, 0, 1, wpLoadType);
                     }
                     else if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_NO_SPACE)
                     {
@@ -1368,7 +1368,7 @@ namespace torsaFen.MissionStorage
                     }
                     else if (result != MAVLink.MAV_MISSION_RESULT.MAV_MISSION_ACCEPTED)
                     {
-                        DarkMessageBox.ShowError("Upload wps failed " + Enum.Parse(typeof(MAVLink.MAV_CMD), temp.id.ToString()) + " " + Enum.Parse(typeof(MAVLink.MAV_MISSION_RESULT), result.ToString()), "Error");
+                        DarkMessageBox.ShowError("Upload wps failed " + Enum.Parse(typeof(MAVLink.MAV_CMD), wp.id.ToString()) + " " + Enum.Parse(typeof(MAVLink.MAV_MISSION_RESULT), result.ToString()), "Error");
                         return false;
                     }
                 }
