@@ -1715,7 +1715,7 @@ namespace torsaFen.MissionStorage
 
                 fileToSave.mission = new QGMission();
                 fileToSave.mission.cruiseSpeed = 18;
-                fileToSave.mission.firmwareType = 12;
+                fileToSave.mission.firmwareType = (int)MAVLink.MAV_AUTOPILOT.PX4;
                 fileToSave.mission.hoverSpeed = 5;
                 fileToSave.mission.items = new List<QGMissionItem>();
                 fileToSave.mission.vehicleType = 20;
