@@ -98,9 +98,9 @@ namespace torsaFen.MissionStorage
         {
             if (isNavigationCommand(cmd))
             {
-                return 3;
+                return (int)MAVLink.MAV_FRAME.GLOBAL_RELATIVE_ALT;
             }
-            return cmd == (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION ? 0 : 2;
+            return cmd == (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION ? (int)MAVLink.MAV_FRAME.GLOBAL : 2;
         }
     }
 }
