@@ -105,7 +105,7 @@ namespace torsaFen.MissionStorage
                 resultList.Add(new MissionCheckerResult() { WaypointID = 0, status = MissionCheckerStatus.MISSION_FAIL_NO_TAKEOFF });
             }
             
-            if (isPostionFixed && CheckTakeoffDistanceMax(wps[0]) > 0) // Rule 9: Takeoff must have a minimal distance set
+            if (isPostionFixed && CheckTakeoffDistanceMin(wps[0]) > 0) // Rule 9: Takeoff must have a minimal distance set
             {
                 resultList.Add(new MissionCheckerResult() { WaypointID = 0, status = MissionCheckerStatus.MISSION_FAIL_TAKEOFF_DISTANCE });
             }
@@ -342,7 +342,7 @@ namespace torsaFen.MissionStorage
         /// </summary>
         /// <param name="wp"></param>
         /// <returns></returns>
-        private MissionCheckerStatus CheckTakeoffDistanceMax(Utilities.Locationwp wp)
+        private MissionCheckerStatus CheckTakeoffDistanceMin(Utilities.Locationwp wp)
         {
             if ((int)Math.Round(getDistance(wp, HomePosition)) < TAKEOFF_MIN_DISTANCE) { return MissionCheckerStatus.MISSION_FAIL_TAKEOFF_DISTANCE; }
 
