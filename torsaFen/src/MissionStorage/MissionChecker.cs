@@ -105,7 +105,7 @@ namespace torsaFen.MissionStorage
                 resultList.Add(new MissionCheckerResult() { WaypointID = 0, status = MissionCheckerStatus.MISSION_FAIL_NO_TAKEOFF });
             }
             
-            if (isPostionFixed && CheckTakeoffDistanceMin(wps[0]) > 0) // Rule 9: Takeoff must have a minimal distance set
+            if (isPostionFixed && CheckTakeoffDistanceMin(wps[0]) != MissionCheckerStatus.MISSION_OK) // Rule 9: Takeoff must have a minimal distance set
             {
                 resultList.Add(new MissionCheckerResult() { WaypointID = 0, status = MissionCheckerStatus.MISSION_FAIL_TAKEOFF_DISTANCE });
             }
@@ -249,11 +249,9 @@ namespace torsaFen.MissionStorage
         private MissionCheckerStatus CheckGroundCrossingLoiter(Utilities.PointLatLngAlt targetPosition, int radius, int uavDistance)
         {
 
-            int angleInf = 0;
-
             // Location is on targetPosition
             float targetAltitude = (float)(targetPosition.Alt + HomePosition.alt);
-            for (int degree = angleInf; degree < 360; degree += 10) // Check only on circular waypoints
+            for (int degree = 0; degree < 360; degree += 10) // Check only on circular waypoints
             {
                 Utilities.PointLatLngAlt newPosition = targetPosition.newpos(degree, radius);
                 float gndAltitude = (float)Utilities.srtm.getAltitude(newPosition.Lat, newPosition.Lng).alt;
@@ -278,13 +276,13 @@ namespace torsaFen.MissionStorage
             if (wp2.id == (ushort)MAVLink.MAV_CMD.LOITER_UNLIM || wp2.id == (ushort)MAVLink.MAV_CMD.LOITER_TURNS || wp2.id == (ushort)MAVLink.MAV_CMD.LOITER_TIME) // Is Loiter WP
             {
                 int radius = (int)Math.Floor(wp2.p3); 
-                if (CheckGroundCrossingLoiter(new Utilities.PointLatLngAlt(wp2), radius, uavDistance) > 0) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
+                if (CheckGroundCrossingLoiter(new Utilities.PointLatLngAlt(wp2), radius, uavDistance) != MissionCheckerStatus.MISSION_OK) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
             }
 
             if (wp2.id == (ushort)MAVLink.MAV_CMD.LOITER_TO_ALT)
             {
                 int radius = (int)Math.Floor(wp2.p2);
-                if (CheckGroundCrossingLoiter(new Utilities.PointLatLngAlt(wp2.lat, wp2.lng, wp2.alt), radius, uavDistance) > 0) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
+                if (CheckGroundCrossingLoiter(new Utilities.PointLatLngAlt(wp2.lat, wp2.lng, wp2.alt), radius, uavDistance) != MissionCheckerStatus.MISSION_OK) { return MissionCheckerStatus.MISSION_FAIL_LOITER_GROUND_CROSSING; }
             }
                                     
             Utilities.PointLatLngAlt lastLocation = new Utilities.PointLatLngAlt(wp1);
