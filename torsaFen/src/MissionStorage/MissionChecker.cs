@@ -166,13 +166,13 @@ namespace torsaFen.MissionStorage
                     else
                     {
                         // No DO_LAND_START, check return to home at ReturnAltitude settings
-                        float sizeAltRTH = wpLast.alt < ReturnAltitude ? ReturnAltitude : wpLast.alt; // relative, as CheckGroundCrossing takes it
+                        float rtlAltitude = wpLast.alt < ReturnAltitude ? ReturnAltitude : wpLast.alt; // relative, as CheckGroundCrossing takes it
 
-                        Utilities.Locationwp newpCur = new Locationwp() { lat = wpLast.lat, lng = wpLast.lng, alt = sizeAltRTH };
-                        Utilities.Locationwp newpLast = new Locationwp() { lat = HomePosition.lat, lng = HomePosition.lng, alt = sizeAltRTH };
+                        Utilities.Locationwp rtlStart = new Locationwp() { lat = wpLast.lat, lng = wpLast.lng, alt = rtlAltitude };
+                        Utilities.Locationwp rtlHome = new Locationwp() { lat = HomePosition.lat, lng = HomePosition.lng, alt = rtlAltitude };
 
 
-                        currentResult = CheckGroundCrossing(newpCur, newpLast, 0);
+                        currentResult = CheckGroundCrossing(rtlStart, rtlHome, 0);
                         if (currentResult != MissionCheckerStatus.MISSION_OK)
                         {
                             if (wpCur.id != (ushort)MAVLink.MAV_CMD.LAND && wpCur.id != (ushort)MAVLink.MAV_CMD.VTOL_LAND && wpCur.id != (ushort)MAVLink.MAV_CMD.TAKEOFF && wpCur.id != (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF)
@@ -288,16 +288,16 @@ namespace torsaFen.MissionStorage
             Utilities.PointLatLngAlt lastLocation = new Utilities.PointLatLngAlt(wp1);
             Utilities.PointLatLngAlt wpLocation = new Utilities.PointLatLngAlt(wp2);
 
-            int wpMid = (int)(lastLocation.GetDistance(wpLocation) / 50);
+            int sectionCount = (int)(lastLocation.GetDistance(wpLocation) / 50);
 
-            float step_lat = (float)(wpLocation.Lat - lastLocation.Lat) / wpMid;
-            float step_lng = (float)(wpLocation.Lng - lastLocation.Lng) / wpMid;
-            float step_alt = (float)(wpLocation.Alt - lastLocation.Alt) / wpMid;
+            float step_lat = (float)(wpLocation.Lat - lastLocation.Lat) / sectionCount;
+            float step_lng = (float)(wpLocation.Lng - lastLocation.Lng) / sectionCount;
+            float step_alt = (float)(wpLocation.Alt - lastLocation.Alt) / sectionCount;
 
             int minimalAltitude = getMinimalAltitude(uavDistance);
             
             // Location is on seconds, alt on meters
-            for (int section = 0; section < wpMid; section++)
+            for (int section = 0; section < sectionCount; section++)
             {
                 float gndAltitude = (float)Utilities.srtm.getAltitude(lastLocation.Lat + section * step_lat, lastLocation.Lng + section * step_lng).alt;
 
