@@ -16,13 +16,10 @@ namespace torsaFen.MissionStorage
         {
             //http://www.sensefly.com/drones/understanding-drone-sensor-technology.html
 
-            double GSD = (((1000.0 * flyalt) / (focalLength)));
+            double scale = (((1000.0 * flyalt) / (focalLength)));
 
-            double d1 = (sensorWidth * (GSD / 1000.0));
-            double d2 = (sensorHeight * (GSD / 1000.0));
-
-            fovh = d1;
-            fovv = d2;
+            fovh = sensorWidth * (scale / 1000.0);
+            fovv = sensorHeight * (scale / 1000.0);
         }
 
         public void DoCalcCamera(double Altitude, ref double TrigDist, ref double Spacing)
