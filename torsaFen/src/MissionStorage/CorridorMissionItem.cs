@@ -89,57 +89,55 @@ namespace torsaFen.MissionStorage
         public override List<Locationwp> GenerateWaypoints()
         {
             Update();
-            var templist = new List<Locationwp>();
-            Locationwp temp;
+            var waypoints = new List<Locationwp>();
 
             // Set cruise speed
             if (Grid.Count > 0)
             {
-                Locationwp locSpeed = new Locationwp();
-                temp = locSpeed.Set(0.0, 0.0, 0.0, (ushort)MAVLink.MAV_CMD.DO_CHANGE_SPEED);
-                temp.p2 = (float)Airspeed;
-                temp.p3 = -1;
-                templist.Add(temp);
+                Locationwp speed = new Locationwp().Set(0.0, 0.0, 0.0, (ushort)MAVLink.MAV_CMD.DO_CHANGE_SPEED);
+                speed.p2 = (float)Airspeed;
+                speed.p3 = -1;
+                waypoints.Add(speed);
             }
 
             bool TrigDistSet = Overshoot == 0 ? false : true;
 
-            var home = PointLatLngAlt.Zero;
+            var lastwp = PointLatLngAlt.Zero;
 
             foreach (var item in Grid)
             {
-                if (item.Lat != home.Lat || item.Lng != home.Lng || item.Alt != home.Alt)
+                if (item.Lat != lastwp.Lat || item.Lng != lastwp.Lng || item.Alt != lastwp.Alt)
                 {
                     switch (item.Tag)
                     {
                         case "M":
-                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            waypoints.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
                             break;
                         case "S":
-                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            waypoints.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
                             break;
                         case "E":
-                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            waypoints.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
 
                             if (Overshoot > 0)
                             {
-                                Locationwp trig = new Locationwp().Set(home.Lat, home.Lng, home.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
-                                templist.Add(trig);
+                                Locationwp trig = new Locationwp().Set(lastwp.Lat, lastwp.Lng, lastwp.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                                waypoints.Add(trig);
                             }
                             break;
                         // Start the mission, set shot distance when overshoot is set
                         case "SM":
-                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            waypoints.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
 
                             if (Overshoot > 0)
                             {
                                 Locationwp trig = new Locationwp().Set(Grid[0].Lat, Grid[0].Lng, Grid[0].Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
                                 trig.p1 = (float)TrigDist;
-                                templist.Add(trig);
+                                waypoints.Add(trig);
                             }
                             break;
                         case "ME":
-                            templist.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
+                            waypoints.Add(new Locationwp().Set(item.Lat, item.Lng, item.Alt, (ushort)MAVLink.MAV_CMD.WAYPOINT, 0, 0, 0, float.NaN));
                             break;
                         default:
                             break;
@@ -150,21 +148,21 @@ namespace torsaFen.MissionStorage
                 {
                     Locationwp trig = new Locationwp().Set(Grid[0].Lat, Grid[0].Lng, Grid[0].Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
                     trig.p1 = (float)TrigDist;
-                    templist.Add(trig);
+                    waypoints.Add(trig);
                     TrigDistSet = true;
                 }
 
                 // Permits calculation for overshoot
-                home = item;
+                lastwp = item;
             }
 
             if (Overshoot == 0)
             {
-                Locationwp trig = new Locationwp().Set(home.Lat, home.Lng, home.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
-                templist.Add(trig);
+                Locationwp trig = new Locationwp().Set(lastwp.Lat, lastwp.Lng, lastwp.Alt, (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST);
+                waypoints.Add(trig);
             }
 
-            return templist;
+            return waypoints;
         }
     }
 }
