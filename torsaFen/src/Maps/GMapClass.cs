@@ -121,21 +121,16 @@ namespace torsaFen.Maps
                 objectsoverlay.Markers.Add(m);
                 if (dynamic)
                 {
-                    GMapMarkerRect m1;
-                    m1 = new GMapMarkerRect(point);
+                    GMapMarkerRect mBorders = new GMapMarkerRect(point);
                     {
-                        {
-                            ((GMapMarkerRect) m1).InnerMarker = m;
-                            m1.Tag = waypointId.ToString();
-                            ((GMapMarkerRect)m1).wprad = 24;
-                            ((GMapMarkerRect)m1).Color = Color.LimeGreen;
-                            ((GMapMarkerRect)m1).ToolTipMode = MarkerTooltipMode.OnMouseOver;
-                            ((GMapMarkerRect)m1).ToolTipText = toolTip;
-                        }
-                        ;
+                        mBorders.InnerMarker = m;
+                        mBorders.Tag = waypointId.ToString();
+                        mBorders.wprad = 24;
+                        mBorders.Color = Color.LimeGreen;
+                        mBorders.ToolTipMode = MarkerTooltipMode.OnMouseOver;
+                        mBorders.ToolTipText = toolTip;
                     }
-                    ;
-                    this.objectsoverlay.Markers.Add(m1);
+                    this.objectsoverlay.Markers.Add(mBorders);
                 }
             }
             catch (Exception)
