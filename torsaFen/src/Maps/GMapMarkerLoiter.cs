@@ -66,9 +66,9 @@ namespace torsaFen.Maps
 
         private Point rotatePoint(Point pt, Point anchor, float angle /* in radians */ )
         {
-            float cos = (float)( anchor.X + (pt.X - anchor.X) * Math.Cos(angle) - (pt.Y - anchor.Y) * Math.Sin(angle) );
-            float sin = (float)( anchor.Y + (pt.X - anchor.X) * Math.Sin(angle) + (pt.Y - anchor.Y) * Math.Cos(angle) );
-            return new Point((int)cos, (int)sin);
+            float x = (float)( anchor.X + (pt.X - anchor.X) * Math.Cos(angle) - (pt.Y - anchor.Y) * Math.Sin(angle) );
+            float y = (float)( anchor.Y + (pt.X - anchor.X) * Math.Sin(angle) + (pt.Y - anchor.Y) * Math.Cos(angle) );
+            return new Point((int)x, (int)y);
         }
 
         private void Draw8ShapePattern(Graphics g, int t_radius)
