@@ -138,7 +138,7 @@ namespace torsaFen.Maps
 			}
 			
             int currWp = MainView.MavInterface.MAV.cs.NextWaypoint - 1; //Used to highlight the wp you're moving towards
-            Brush brush = ((int)m_waypointId == currWp)?Brushes.LimeGreen:Brushes.Black;
+            Brush brush = (m_waypointId == currWp)?Brushes.LimeGreen:Brushes.Black;
 
             if (m_loiterRadius != 0)
             {
@@ -180,7 +180,7 @@ namespace torsaFen.Maps
             
             const int r = 12;
             g.FillEllipse(brush, LocalPosition.X - r, LocalPosition.Y - r, 2 * r, 2 * r);
-            g.DrawArc(new Pen(Color.Orange, 2f), LocalPosition.X - 12, LocalPosition.Y - 12, 2 * 12, 2 * 12, 0, 360);
+            g.DrawArc(new Pen(Color.Orange, 2f), LocalPosition.X - r, LocalPosition.Y - r, 2 * r, 2 * r, 0, 360);
 
             // Draw bitmaps for number, prerendered in constructor
             int caption_pos_x = LocalPosition.X - 5;
