@@ -146,15 +146,15 @@ namespace torsaFen.Maps
                 double distanceMeters = Overlay.Control.MapProvider.Projection.GetDistance(Overlay.Control.FromLocalToLatLng(0, 0), Overlay.Control.FromLocalToLatLng(Overlay.Control.Width, 0)) * 1000;//Get ground distance in meters
                 double pixelDensity = Overlay.Control.Width / distanceMeters;//Pixel/meter
                 GPoint radPointTmp = new GPoint((int)(LocalPosition.X - (pixelDensity * (m_loiterRadius * 2.0f))), LocalPosition.Y);
-                int iRadiusMarker = (int)Math.Abs((double)(radPointTmp.X - LocalPosition.X));
-                int iLoitRad1 = iRadiusMarker / 2;
+                int diameterPx = (int)Math.Abs((double)(radPointTmp.X - LocalPosition.X));
+                int radiusPx = diameterPx / 2;
 
                 // Loit yaw available, draw eights shape pattern
                 if (!Single.IsNaN(m_loiterYaw)){
-                    Draw8ShapePattern(g, iLoitRad1);
+                    Draw8ShapePattern(g, radiusPx);
                     // Keep drawing a circle around for easier respecting of the loiter radius
-                    if (iRadiusMarker > 0)
-                    g.DrawArc((new Pen(Color.FromArgb(150, 200, 200, 200), 1f)), LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 0, 359);
+                    if (diameterPx > 0)
+                    g.DrawArc((new Pen(Color.FromArgb(150, 200, 200, 200), 1f)), LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 0, 359);
                 }else{
                     // Default, normal loiter arrow pattern
                     Pen loiterPen = new Pen(Color.FromArgb(150, 200, 200, 200), 8f);
@@ -166,14 +166,14 @@ namespace torsaFen.Maps
                     {
                         loiterPen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
                     }
-                    if (iRadiusMarker > 0)
-                    g.DrawArc(loiterPen, LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 0, 350);
+                    if (diameterPx > 0)
+                    g.DrawArc(loiterPen, LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 0, 350);
                 }
 
                 // Draw radius controller
                 if (m_isEditable)
                 {
-                    m_radiusScroller = new GPoint(LocalPosition.X + iLoitRad1, LocalPosition.Y);
+                    m_radiusScroller = new GPoint(LocalPosition.X + radiusPx, LocalPosition.Y);
                     g.FillEllipse(new SolidBrush(Color.White), m_radiusScroller.X-6, m_radiusScroller.Y-6, 12, 12);
                 }
             }

@@ -42,12 +42,12 @@ namespace torsaFen.Maps
                 double distanceMeters = Overlay.Control.MapProvider.Projection.GetDistance(Overlay.Control.FromLocalToLatLng(0, 0), Overlay.Control.FromLocalToLatLng(Overlay.Control.Width, 0)) * 1000;//Get ground distance in meters
                 double pixelDensity = Overlay.Control.Width / distanceMeters;//Pixel/meter
                 GPoint radPointTmp = new GPoint((int)(LocalPosition.X - (pixelDensity * (m_takeoffMinDistance * 2.0f))), LocalPosition.Y);
-                int iRadiusMarker = (int)Math.Abs((double)(radPointTmp.X - LocalPosition.X));
-                int iLoitRad1 = iRadiusMarker / 2;
+                int diameterPx = (int)Math.Abs((double)(radPointTmp.X - LocalPosition.X));
+                int radiusPx = diameterPx / 2;
 
                 // MinTakeoffDistance
-                g.FillPie(new SolidBrush(Color.FromArgb(50, Color.Black)) ,LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 180 + m_heading, 180f);
-                g.DrawArc(Pens.Black, LocalPosition.X - iLoitRad1, LocalPosition.Y - iLoitRad1, iRadiusMarker, iRadiusMarker, 180 + m_heading, 180f);
+                g.FillPie(new SolidBrush(Color.FromArgb(50, Color.Black)) ,LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 180 + m_heading, 180f);
+                g.DrawArc(Pens.Black, LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 180 + m_heading, 180f);
             }
 
             var transform = g.Transform;
