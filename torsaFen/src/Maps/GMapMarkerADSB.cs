@@ -42,7 +42,7 @@ namespace torsaFen.Maps
 
         public override void OnRender(Graphics g)
         {
-            Matrix temp = g.Transform;
+            Matrix transform = g.Transform;
 
             g.TranslateTransform(LocalPosition.X, LocalPosition.Y);
 
@@ -61,7 +61,7 @@ namespace torsaFen.Maps
 
             g.DrawLine(new Pen(Color.Red, 1), 0, 0, 0, -(velocity_scaled));
 
-            g.Transform = temp;
+            g.Transform = transform;
         }
     }
 }
