@@ -55,7 +55,7 @@ namespace torsaFen.Maps
 
             int rad = (int)(m_wprad / 2.0);
                        
-            int shift = (int)(m_shift * m_wprad);
+            int shift = m_shift * m_wprad;
 
 
             Brush col = Brushes.Black;
