@@ -86,10 +86,8 @@ namespace torsaFen.Maps
             if (m_selectedIndex < 0)
                 return;
 
-            PointLatLng ps = pnew;
-
-            m_bounds[m_selectedIndex].Lat = ps.Lat;
-            m_bounds[m_selectedIndex].Lng = ps.Lng;
+            m_bounds[m_selectedIndex].Lat = pnew.Lat;
+            m_bounds[m_selectedIndex].Lng = pnew.Lng;
         }
         /// <summary>
         /// GMapMarker for corridor boundaries
@@ -127,7 +125,7 @@ namespace torsaFen.Maps
                     m_midPoints.Add(m_points[i - 2] + new GPoint((int)((m_points[i - 1].X - m_points[i - 2].X) * 0.5), (int)((m_points[i - 1].Y - m_points[i - 2].Y) * 0.5)));
                 }
             }
-            g.DrawLines(new Pen(Color.LightGray, (float)2), renderPoints);
+            g.DrawLines(new Pen(Color.LightGray, 2), renderPoints);
 
             // draw points
             foreach (GPoint t in m_points)
@@ -138,7 +136,7 @@ namespace torsaFen.Maps
             // Draw midpoints
             foreach (GPoint t in m_midPoints)
             {
-                g.DrawEllipse(new Pen(Color.LightGray, (float)2), t.X - sel, t.Y - sel, m_wprad, m_wprad);
+                g.DrawEllipse(new Pen(Color.LightGray, 2), t.X - sel, t.Y - sel, m_wprad, m_wprad);
             }
         }
     }
