@@ -92,8 +92,8 @@ namespace torsaFen.Maps
 
             foreach (var p in m_bounds)
             {
-                var port = (PointLatLng)p;
-                var np = new GPoint(LocalPosition.X - (Overlay.Control.FromLatLngToLocal(Position).X - Overlay.Control.FromLatLngToLocal(port).X), LocalPosition.Y - (Overlay.Control.FromLatLngToLocal(Position).Y - Overlay.Control.FromLatLngToLocal(port).Y));
+                var point = (PointLatLng)p;
+                var np = new GPoint(LocalPosition.X - (Overlay.Control.FromLatLngToLocal(Position).X - Overlay.Control.FromLatLngToLocal(point).X), LocalPosition.Y - (Overlay.Control.FromLatLngToLocal(Position).Y - Overlay.Control.FromLatLngToLocal(point).Y));
                 m_polygon[i++] = new PointF((float)np.X, (float)np.Y);
                 m_points.Add(np);
                 if (i > 1)
