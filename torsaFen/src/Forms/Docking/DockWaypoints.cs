@@ -121,8 +121,9 @@ namespace torsaFen.Forms.Docking
 		// Titles of the items the command menu does not offer (MissionElementEx shows Command when it is no menu key).
 		private static readonly Dictionary<ushort, string> PlannerItems = new Dictionary<ushort, string>
 		{
-			{ 5001, "Polygon fence" }, { 5002, "Polygon fence" }, { 5003, "Circle fence" }, { 5004, "Circle fence" },
-			{ 50000, "Survey" }, { 50001, "Corridor scan" }
+			{ (ushort)ArduPilot.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION, "Polygon fence" }, { (ushort)ArduPilot.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION, "Polygon fence" },
+			{ (ushort)ArduPilot.MAV_CMD.FENCE_CIRCLE_INCLUSION, "Circle fence" }, { (ushort)ArduPilot.MAV_CMD.FENCE_CIRCLE_EXCLUSION, "Circle fence" },
+			{ (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_SURVEY, "Survey" }, { (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_CORRIDOR, "Corridor scan" }
 		};
 
 		/// <summary>
