@@ -115,7 +115,7 @@ namespace torsaFen.Forms.CustomControls
                     try
                     {
                         ushort currentCommand = MainView.Mission.GetWaypoint(WaypointID).Waypoint.id;
-                        if (currentCommand == 203 || currentCommand == 93 || currentCommand == 3000)
+                        if (currentCommand == (ushort)MAVLink.MAV_CMD.DO_DIGICAM_CONTROL || currentCommand == (ushort)MAVLink.MAV_CMD.DELAY || currentCommand == (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION)
                         {
                             if (WaypointID > 0)
                             {
@@ -149,32 +149,32 @@ namespace torsaFen.Forms.CustomControls
                     MainView._dockWaypoints.updateIndexesOnly();
                     switch (CommandID)
                     {
-                        case 22:
-                        case 84:
+                        case (ushort)MAVLink.MAV_CMD.TAKEOFF:
+                        case (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt <= 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 35f);
                             }
                             MainView.Mission.ModifyParams(WaypointID, 0f, 3f, 0f, float.NaN);
                             break;
-                        case 21:
-                        case 85:
+                        case (ushort)MAVLink.MAV_CMD.LAND:
+                        case (ushort)MAVLink.MAV_CMD.VTOL_LAND:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt > 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 0f);
                             }
                             MainView.Mission.ModifyParams(WaypointID, 0f, 0f, 0f, float.NaN);
                             break;
-                        case 189:
+                        case (ushort)MAVLink.MAV_CMD.DO_LAND_START:
                             MainView.Mission.ModifyParams(WaypointID, float.NaN, float.NaN, float.NaN, float.NaN);
                             break;
-                        case 3000:
+                        case (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.p1 != 3f && MainView.Mission.GetWaypoint(WaypointID).Waypoint.p1 != 4f)
                             {
                                 MainView.Mission.ModifyParams(WaypointID, 3f, 0f, 0f, 0f);
                             }
                             break;
-                        case 31:
+                        case (ushort)MAVLink.MAV_CMD.LOITER_TO_ALT:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt <= 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 100f);
@@ -184,7 +184,7 @@ namespace torsaFen.Forms.CustomControls
                                 MainView.Mission.ModifyParams(WaypointID, 0f, 100f, float.NaN, 1f);
                             }
                             break;
-                        case 17:
+                        case (ushort)MAVLink.MAV_CMD.LOITER_UNLIM:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt <= 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 100f);
@@ -195,7 +195,7 @@ namespace torsaFen.Forms.CustomControls
                             }
                             MainView.Mission.ModifyParam4(WaypointID, float.NaN);
                             break;
-                        case 19:
+                        case (ushort)MAVLink.MAV_CMD.LOITER_TIME:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt <= 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 100f);
@@ -207,29 +207,29 @@ namespace torsaFen.Forms.CustomControls
                             MainView.Mission.ModifyParam1(WaypointID, 60f);
                             MainView.Mission.ModifyParam4(WaypointID, float.NaN);
                             break;
-                        case 178:
+                        case (ushort)MAVLink.MAV_CMD.DO_CHANGE_SPEED:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.p2 == 0f)
                             {
                                 MainView.Mission.ModifyParams(WaypointID, 0f, 18f, 0f, 0f);
                             }
                             break;
-                        case 206:
+                        case (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST:
                             MainView.Mission.ModifyParams(WaypointID, 25f, float.NaN, float.NaN, float.NaN);
                             break;
-                        case 203:
+                        case (ushort)MAVLink.MAV_CMD.DO_DIGICAM_CONTROL:
                             MainView.Mission.ModifyParams(WaypointID, 0f, 0f, 0f, 0f);
                             MainView.Mission.ModifyPosition(WaypointID, new Utilities.PointLatLngAlt(1d, 0d, 0d), true);
                             break;
-                        case 93:
+                        case (ushort)MAVLink.MAV_CMD.DELAY:
                             MainView.Mission.ModifyParams(WaypointID, 30f, 0f, 0f, 0f);
                             break;
-                        case 177:
+                        case (ushort)MAVLink.MAV_CMD.DO_JUMP:
                             MainView.Mission.ModifyParams(WaypointID, 1f, 1f, 0f, 0f);
                             break;
-                        case 20:
+                        case (ushort)MAVLink.MAV_CMD.RETURN_TO_LAUNCH:
                             MainView.Mission.ModifyParams(WaypointID, float.NaN, float.NaN, float.NaN, float.NaN);
                             break;
-                        case 16:
+                        case (ushort)MAVLink.MAV_CMD.WAYPOINT:
                             if (MainView.Mission.GetWaypoint(WaypointID).Waypoint.alt <= 0f)
                             {
                                 MainView.Mission.ModifyAltitude(WaypointID, 100f);
@@ -237,7 +237,7 @@ namespace torsaFen.Forms.CustomControls
                             MainView.Mission.ModifyParams(WaypointID, 0f, 0f, 0f, float.NaN);
                             MainView.Mission.ModifyParam4(WaypointID, float.NaN);
                             break;
-                        case 195:
+                        case (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION:
                             break;
                     }
                     SwitchLayout();
@@ -530,14 +530,14 @@ namespace torsaFen.Forms.CustomControls
             }
             switch (CommandID)
             {
-                case 22:
-                case 84:
-                    WaypointInfoLabel.Text = CommandID == 84 ? "Takeoff in VTOL mode, transition to forward flight and fly to the specified location." : "Takeoff and fly to the specified location.";
+                case (ushort)MAVLink.MAV_CMD.TAKEOFF:
+                case (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF:
+                    WaypointInfoLabel.Text = CommandID == (ushort)MAVLink.MAV_CMD.VTOL_TAKEOFF ? "Takeoff in VTOL mode, transition to forward flight and fly to the specified location." : "Takeoff and fly to the specified location.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     DynamicControls.Controls.Clear();
                     break;
-                case 3000:
+                case (ushort)MAVLink.MAV_CMD.DO_VTOL_TRANSITION:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Perform flight mode transition.";
@@ -545,21 +545,21 @@ namespace torsaFen.Forms.CustomControls
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_VtolTransitionMode.GenerateControls(WaypointID, wp));
                     break;
-                case 16:
+                case (ushort)MAVLink.MAV_CMD.WAYPOINT:
                     DynamicControls.Controls.Clear();
                     WaypointInfoLabel.Text = "Travel to a position in 3D space.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     break;
-                case 21:
-                case 85:
-                    WaypointInfoLabel.Text = CommandID == 85 ? "Transition to VTOL and land." : "Land at specified location";
+                case (ushort)MAVLink.MAV_CMD.LAND:
+                case (ushort)MAVLink.MAV_CMD.VTOL_LAND:
+                    WaypointInfoLabel.Text = CommandID == (ushort)MAVLink.MAV_CMD.VTOL_LAND ? "Transition to VTOL and land." : "Land at specified location";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_LandMode.GenerateControls(WaypointID, wp));
                     break;
-                case 189:
+                case (ushort)MAVLink.MAV_CMD.DO_LAND_START:
                     WaypointInfoLabel.Text = "Marker to indicate start of landing sequence.";
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
@@ -567,28 +567,28 @@ namespace torsaFen.Forms.CustomControls
                     DynamicControls.Controls.Clear();
                     DynamicControls.Height = DefaultHeight;
                     break;
-                case 31:
+                case (ushort)MAVLink.MAV_CMD.LOITER_TO_ALT:
                     WaypointInfoLabel.Text = "Loiter around specified position until altitude reached.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_LoiterAltitude.GenerateControls(WaypointID, wp));
                     break;
-                case 19:
+                case (ushort)MAVLink.MAV_CMD.LOITER_TIME:
                     WaypointInfoLabel.Text = "Loiter around specified position for amount of time.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_LoiterTime.GenerateControls(WaypointID, wp));
                     break;
-                case 17:
+                case (ushort)MAVLink.MAV_CMD.LOITER_UNLIM:
                     WaypointInfoLabel.Text = "Loiter around specified position indefinitely.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_LoiterUnlim.GenerateControls(WaypointID, wp));
                     break;
-                case 50000:
+                case (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_SURVEY:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     torsaFen.MissionStorage.SurveyMissionItem surveyItem = MainView.Mission.GetWaypoint(WaypointID) as torsaFen.MissionStorage.SurveyMissionItem;
@@ -598,7 +598,7 @@ namespace torsaFen.Forms.CustomControls
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_SurveyGrid.GenerateControls(WaypointID, surveyItem));
                     break;
-                case 50001:
+                case (ushort)ArduPilot.MAV_CMD.CUSTOM_GROUP_CORRIDOR:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     torsaFen.MissionStorage.CorridorMissionItem corridorItem = MainView.Mission.GetWaypoint(WaypointID) as torsaFen.MissionStorage.CorridorMissionItem;
@@ -608,10 +608,10 @@ namespace torsaFen.Forms.CustomControls
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_CorridorGrid.GenerateControls(WaypointID, corridorItem));
                     break;
-                case 5001:
-                case 5002:
-                case 5003:
-                case 5004:
+                case (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_INCLUSION:
+                case (ushort)MAVLink.MAV_CMD.FENCE_POLYGON_VERTEX_EXCLUSION:
+                case (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_INCLUSION:
+                case (ushort)MAVLink.MAV_CMD.FENCE_CIRCLE_EXCLUSION:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Geo-Fence mission component.";
@@ -619,28 +619,28 @@ namespace torsaFen.Forms.CustomControls
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_GeofenceMode.GenerateControls(WaypointID, wp));
                     break;
-                case 20:
+                case (ushort)MAVLink.MAV_CMD.RETURN_TO_LAUNCH:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Send the vehicle back to the home position.";
                     DynamicControls.Controls.Clear();
                     DynamicControls.Height = DefaultHeight;
                     break;
-                case 178:
+                case (ushort)MAVLink.MAV_CMD.DO_CHANGE_SPEED:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Change airspeed (m/s).";
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_DoChangeSpeed.GenerateControls(WaypointID, wp));
                     break;
-                case 206:
+                case (ushort)MAVLink.MAV_CMD.DO_SET_CAM_TRIGG_DIST:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Set camera trigger distance.";
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_DoSetCameraTrigger.GenerateControls(WaypointID, wp));
                     break;
-                case 203:
+                case (ushort)MAVLink.MAV_CMD.DO_DIGICAM_CONTROL:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Onboard camera control.";
@@ -771,19 +771,19 @@ namespace torsaFen.Forms.CustomControls
                     }
                     DynamicControls.Controls.Add(actionPanel);
                     break;
-                case 195:
+                case (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION:
                     WaypointInfoLabel.Text = "Point camera at location.";
                     AltitudeBlock.Visible = true;
                     AltitudeInputBox.Value = wp.alt.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     break;
-                case 93:
+                case (ushort)MAVLink.MAV_CMD.DELAY:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Delay until the specified time is reached.";
                     DynamicControls.Controls.Clear();
                     DynamicControls.Controls.AddRange(torsaFen.Forms.CustomControls.MissionElementUi.UI_DelayTime.GenerateControls(WaypointID, wp));
                     break;
-                case 177:
+                case (ushort)MAVLink.MAV_CMD.DO_JUMP:
                     LatLonPanel.Visible = false;
                     LatLonPanel.Height = 0;
                     WaypointInfoLabel.Text = "Jump to specified waypoint number.";
