@@ -63,23 +63,23 @@ namespace torsaFen.Forms.Docking
         {
             try
             {
-                double topalt = 0;
-                double botalt = 0;
-                if (areaSeriesWP.Points.Count > 0) botalt = this.areaSeriesWP.Points[0].Y;
-                if (areaSeriesSRTM.Points.Count > 0) topalt = this.areaSeriesSRTM.Points[0].Y;
+                double terrainMin = 0;
+                double routeMax = 0;
+                if (areaSeriesWP.Points.Count > 0) routeMax = this.areaSeriesWP.Points[0].Y;
+                if (areaSeriesSRTM.Points.Count > 0) terrainMin = this.areaSeriesSRTM.Points[0].Y;
                 foreach (var pnt in areaSeriesWP.Points)
                 {
-                    if (pnt.Y > botalt) botalt = pnt.Y;
+                    if (pnt.Y > routeMax) routeMax = pnt.Y;
                 }
                 foreach (var pnt in areaSeriesSRTM.Points)
                 {
-                    if (pnt.Y < topalt) topalt = pnt.Y;
+                    if (pnt.Y < terrainMin) terrainMin = pnt.Y;
                 }
                 if (Plot.DefaultYAxis != null)
                 {
-                    this.Plot.DefaultYAxis.Minimum = topalt - 20;
-                    this.Plot.DefaultYAxis.AbsoluteMinimum = topalt - 20;
-                    var max = botalt + 50;
+                    this.Plot.DefaultYAxis.Minimum = terrainMin - 20;
+                    this.Plot.DefaultYAxis.AbsoluteMinimum = terrainMin - 20;
+                    var max = routeMax + 50;
                     this.Plot.DefaultYAxis.Maximum = max + (max * PLOT_PADDING);
                     this.Plot.DefaultYAxis.AbsoluteMaximum = max + (max * PLOT_PADDING);
                 }
@@ -108,8 +108,8 @@ namespace torsaFen.Forms.Docking
             int i = 0;
             float prevdist = 0;
             PointLatLngAlt lastpoint, thispoint;
-            double mintopalt = 0;
-            double maxbotalt = 0;
+            double terrainMin = 0;
+            double routeMax = 0;
             int sametimes = 0;
             foreach (var point in wps)
             {
@@ -129,10 +129,10 @@ namespace torsaFen.Forms.Docking
                             this.areaSeriesSRTM.Points.Add(new DataPoint(prevdist + a * 50, 0));
                         if (areaSeriesSRTM.Points.Count > 0)
                         {
-                            if (mintopalt == 0)
-                                mintopalt = areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y;
-                            if (areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y < mintopalt)
-                                mintopalt = areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y;
+                            if (terrainMin == 0)
+                                terrainMin = areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y;
+                            if (areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y < terrainMin)
+                                terrainMin = areaSeriesSRTM.Points[areaSeriesSRTM.Points.Count - 1].Y;
                         }
                     }
 
@@ -147,10 +147,10 @@ namespace torsaFen.Forms.Docking
                               prevdist, (float)srtm.getAltitude(point.Lat, point.Lng, 16).alt));
                     else
                         this.areaSeriesSRTM.Points.Add(new DataPoint(prevdist, 0));
-                    if (maxbotalt == 0)
-                        maxbotalt = homealt + point.Alt;
-                    if (homealt + point.Alt > maxbotalt)
-                        maxbotalt = homealt + point.Alt;
+                    if (routeMax == 0)
+                        routeMax = homealt + point.Alt;
+                    if (homealt + point.Alt > routeMax)
+                        routeMax = homealt + point.Alt;
                 }
                 else
                 {
@@ -188,9 +188,9 @@ namespace torsaFen.Forms.Docking
                     }
                     if (Plot.DefaultYAxis != null)
                     {
-                        this.Plot.DefaultYAxis.Minimum = mintopalt - 20;
-                        this.Plot.DefaultYAxis.AbsoluteMinimum = mintopalt - 20;
-                        var max = maxbotalt + 100;
+                        this.Plot.DefaultYAxis.Minimum = terrainMin - 20;
+                        this.Plot.DefaultYAxis.AbsoluteMinimum = terrainMin - 20;
+                        var max = routeMax + 100;
                         this.Plot.DefaultYAxis.Maximum = max + (max * PLOT_PADDING);
                         this.Plot.DefaultYAxis.AbsoluteMaximum = max + (max * PLOT_PADDING);
                         if (Plot.DefaultYAxis.AbsoluteMaximum <= Plot.DefaultYAxis.AbsoluteMinimum)
