@@ -5,7 +5,7 @@ namespace torsaFen
         public float Lat;
         public float Lng;
         /// <summary>
-        /// Packet loss (%)
+        /// Link (%): 100 in sight of the ground station, 0 with terrain in between
         /// </summary>
         public ushort Signal;
     }
