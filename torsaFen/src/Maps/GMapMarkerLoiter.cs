@@ -58,9 +58,9 @@ namespace torsaFen.Maps
         public void DragRadius(PointLatLng pnew)
         {
             var wp = new PointLatLngAlt(Position.Lat, Position.Lng, 0);
-            var middle_marker = new PointLatLngAlt(pnew.Lat, pnew.Lng, 0);
+            var handle = new PointLatLngAlt(pnew.Lat, pnew.Lng, 0);
             
-            var loiter_radius = wp.GetDistance(middle_marker);
+            var loiter_radius = wp.GetDistance(handle);
             m_loiterRadius = (int)Math.Floor(loiter_radius) * Math.Sign(m_loiterRadius);
         }
 
