@@ -1578,10 +1578,10 @@ namespace torsaFen.MissionStorage
 
                                     for (int i = 0; i < item.polygon.Count; i++)
                                     {
-                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double x);
-                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double y);
+                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double lat);
+                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double lon);
 
-                                        PointLatLngAlt point = new PointLatLngAlt(x, y, corridor.Altitude);
+                                        PointLatLngAlt point = new PointLatLngAlt(lat, lon, corridor.Altitude);
                                         corridor.Bounds.Add(point);
                                         corridor.Position = point;
                                     }
@@ -1613,10 +1613,10 @@ namespace torsaFen.MissionStorage
 
                                     for (int i = 0; i < item.polygon.Count; i++)
                                     {
-                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double x);
-                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double y);
+                                        double.TryParse(item.polygon[i][0], NumberStyles.Any, CultureInfo.InvariantCulture, out double lat);
+                                        double.TryParse(item.polygon[i][1], NumberStyles.Any, CultureInfo.InvariantCulture, out double lon);
 
-                                        PointLatLngAlt point = new PointLatLngAlt(x, y, survey.Altitude);
+                                        PointLatLngAlt point = new PointLatLngAlt(lat, lon, survey.Altitude);
                                         survey.Bounds.Add(point);
                                         survey.Position = point;
                                     }
