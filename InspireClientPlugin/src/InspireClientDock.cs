@@ -61,7 +61,7 @@ namespace InspireClientPlugin
             uavList = new Dictionary<string, string>();
 
             HookEvents();
-            if ((bool)torsaFen.MainView.MavInterface.BaseStream.IsOpen)
+            if (torsaFen.MainView.MavInterface.BaseStream.IsOpen)
                 MainView_Connected(this, EventArgs.Empty);   // opened on a link that is already up
 
             TB_BearerToken.Text = InspireHubConfig.GetToken();
@@ -143,7 +143,7 @@ namespace InspireClientPlugin
 
         private void OnArmingStateChanged(object sender, EventArgs e)
         {
-            if (!(bool)torsaFen.MainView.MavInterface.BaseStream.IsOpen)
+            if (!torsaFen.MainView.MavInterface.BaseStream.IsOpen)
                 return;
 
             UpdateStartTime();
@@ -208,7 +208,7 @@ namespace InspireClientPlugin
 
             while (!worker.CancellationPending)
             {
-                if ((bool)torsaFen.MainView.MavInterface.BaseStream.IsOpen)
+                if (torsaFen.MainView.MavInterface.BaseStream.IsOpen)
                 {
                     UpdateStateVector();
                 }
@@ -347,7 +347,7 @@ namespace InspireClientPlugin
 
         private void ExecuteCameraCommand(CameraCommand cameraCommand)
         {
-            if ((bool)torsaFen.MainView.MavInterface.BaseStream.IsOpen)
+            if (torsaFen.MainView.MavInterface.BaseStream.IsOpen)
             {
                 switch (cameraCommand.value.cameraCommandName)
                 {
@@ -457,7 +457,7 @@ namespace InspireClientPlugin
             stateVectorAttribute.BarometricAltitude = (float)Math.Round(torsaFen.MainView.MavInterface.MAV.cs.VehicleAltitudeAbs, 2);
             stateVectorAttribute.GeometricAltitude = (float)Math.Round(torsaFen.MainView.MavInterface.MAV.cs.VehicleAltitude, 2);
             stateVectorAttribute.GroundSpeed = (float)Math.Round(torsaFen.MainView.MavInterface.MAV.cs.VehicleGroundSpeed, 2);
-            stateVectorAttribute.Bearing = (float)torsaFen.MainView.MavInterface.MAV.cs.VehicleYaw;
+            stateVectorAttribute.Bearing = torsaFen.MainView.MavInterface.MAV.cs.VehicleYaw;
             stateVectorAttribute.VerticalSpeed = (float)Math.Round(torsaFen.MainView.MavInterface.MAV.cs.VerticalSpeed, 2);
             stateVectorAttribute.BatteryRemaining = torsaFen.MainView.MavInterface.MAV.cs.VehicleBatteryRemaining;
             stateVectorAttribute.RadiusRemaining = 0;
@@ -487,7 +487,7 @@ namespace InspireClientPlugin
 
             foreach (torsaFen.MissionStorage.GenericMissionItem item in torsaFen.MainView.Mission.Waypoints)
             {
-                m_points.Add(new float[] { (float)item.Waypoint.lat, (float)item.Waypoint.lng, (float)item.Waypoint.alt });
+                m_points.Add(new float[] { (float)item.Waypoint.lat, (float)item.Waypoint.lng, item.Waypoint.alt });
             }
 
             missionPathAttribute.plannedPath = m_points.ToArray();
