@@ -22,9 +22,7 @@ namespace InspireClientPlugin.InspireAPI
             client.Timeout = -1;
             var request = new RestRequest(method);
             request.AddHeader("Authorization", "Bearer " + InspireHubConfig.GetToken());
-            var response = await client.ExecuteAsync(request);
-            
-            return response;
+            return await client.ExecuteAsync(request);
         }
 
         private static async Task<IRestResponse> SendRequest(Method method, string endpoint, Object jsonObject)
@@ -36,36 +34,26 @@ namespace InspireClientPlugin.InspireAPI
             request.AddHeader("Authorization", "Bearer " + InspireHubConfig.GetToken());
             request.AddHeader("Content-type", "application/json; charset=utf-8");
             request.AddJsonBody(jsonObject);
-            var response = await client.ExecuteAsync(request);
-
-            return response;
+            return await client.ExecuteAsync(request);
         }
 
         private static async Task<IRestResponse> RequestGetAsync(string endpoint)
         {
-            var response = await SendRequest(Method.GET, endpoint);
-            
-            return response;
+            return await SendRequest(Method.GET, endpoint);
         }
         private static async Task<IRestResponse> RequestPostAsync(string endpoint, Object jsonObject)
         {
-            var response = await SendRequest(Method.POST, endpoint, jsonObject);
-
-            return response;
+            return await SendRequest(Method.POST, endpoint, jsonObject);
         }
 
         private static async Task<IRestResponse> RequestPutAsync(string endpoint, Object jsonObject)
         {
-            var response = await SendRequest(Method.PUT, endpoint, jsonObject);
-
-            return response;
+            return await SendRequest(Method.PUT, endpoint, jsonObject);
         }
 
         private static async Task<IRestResponse> RequestPatchAsync(string endpoint, Object jsonObject)
         {
-            var response = await SendRequest(Method.PATCH, endpoint, jsonObject);
-
-            return response;
+            return await SendRequest(Method.PATCH, endpoint, jsonObject);
         }
 
 
