@@ -134,7 +134,7 @@ namespace InspireClientPlugin.InspireAPI
 
         private bool Poll()
         {
-            var  request = InspireHubRestClient.GetCommandAsync(
+            var  content = InspireHubRestClient.GetCommandAsync(
                 new string[]
                 {
                     "cameraCommand",
@@ -143,9 +143,9 @@ namespace InspireClientPlugin.InspireAPI
                 }
             ).Result;
 
-            if (request != null)
+            if (content != null)
             {
-                var response = JsonConvert.DeserializeObject<UAVCommand>(request.ToString());
+                var response = JsonConvert.DeserializeObject<UAVCommand>(content.ToString());
                 
                 if (!DateTime.Equals(_lastDateTimeModified, DateTime.MinValue) && !DateTime.Equals(_lastDateTimeModified, (DateTime)response.dateModified.value))
                 {
