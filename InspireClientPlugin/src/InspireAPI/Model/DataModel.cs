@@ -103,23 +103,23 @@ namespace InspireClientPlugin.InspireAPI.Model
     {
         public string type;
         public CameraCommandValue value;
-        public bool IsEquals(CameraCommand c1)
+        public bool IsEquals(CameraCommand other)
         {
-            if (!this.value.cameraCommandName.Equals(c1.value.cameraCommandName))
+            if (!this.value.cameraCommandName.Equals(other.value.cameraCommandName))
             {
                 return false;
             }
-            if (!this.value.cameraImageMode.Equals(c1.value.cameraImageMode))
+            if (!this.value.cameraImageMode.Equals(other.value.cameraImageMode))
             {
                 return false;
             }
-            if (this.value.cameraPosition.coordinates.Length != c1.value.cameraPosition.coordinates.Length)
+            if (this.value.cameraPosition.coordinates.Length != other.value.cameraPosition.coordinates.Length)
             {
                 return false;
             }
             for (int i =0,l= this.value.cameraPosition.coordinates.Length;i< l; i++)
             {
-                if (this.value.cameraPosition.coordinates[i] != c1.value.cameraPosition.coordinates[i])
+                if (this.value.cameraPosition.coordinates[i] != other.value.cameraPosition.coordinates[i])
                 {
                     return false;
                 }
@@ -163,19 +163,19 @@ namespace InspireClientPlugin.InspireAPI.Model
     {
         public string type;
         public CommandValue value;
-        public bool IsEquals(Command c1)
+        public bool IsEquals(Command other)
         {
-            if (!this.value.commandName.Equals(c1.value.commandName))
+            if (!this.value.commandName.Equals(other.value.commandName))
             {
                 return false;
             }
-            if (this.value.uavPosition.coordinates.Length != c1.value.uavPosition.coordinates.Length)
+            if (this.value.uavPosition.coordinates.Length != other.value.uavPosition.coordinates.Length)
             {
                 return false;
             }
             for (int i = 0, l = this.value.uavPosition.coordinates.Length; i < l; i++)
             {
-                if (this.value.uavPosition.coordinates[i] != c1.value.uavPosition.coordinates[i])
+                if (this.value.uavPosition.coordinates[i] != other.value.uavPosition.coordinates[i])
                 {
                     return false;
                 }
@@ -206,19 +206,19 @@ namespace InspireClientPlugin.InspireAPI.Model
         public string commandName;
         public GeometryPoint uavPosition;
 
-        public bool IsEquals(CommandWs c1)
+        public bool IsEquals(CommandWs other)
         {
-            if (!this.commandName.Equals(c1.commandName))
+            if (!this.commandName.Equals(other.commandName))
             {
                 return false;
             }
-            if (this.uavPosition.coordinates.Length != c1.uavPosition.coordinates.Length)
+            if (this.uavPosition.coordinates.Length != other.uavPosition.coordinates.Length)
             {
                 return false;
             }
             for (int i = 0, l = this.uavPosition.coordinates.Length; i < l; i++)
             {
-                if (this.uavPosition.coordinates[i] != c1.uavPosition.coordinates[i])
+                if (this.uavPosition.coordinates[i] != other.uavPosition.coordinates[i])
                 {
                     return false;
                 }
@@ -232,23 +232,23 @@ namespace InspireClientPlugin.InspireAPI.Model
         public string cameraImageMode;
         public GeometryPoint cameraPosition;
 
-        public bool IsEquals(CameraCommandWs c1)
+        public bool IsEquals(CameraCommandWs other)
         {
-            if (!this.cameraCommandName.Equals(c1.cameraCommandName))
+            if (!this.cameraCommandName.Equals(other.cameraCommandName))
             {
                 return false;
             }
-            if (!this.cameraImageMode.Equals(c1.cameraImageMode))
+            if (!this.cameraImageMode.Equals(other.cameraImageMode))
             {
                 return false;
             }
-            if (this.cameraPosition.coordinates.Length != c1.cameraPosition.coordinates.Length)
+            if (this.cameraPosition.coordinates.Length != other.cameraPosition.coordinates.Length)
             {
                 return false;
             }
             for (int i = 0, l = this.cameraPosition.coordinates.Length; i < l; i++)
             {
-                if (this.cameraPosition.coordinates[i] != c1.cameraPosition.coordinates[i])
+                if (this.cameraPosition.coordinates[i] != other.cameraPosition.coordinates[i])
                 {
                     return false;
                 }
