@@ -82,9 +82,9 @@ namespace torsaFen.Forms.Docking
 
 
                     // Ground Course
-                    GND_CRS_Lat_Value.Text = string.Format("{0:F5}", (MainView.MavInterface.MAV.cs.gndCrsLat.ToString().Replace(',', '.')));
-                    GND_CRS_Lon_Value.Text = string.Format("{0:F5}", (MainView.MavInterface.MAV.cs.gndCrsLon.ToString().Replace(',', '.')));
-                    GND_CRS_Alt_Value.Text = string.Format("{0:F5}", (MainView.MavInterface.MAV.cs.gndCrsAlt.ToString().Replace(',', '.')));
+                    GND_CRS_Lat_Value.Text = string.Format("{0:F5}", MainView.MavInterface.MAV.cs.gndCrsLat).Replace(',', '.');
+                    GND_CRS_Lon_Value.Text = string.Format("{0:F5}", MainView.MavInterface.MAV.cs.gndCrsLon).Replace(',', '.');
+                    GND_CRS_Alt_Value.Text = string.Format("{0:F5}", MainView.MavInterface.MAV.cs.gndCrsAlt).Replace(',', '.');
 
 
 
