@@ -44,6 +44,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
                 if (_labelText != value)
                 {
                     _labelText = value;
+                    BuildInterface();
                 }
             }
         }
