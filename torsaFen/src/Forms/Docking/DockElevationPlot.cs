@@ -122,7 +122,7 @@ namespace torsaFen.Forms.Docking
                     var lngdiff = (float)(thispoint.Lng - lastpoint.Lng) / tot;
                     for (int a = 0; a < tot; a++)
                     {
-                        if (srtm.getAltitude(point.Lat, point.Lng, 16) != srtm.altresponce.Invalid)
+                        if (srtm.getAltitude(lastpoint.Lat + a * latdiff, lastpoint.Lng + a * lngdiff, 16) != srtm.altresponce.Invalid)
                             this.areaSeriesSRTM.Points.Add(new DataPoint(
                               prevdist + a * 50, (float)srtm.getAltitude(lastpoint.Lat + a * latdiff, lastpoint.Lng + a * lngdiff, 16).alt));
                         else
