@@ -155,6 +155,7 @@ namespace torsaFen.Forms.Docking
                 else
                 {
                     this.areaSeriesWP.Points.Add(new DataPoint(prevdist, homealt + point.Alt));
+                    routeMax = homealt + point.Alt;
                     if (srtm.getAltitude(point.Lat, point.Lng, 16) != srtm.altresponce.Invalid)
                         this.areaSeriesSRTM.Points.Add(new DataPoint(
                           prevdist, (float)srtm.getAltitude(point.Lat, point.Lng, 16).alt));
