@@ -106,11 +106,11 @@ namespace torsaFen.Forms
             CMB_ComJoystickPort.Text = m_NextVision.PELCO_Port;
             CMB_JoyDevId.Text = "JOYSTICKID" + m_NextVision.JoystickID.ToString();
             CHB_Autotracking.Checked = m_NextVision.DoAutoTracking;
-            if ((int)m_NextVision.Camera.ThermalColorType <= CMB_ThermalColorMode.Items.Count)
+            if ((int)m_NextVision.Camera.ThermalColorType < CMB_ThermalColorMode.Items.Count)
                 CMB_ThermalColorMode.SelectedIndex = (int)m_NextVision.Camera.ThermalColorType;
-            if ((int)m_NextVision.Camera.SharpnessDay <= CMB_Sharpness_Day.Items.Count)
+            if ((int)m_NextVision.Camera.SharpnessDay < CMB_Sharpness_Day.Items.Count)
                 CMB_Sharpness_Day.SelectedIndex = (int)m_NextVision.Camera.SharpnessDay;
-            if ((int)m_NextVision.Camera.SharpnessIR <= CMB_Sharpness_IR.Items.Count)
+            if ((int)m_NextVision.Camera.SharpnessIR < CMB_Sharpness_IR.Items.Count)
                 CMB_Sharpness_IR.SelectedIndex = (int)m_NextVision.Camera.SharpnessIR;
         }
 
