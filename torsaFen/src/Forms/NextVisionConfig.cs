@@ -365,7 +365,7 @@ namespace torsaFen.Forms
         }
         private void doValidateFields()
         {
-            foreach (GroupBox groupBox in this.Controls.OfType<GroupBox>().ToList())
+            foreach (GroupBox groupBox in this.Controls.OfType<Panel>().SelectMany(panel => panel.Controls.OfType<GroupBox>()).ToList())
             {
                 foreach (ComboBox cb in groupBox.Controls.OfType<ComboBox>().ToList())
                 {
