@@ -77,6 +77,7 @@ namespace torsaFen.Forms.Docking
             this.BTN_Land = new DarkUI.Controls.DarkButton();
             this.BTN_Return = new DarkUI.Controls.DarkButton();
             this.insertSpecialActionWaypoint = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.MapPlanningToolsMenu.SuspendLayout();
             this.MapActionsMenu.SuspendLayout();
             this.ToolsPannel.SuspendLayout();
@@ -93,7 +94,7 @@ namespace torsaFen.Forms.Docking
             this.MapPlanningToolsMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.pointCameraHereOffline,
             this.insertSpecialActionWaypoint,
-            this.toolStripSeparator1,
+            this.toolStripSeparator3,
             this.reverseMissionToolStripMenuItem,
             this.deleteSelectedWaypointToolStripMenuItem,
             this.setAltitudeOverTerrainToolStripMenuItem,
@@ -180,6 +181,13 @@ namespace torsaFen.Forms.Docking
             {
                 item.Click += new System.EventHandler(addSpecialCommand_Click);
             }
+            // 
+            // toolStripSeparator3
+            // 
+            this.toolStripSeparator3.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(220)))));
+            this.toolStripSeparator3.Margin = new System.Windows.Forms.Padding(0, 0, 0, 1);
+            this.toolStripSeparator3.Name = "toolStripSeparator3";
+            this.toolStripSeparator3.Size = new System.Drawing.Size(194, 6);
             // 
             // toolStripSeparator2
             // 
@@ -734,6 +742,7 @@ namespace torsaFen.Forms.Docking
         private System.Windows.Forms.ToolStripMenuItem insertWaypointBeforeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem insertWaypointAfterToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripMenuItem setAsCurrentWaypointToolStripMenuItem;
         private DarkUI.Controls.DarkButton BTN_StartAutoMission;
         private DarkUI.Controls.DarkButton BTN_Hold;
