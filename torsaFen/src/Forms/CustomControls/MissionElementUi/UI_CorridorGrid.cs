@@ -126,6 +126,7 @@ namespace torsaFen.Forms.CustomControls.MissionElementUi
                 MainView._dockMap.GenerateFlightRoute();
                 corridorSpacingRow.Enabled = CorridorTypeCB.Checked; // Habilitar/deshabilitar el espaciado en función del tipo de corredor
             };
+            corridorSpacingRow.Enabled = CorridorTypeCB.Checked;
 
             // Montar un control para crear el botón "Swap start point"
             SingleRowButton corridorSwapStartPoint = new SingleRowButton("Swap start point",true);
