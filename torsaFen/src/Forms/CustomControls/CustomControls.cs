@@ -20,7 +20,7 @@ namespace torsaFen.Forms.CustomControls
         private bool _isDegreesValue;
         private bool _useResetFunction;
 
-        public List<Range> AllowedRange { get { return _allowedRange; } set { _allowedRange.Clear(); _allowedRange = value; } }
+        public List<Range> AllowedRange { get { return _allowedRange; } set { _allowedRange = value; } }
         public bool IsInputActive { get { return _isInputActive; } set { if (_isInputActive != value) { _isInputActive = value; ToggleAction(); } } }
         public bool IsDegreesValue { get { return _isDegreesValue; } set { _isDegreesValue = value; } }
 
