@@ -155,7 +155,7 @@ namespace torsaFen.Forms.CustomControls
             if (!RegexCheck(value)) return false;  //characters not allowed
 
             float val;
-            float.TryParse(value, NumberStyles.Any, CultureInfo.InvariantCulture, out val);
+            if (!float.TryParse(value.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out val)) return false;  //not a number
             int rcheck = 0;
 
             foreach(Range r in _allowedRange)
