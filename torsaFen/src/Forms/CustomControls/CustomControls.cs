@@ -332,12 +332,16 @@ namespace torsaFen.Forms.CustomControls
                 else
                     g.DrawLine(pen_default, rx + size.X, size.Height, rx + size.X, size.Height - (size.Height * 0.2f) * (i + 1));
             }
+            pen_default.Dispose();
+            pen_active.Dispose();
 
             if (treshold <= 0)
             {
                 int margin = 5;
-                g.DrawLine(new Pen(Color.Red, 2f), size.X + margin, size.Y + margin, size.Width - margin, size.Height - margin);
-                g.DrawLine(new Pen(Color.Red, 2f), size.Width - margin, size.Y + margin, size.X + margin, size.Height - margin);
+                Pen pen_cross = new Pen(Color.Red, 2f);
+                g.DrawLine(pen_cross, size.X + margin, size.Y + margin, size.Width - margin, size.Height - margin);
+                g.DrawLine(pen_cross, size.Width - margin, size.Y + margin, size.X + margin, size.Height - margin);
+                pen_cross.Dispose();
             }
         }
         private void DrawTextInfo(Graphics g, string textLine1, string textLine2)
