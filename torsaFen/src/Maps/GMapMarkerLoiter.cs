@@ -101,6 +101,7 @@ namespace torsaFen.Maps
             }
             g.DrawBeziers(circlePen, shape8_L);
             g.DrawBeziers(circlePen, shape8_R);
+            circlePen.Dispose();
 
             // Coordinates of orientation arrows
             int r = 10;
@@ -126,6 +127,7 @@ namespace torsaFen.Maps
 
             g.FillPolygon(arrowBrush, arrowTriangleLeft);
             g.FillPolygon(arrowBrush, arrowTriangleRight);
+            arrowBrush.Dispose();
         }
 
         public override void OnRender(Graphics g)
