@@ -156,7 +156,8 @@ namespace torsaFen.Maps
                     Draw8ShapePattern(g, radiusPx);
                     // Keep drawing a circle around for easier respecting of the loiter radius
                     if (diameterPx > 0)
-                    g.DrawArc((new Pen(Color.FromArgb(150, 200, 200, 200), 1f)), LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 0, 359);
+                    using (Pen radiusPen = new Pen(Color.FromArgb(150, 200, 200, 200), 1f))
+                        g.DrawArc(radiusPen, LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 0, 359);
                 }else{
                     // Default, normal loiter arrow pattern
                     Pen loiterPen = new Pen(Color.FromArgb(150, 200, 200, 200), 8f);
@@ -170,19 +171,21 @@ namespace torsaFen.Maps
                     }
                     if (diameterPx > 0)
                     g.DrawArc(loiterPen, LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 0, 350);
+                    loiterPen.Dispose();
                 }
 
                 // Draw radius controller
                 if (m_isEditable)
                 {
                     m_radiusScroller = new GPoint(LocalPosition.X + radiusPx, LocalPosition.Y);
-                    g.FillEllipse(new SolidBrush(Color.White), m_radiusScroller.X-6, m_radiusScroller.Y-6, 12, 12);
+                    g.FillEllipse(Brushes.White, m_radiusScroller.X-6, m_radiusScroller.Y-6, 12, 12);
                 }
             }
             
             const int r = 12;
             g.FillEllipse(brush, LocalPosition.X - r, LocalPosition.Y - r, 2 * r, 2 * r);
-            g.DrawArc(new Pen(Color.Orange, 2f), LocalPosition.X - r, LocalPosition.Y - r, 2 * r, 2 * r, 0, 360);
+            using (Pen ringPen = new Pen(Color.Orange, 2f))
+                g.DrawArc(ringPen, LocalPosition.X - r, LocalPosition.Y - r, 2 * r, 2 * r, 0, 360);
 
             // Draw bitmaps for number, prerendered in constructor
             int caption_pos_x = LocalPosition.X - 5;
