@@ -115,17 +115,20 @@ namespace torsaFen.Maps
             int rad = (int)(m_wprad * 0.5);
             ReGenerateBoundPoints();
 
-            g.FillPolygon(new SolidBrush(Color.FromArgb(50, Color.LightBlue)), m_polygon);
-            g.DrawPolygon(new Pen(Color.LightGray, 2), m_polygon);
+            using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(50, Color.LightBlue)))
+                g.FillPolygon(fillBrush, m_polygon);
+            using (Pen outlinePen = new Pen(Color.LightGray, 2))
+                g.DrawPolygon(outlinePen, m_polygon);
 
             foreach(var p in m_points)
             {
-                g.FillEllipse(new SolidBrush(Color.White), p.X - rad, p.Y - rad, m_wprad, m_wprad);
+                g.FillEllipse(Brushes.White, p.X - rad, p.Y - rad, m_wprad, m_wprad);
             }
 
             foreach(var p in m_midPoints)
             {
-                g.DrawEllipse(new Pen(Color.LightGray, 2), p.X - rad, p.Y - rad, m_wprad, m_wprad);
+                using (Pen midPointPen = new Pen(Color.LightGray, 2))
+                    g.DrawEllipse(midPointPen, p.X - rad, p.Y - rad, m_wprad, m_wprad);
             }
         }
     }
