@@ -59,9 +59,10 @@ namespace torsaFen.Maps
 
             g.DrawImage(m_icon, -15,  -15, 30, 30);
 
-            g.DrawLine(new Pen(Color.Red, 1), 0, 0, 0, -(velocity_scaled));
+            g.DrawLine(Pens.Red, 0, 0, 0, -(velocity_scaled));
 
             g.Transform = transform;
+            transform.Dispose();
         }
     }
 }
