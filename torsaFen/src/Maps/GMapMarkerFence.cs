@@ -135,10 +135,12 @@ namespace torsaFen.Maps
                 //Draw fill
                 SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.Red));
                 g.FillPolygon(brush, m_polygon);
+                brush.Dispose();
             }
 
             //Draw Polygon
-            g.DrawPolygon(new Pen(Color.Red, 2), m_polygon);
+            using (Pen polygonPen = new Pen(Color.Red, 2))
+                g.DrawPolygon(polygonPen, m_polygon);
 
             //Draw corner 
             foreach (GPoint p in m_points)
