@@ -145,7 +145,7 @@ namespace torsaFen.Maps
             //Draw corner 
             foreach (GPoint p in m_points)
             {
-                g.FillEllipse(new SolidBrush(Color.White), (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
+                g.FillEllipse(Brushes.White, (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
             }
 
             foreach (GPoint p in m_midPoints)
