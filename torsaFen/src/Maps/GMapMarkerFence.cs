@@ -150,7 +150,8 @@ namespace torsaFen.Maps
 
             foreach (GPoint p in m_midPoints)
             {
-                g.DrawEllipse(new Pen(Color.LightGray, 2), (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
+                using (Pen midPointPen = new Pen(Color.LightGray, 2))
+                    g.DrawEllipse(midPointPen, (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
             }
         }
     }
