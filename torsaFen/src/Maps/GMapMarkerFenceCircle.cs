@@ -66,6 +66,7 @@ namespace torsaFen.Maps
             {                
                 SolidBrush brush = new SolidBrush(Color.FromArgb(50, Color.Red));
                 g.FillEllipse(brush, LocalPosition.X - rad, LocalPosition.Y - rad, radpx, radpx);
+                brush.Dispose();
             }
             
             //circle graph handle
