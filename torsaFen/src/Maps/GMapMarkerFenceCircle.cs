@@ -70,10 +70,11 @@ namespace torsaFen.Maps
             }
             
             //circle graph handle
-            g.DrawArc(new Pen(Color.Red, 2), LocalPosition.X - rad, LocalPosition.Y - rad, radpx, radpx, 0, 360);
+            using (Pen circlePen = new Pen(Color.Red, 2))
+                g.DrawArc(circlePen, LocalPosition.X - rad, LocalPosition.Y - rad, radpx, radpx, 0, 360);
 
             m_radiusScroller = new GMap.NET.GPoint(LocalPosition.X + rad, LocalPosition.Y);
-            g.FillEllipse(new SolidBrush(Color.White), (int)m_radiusScroller.X - 6, (int)m_radiusScroller.Y - 6, 12, 12);
+            g.FillEllipse(Brushes.White, (int)m_radiusScroller.X - 6, (int)m_radiusScroller.Y - 6, 12, 12);
         }
     }
 }
