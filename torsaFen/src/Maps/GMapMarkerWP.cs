@@ -69,17 +69,19 @@ namespace torsaFen.Maps
             decreaseBtn = new GPoint(LocalPosition.X + 17, LocalPosition.Y + 10);
 
             Brush probeBrush = Brushes.Black;
+            Pen probePen = new Pen(Color.White, 2);
 
             g.FillEllipse(probeBrush, increaseBtn.X, increaseBtn.Y, 14, 14);
-            g.DrawEllipse(new Pen(Color.White, 2), increaseBtn.X, increaseBtn.Y, 14, 14);
+            g.DrawEllipse(probePen, increaseBtn.X, increaseBtn.Y, 14, 14);
 
             g.FillEllipse(probeBrush, decreaseBtn.X, decreaseBtn.Y, 14, 14);
-            g.DrawEllipse(new Pen(Color.White, 2), decreaseBtn.X, decreaseBtn.Y, 14, 14);
+            g.DrawEllipse(probePen, decreaseBtn.X, decreaseBtn.Y, 14, 14);
 
-            g.DrawLine(new Pen(Color.White, 2), increaseBtn.X + 2, increaseBtn.Y + 7, increaseBtn.X + 12, increaseBtn.Y + 7);
-            g.DrawLine(new Pen(Color.White, 2), increaseBtn.X + 7, increaseBtn.Y + 2, increaseBtn.X + 7, increaseBtn.Y + 12);
+            g.DrawLine(probePen, increaseBtn.X + 2, increaseBtn.Y + 7, increaseBtn.X + 12, increaseBtn.Y + 7);
+            g.DrawLine(probePen, increaseBtn.X + 7, increaseBtn.Y + 2, increaseBtn.X + 7, increaseBtn.Y + 12);
 
-            g.DrawLine(new Pen(Color.White, 2), decreaseBtn.X + 2, decreaseBtn.Y + 7, decreaseBtn.X + 12, decreaseBtn.Y + 7);
+            g.DrawLine(probePen, decreaseBtn.X + 2, decreaseBtn.Y + 7, decreaseBtn.X + 12, decreaseBtn.Y + 7);
+            probePen.Dispose();
         }
 
         public override void OnRender(Graphics g)
@@ -94,7 +96,8 @@ namespace torsaFen.Maps
             Brush brush = m_waypointId == currWp ? Brushes.DarkGreen : Brushes.Black;
 
             g.FillEllipse(brush, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad);
-            g.DrawArc(new Pen(m_wpcolor, 2f), LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
+            using (Pen ringPen = new Pen(m_wpcolor, 2f))
+                g.DrawArc(ringPen, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
 
             if(drawButtons)
             {
