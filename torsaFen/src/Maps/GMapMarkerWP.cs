@@ -18,7 +18,7 @@ namespace torsaFen.Maps
         readonly Color m_wpcolor = Color.LimeGreen;
         readonly int m_waypointId;
         readonly string m_caption = "";
-        Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
+        static Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
         private GPoint increaseBtn, decreaseBtn;
         public int buttonPressed = -1;
         public bool drawButtons = false;
