@@ -50,9 +50,10 @@ namespace torsaFen.Maps
 
             if (width2 > 0 && width2 < 200000000 && Overlay.Control.Zoom > 3)
             {
-                g.DrawEllipse(new Pen(Color.Red, 1), boundingellipseMinX, boundingellipseMinY, width2, height2);
-                g.FillPie(new SolidBrush(Color.FromArgb(25, Color.Red)), boundingellipseMinX, boundingellipseMinY,
-                    width2, height2, 0, 360);
+                g.DrawEllipse(Pens.Red, boundingellipseMinX, boundingellipseMinY, width2, height2);
+                using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(25, Color.Red)))
+                    g.FillPie(fillBrush, boundingellipseMinX, boundingellipseMinY,
+                        width2, height2, 0, 360);
             }
         }
     }
