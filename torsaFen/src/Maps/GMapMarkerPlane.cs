@@ -46,7 +46,8 @@ namespace torsaFen.Maps
                 int radiusPx = diameterPx / 2;
 
                 // MinTakeoffDistance
-                g.FillPie(new SolidBrush(Color.FromArgb(50, Color.Black)) ,LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 180 + m_heading, 180f);
+                using (SolidBrush safetyBrush = new SolidBrush(Color.FromArgb(50, Color.Black)))
+                    g.FillPie(safetyBrush ,LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 180 + m_heading, 180f);
                 g.DrawArc(Pens.Black, LocalPosition.X - radiusPx, LocalPosition.Y - radiusPx, diameterPx, diameterPx, 180 + m_heading, 180f);
             }
 
