@@ -23,8 +23,11 @@ namespace torsaFen.Maps
         {
             base.OnRender(g);
 
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X - 20, LocalPosition.Y, LocalPosition.X + 20, LocalPosition.Y);
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X, LocalPosition.Y - 20, LocalPosition.X, LocalPosition.Y + 20);
+            using (Pen crossPen = new Pen(m_wpcolor, 2))
+            {
+                g.DrawLine(crossPen, LocalPosition.X - 20, LocalPosition.Y, LocalPosition.X + 20, LocalPosition.Y);
+                g.DrawLine(crossPen, LocalPosition.X, LocalPosition.Y - 20, LocalPosition.X, LocalPosition.Y + 20);
+            }
         }
     }
 }
