@@ -130,13 +130,14 @@ namespace torsaFen.Maps
             // draw points
             foreach (GPoint t in m_points)
             {
-                g.FillEllipse(new SolidBrush(Color.White), t.X - sel, t.Y - sel, m_wprad, m_wprad);
+                g.FillEllipse(Brushes.White, t.X - sel, t.Y - sel, m_wprad, m_wprad);
             }
 
             // Draw midpoints
             foreach (GPoint t in m_midPoints)
             {
-                g.DrawEllipse(new Pen(Color.LightGray, 2), t.X - sel, t.Y - sel, m_wprad, m_wprad);
+                using (Pen midPointPen = new Pen(Color.LightGray, 2))
+                    g.DrawEllipse(midPointPen, t.X - sel, t.Y - sel, m_wprad, m_wprad);
             }
         }
     }
