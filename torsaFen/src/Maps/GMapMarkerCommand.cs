@@ -67,7 +67,8 @@ namespace torsaFen.Maps
 
             //Circle Marker
             g.FillEllipse(col, LocalPosition.X - rad + shift, LocalPosition.Y - rad, m_wprad, m_wprad);
-            g.DrawArc(new Pen(m_wpcolor, 2), LocalPosition.X - rad + shift, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
+            using (Pen ringPen = new Pen(m_wpcolor, 2))
+                g.DrawArc(ringPen, LocalPosition.X - rad + shift, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
 
 
             //Align, had to nudge it left by 1 px, 
