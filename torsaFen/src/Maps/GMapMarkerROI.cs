@@ -56,19 +56,21 @@ namespace torsaFen.Maps
 
             //Circle Marker
             g.FillEllipse(Brushes.Black, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad);
-            g.DrawArc(new Pen(m_wpcolor, 2), LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
+            Pen pen = new Pen(m_wpcolor, 2);
+            g.DrawArc(pen, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
 
             ushort lineoS = 7;
             //circle marker inner bounds            
             rad += 3;
             //top left
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X - rad, LocalPosition.Y - rad, LocalPosition.X - rad + lineoS, LocalPosition.Y - rad + lineoS);
+            g.DrawLine(pen, LocalPosition.X - rad, LocalPosition.Y - rad, LocalPosition.X - rad + lineoS, LocalPosition.Y - rad + lineoS);
             //top right
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X + rad, LocalPosition.Y - rad, LocalPosition.X + rad - lineoS, LocalPosition.Y - rad + lineoS);
+            g.DrawLine(pen, LocalPosition.X + rad, LocalPosition.Y - rad, LocalPosition.X + rad - lineoS, LocalPosition.Y - rad + lineoS);
             //bottom left
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X - rad, LocalPosition.Y + rad, LocalPosition.X - rad + lineoS, LocalPosition.Y + rad - lineoS);
+            g.DrawLine(pen, LocalPosition.X - rad, LocalPosition.Y + rad, LocalPosition.X - rad + lineoS, LocalPosition.Y + rad - lineoS);
             //bottom right
-            g.DrawLine(new Pen(m_wpcolor, 2), LocalPosition.X + rad, LocalPosition.Y + rad, LocalPosition.X + rad - lineoS, LocalPosition.Y + rad - lineoS);
+            g.DrawLine(pen, LocalPosition.X + rad, LocalPosition.Y + rad, LocalPosition.X + rad - lineoS, LocalPosition.Y + rad - lineoS);
+            pen.Dispose();
 
 
             //Align, had to nudge it left by 1 px, 
