@@ -21,7 +21,7 @@ namespace torsaFen.Maps
         private readonly int m_shift = 1;
         private readonly Color m_wpcolor = Color.Gray;
 
-        private Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();   // used for label bitmaps
+        private static Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();   // used for label bitmaps
 
         public GMapMarkerCommand(PointLatLng p, string wpno, string caption, int shift)
             : base(p)

@@ -20,7 +20,7 @@ namespace torsaFen.Maps
         private readonly int m_wprad = 24;
         private readonly Color m_wpcolor = Color.LightGray;
 
-        private Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
+        private static Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
 
         public GMapMarkerROI(PointLatLng p, string wpno, string caption)
             : base(p)
