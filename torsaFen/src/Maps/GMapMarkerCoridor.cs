@@ -125,7 +125,8 @@ namespace torsaFen.Maps
                     m_midPoints.Add(m_points[i - 2] + new GPoint((int)((m_points[i - 1].X - m_points[i - 2].X) * 0.5), (int)((m_points[i - 1].Y - m_points[i - 2].Y) * 0.5)));
                 }
             }
-            g.DrawLines(new Pen(Color.LightGray, 2), renderPoints);
+            using (Pen linePen = new Pen(Color.LightGray, 2))
+                g.DrawLines(linePen, renderPoints);
 
             // draw points
             foreach (GPoint t in m_points)

@@ -67,6 +67,7 @@ namespace torsaFen.Maps
 
             g.DrawImageUnscaled(m_icon, (m_icon.Width / -2) - 12, m_icon.Height / -2);
             g.Transform = transform;
+            transform.Dispose();
         }
 
     }
