@@ -108,7 +108,7 @@ namespace torsaFen.Forms.CustomControls
         {
             try
             {
-                float.TryParse(TB_ValueInput.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out float val);
+                float.TryParse(TB_ValueInput.Text.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out float val);
                 val -= _increment;
                 if (_isDegreesValue && val < 0.0f) val = 360.0f + val;
                 TB_ValueInput.Text = val.ToString(CultureInfo.InvariantCulture);
@@ -125,7 +125,7 @@ namespace torsaFen.Forms.CustomControls
         {
             try
             {
-                float.TryParse(TB_ValueInput.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out float val);
+                float.TryParse(TB_ValueInput.Text.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out float val);
                 val += _increment;
                 if (_isDegreesValue && val >= 360.0f) val -= 360.0f;
                 TB_ValueInput.Text = val.ToString(CultureInfo.InvariantCulture);
