@@ -76,7 +76,8 @@ namespace InspireClientPlugin.InspireAPI
                         var id = uav.id.Split(':');
                         var uavId = id[id.Length - 1];
                         var name = uav.displayName.value == null ? "Drone " + uavId.Split('-')[0] : uav.displayName.value.ToString();
-                        listUAV.Add(name, uavId);
+                        if (!listUAV.ContainsKey(name))
+                            listUAV.Add(name, uavId);
                     }
                     
                 }
