@@ -28,7 +28,7 @@ namespace InspireClientPlugin.MapItems
         /// </summary>
         private readonly Color m_wpcolor = Color.DarkBlue;
 
-        private Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
+        private static Dictionary<string, Bitmap> m_fontBitmaps = new Dictionary<string, Bitmap>();
         
         public GMapMarkerInspireInfo(PointLatLng p, string caption, string toolTipText, Color? color)
             : base(p)
