@@ -71,7 +71,8 @@ namespace InspireClientPlugin.MapItems
             
             // Marker
             g.FillEllipse(Brushes.DarkBlue, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad);
-            g.DrawArc(new Pen(m_wpcolor, 2), LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
+            using (var arcPen = new Pen(m_wpcolor, 2))
+                g.DrawArc(arcPen, LocalPosition.X - rad, LocalPosition.Y - rad, m_wprad, m_wprad, 0, 360);
             
             ushort m = 15;
 
@@ -87,6 +88,7 @@ namespace InspireClientPlugin.MapItems
             g.DrawLine(p, LocalPosition.X - rad, LocalPosition.Y + rad, LocalPosition.X - rad + m, (LocalPosition.Y + rad) - m);
             // br
             g.DrawLine(p, LocalPosition.X + rad, LocalPosition.Y + rad, (LocalPosition.X + rad) - m, (LocalPosition.Y + rad) - m);
+            p.Dispose();
 
             // Font
             var x = LocalPosition.X - 5;
