@@ -49,6 +49,8 @@ namespace InspireClientPlugin.InspireAPI
 
         private DateTime _lastDateTimeModified;
 
+        private readonly object pollLock = new object();
+
         public InspireHubWssClient()
         {
             wss = new ClientWebSocket();
@@ -125,7 +127,8 @@ namespace InspireClientPlugin.InspireAPI
 
             bw.DoWork += new DoWorkEventHandler((object sender, DoWorkEventArgs e) =>
             {
-                Poll();
+                lock (pollLock)
+                    Poll();
             });
             
             bw.RunWorkerAsync();
