@@ -66,16 +66,16 @@ namespace InspireClientPlugin.InspireAPI.Model
         /// </summary>
         public float RadiusRemaining;
 
-        public float[] ToArray()
+        public object[] ToArray()
         {
-            var floats = new List<float>();
+            var values = new List<object>();
 
             foreach (FieldInfo obj in typeof(StateVectorAttribute).GetFields())
             {
-                floats.Add(Convert.ToSingle(obj.GetValue(this)));
+                values.Add(obj.GetValue(this));
             }
            
-            return floats.ToArray();
+            return values.ToArray();
         }
 
 
