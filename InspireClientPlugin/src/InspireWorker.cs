@@ -53,6 +53,7 @@ namespace InspireClientPlugin
 
             // Add event handling thats been passed as an argument!
             _inspireBackgroundWorker.DoWork += doWork;
+            _inspireBackgroundWorker.RunWorkerCompleted += (object sender, RunWorkerCompletedEventArgs e) => { onWorkerStoped(EventArgs.Empty); };
         }
 
         /// <summary>
@@ -75,7 +76,6 @@ namespace InspireClientPlugin
             if (_inspireBackgroundWorker.WorkerSupportsCancellation)
             {
                 _inspireBackgroundWorker.CancelAsync();
-                onWorkerStoped(EventArgs.Empty);
             }
         }
     }
