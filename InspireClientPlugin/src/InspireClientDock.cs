@@ -356,7 +356,6 @@ namespace InspireClientPlugin
                         {
                             var point = cameraCommand.value.cameraPosition.GetTargetPoint();
                             torsaFen.MainView._dockMap.pointCameraAction(point, true);
-                            torsaFen.MainView._dockMap.pointCameraAction(point, true);
                             UpdateMessageState("CAM(" + cameraCommand.value.cameraImageMode + "):" + point.Lat.ToString("0.0000") + " " + point.Lng.ToString("0.0000"));
                             CameraMarker = new GMap.NET.PointLatLng(point.Lat, point.Lng);
                         }
