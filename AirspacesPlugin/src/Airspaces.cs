@@ -147,6 +147,7 @@ namespace AirspacesPlugin
 
             // Draw/Update polygons of deployed sectors
             ThreadPool.QueueUserWorkItem((state) => {
+                lock (RestrictedAreasOverlay)
                 try
                 {
                     float margin;
