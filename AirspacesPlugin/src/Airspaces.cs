@@ -458,7 +458,7 @@ namespace AirspacesPlugin
 
         private void DataParsingAsync_DoWork(object sender, DoWorkEventArgs e)
         {
-            tsButton.Image = Resources.idle_circle;
+            tsButton.Owner.Invoke(new MethodInvoker(delegate { tsButton.Image = Resources.idle_circle; }));
             IsCollectionUpdating = true;
 
             BackgroundWorker worker = sender as BackgroundWorker;
@@ -469,7 +469,7 @@ namespace AirspacesPlugin
             finally
             {
                 IsCollectionUpdating = false;
-                tsButton.Image = Resources.topMenuIcon;
+                tsButton.Owner.Invoke(new MethodInvoker(delegate { tsButton.Image = Resources.topMenuIcon; }));
             }
         }
 
