@@ -560,6 +560,8 @@ namespace ULogDecoder
                                 ulog_message_a.msg_id = reader.ReadUInt16();
                                 ulog_message_a.message_name = Array.ConvertAll(reader.ReadBytes(header.msg_size - 3), b => (char)b);
 
+                                if (ulog_message_a.multi_id != 0)
+                                    break;
                                 switch (new String(ulog_message_a.message_name))
                                 {
                                     case "sensor_combined":
