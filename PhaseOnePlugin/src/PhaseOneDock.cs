@@ -319,7 +319,7 @@ namespace PhaseOnePlugin
             setFocusControl.OnDecreaseClicked += SetFocusEvent;
             setFocusControl.OnMainButtonClicked += (s, e) =>
             {
-                (s as InteractiveTextBox).Value = this.PH1_FOCUS.x.ToString();
+                (s as InteractiveTextBox).Value = this.PH1_FOCUS.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
             };
         }
 
