@@ -22,7 +22,7 @@ namespace torsaFen.Forms.Docking
         private Label GPSValue = new Label() { Text = "Satellites: 0", AutoSize = true, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
         private Label BatteryValue = new Label() { Text = "0 %", AutoSize = true, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
         private Thread UI_UpdateThread;
-        private bool UI_UpdateThreadRun = false;
+        private volatile bool UI_UpdateThreadRun = false;
         private bool UI_UpdateThreadSuspended = false;
         private DarkContextMenu BatteryTypeMenu = new DarkContextMenu();
         private Dictionary<string, float> BatterySet = new Dictionary<string, float>();
@@ -210,7 +210,7 @@ namespace torsaFen.Forms.Docking
 
         private void mainloop()
         {
-            while (UI_UpdateThreadRun)
+            while (UI_UpdateThreadRun && UI_UpdateThread == Thread.CurrentThread)
             {
                 if (!IsOnDock)
                     Thread.Sleep(1000);
