@@ -218,7 +218,7 @@ namespace torsaFen.Forms.Docking
                 {
                     this.Invoke((MethodInvoker)(delegate
                     {
-                        if ((!UI_UpdateThreadSuspended) && (IsOnDock))
+                        if ((!UI_UpdateThreadSuspended) && (IsOnDock) && (UI_UpdateThreadRun))
                         {
                             PFD.Roll = MainView.MavInterface.MAV.cs.VehicleRoll;
                             PFD.Pitch = MainView.MavInterface.MAV.cs.VehiclePitch;
