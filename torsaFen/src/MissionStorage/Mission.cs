@@ -1435,7 +1435,8 @@ namespace torsaFen.MissionStorage
                                 else if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_INVALID_SEQUENCE) // invalid sequence
                                 {
                                     // resend same point
-                                    index = port.getRequestedWPNo() - 1;
+                                    index += port.getRequestedWPNo() - wpIndex;
+                                    wpIndex = (ushort)port.getRequestedWPNo();
                                     continue;
                                 }
                                 else if (result == MAVLink.MAV_MISSION_RESULT.MAV_MISSION_DENIED)
