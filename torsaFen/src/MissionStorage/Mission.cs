@@ -1653,6 +1653,7 @@ namespace torsaFen.MissionStorage
             catch(Exception ex)
             {
                 MainView.log.Error("Mission: Load mission from file failed", ex);
+                DarkMessageBox.ShowError("Unable to load the mission from the file. The loaded mission may be incomplete.", "Mission file error");
             }
 
             onWaypointLoadedFromFile(EventArgs.Empty);
