@@ -166,9 +166,11 @@ namespace torsaFen.SeldaTra
             string url = _updateURL + _updateFile;
             try
             {
-                System.Net.WebClient wc = new System.Net.WebClient();
-                Uri uri = new Uri(url);
-                wc.DownloadFile(uri, Path.GetTempPath() + Path.DirectorySeparatorChar + _updateFile);
+                using(System.Net.WebClient wc = new System.Net.WebClient())
+                {
+                    Uri uri = new Uri(url);
+                    wc.DownloadFile(uri, Path.GetTempPath() + Path.DirectorySeparatorChar + _updateFile);
+                }
                 
                 return true;
             }
