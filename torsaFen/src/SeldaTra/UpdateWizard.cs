@@ -183,11 +183,13 @@ namespace torsaFen.SeldaTra
 
         private void runUpdate()
         {
-            Process p = new Process();
-            var tempPath = Path.GetTempPath();
-            p.StartInfo.FileName = tempPath + Path.DirectorySeparatorChar + _updateFile;
-            p.StartInfo.Arguments= "\"" + System.Windows.Forms.Application.ExecutablePath + "\"";
-            p.Start();
+            using(Process p = new Process())
+            {
+                var tempPath = Path.GetTempPath();
+                p.StartInfo.FileName = tempPath + Path.DirectorySeparatorChar + _updateFile;
+                p.StartInfo.Arguments= "\"" + System.Windows.Forms.Application.ExecutablePath + "\"";
+                p.Start();
+            }
         }
 
         private void cleanUpdate()
