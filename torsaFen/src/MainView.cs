@@ -608,7 +608,7 @@ namespace torsaFen
         {
             var FullPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "torsaFen" + Path.DirectorySeparatorChar);
             var UAVfilenames = Directory.GetFiles(FullPath, @"*.uav", SearchOption.TopDirectoryOnly);
-            ConnectionConfigs.Clear();
+            List<ConnectionConfig> configs = new List<ConnectionConfig>();
             foreach (string fn in UAVfilenames)
             {
                 string filename = Path.Combine(FullPath, fn);
@@ -619,9 +619,10 @@ namespace torsaFen
                         continue;
                     ConnectionConfig cc = getConnectionConfig(filename);
                     if (cc.Name.Length > 0 && cc.Port.Length > 0)
-                        ConnectionConfigs.Add(cc);
+                        configs.Add(cc);
                 }
             }
+            ConnectionConfigs = configs;
         }
 
         /// <summary>
