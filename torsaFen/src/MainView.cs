@@ -723,13 +723,15 @@ namespace torsaFen
         {
             try
             {
-                Ping p = new Ping();
-                byte[] buffer = new byte[32];
-                PingOptions options = new PingOptions();
-                foreach (string host in (Settings.Instance["InternetCheckHosts"] ?? "google.com,youtube.com,8.8.8.8").Split(','))
-                    if (p.Send(host.Trim(), 1000, buffer, options).Status != IPStatus.Success)
-                        return false;
-                return true;
+                using (Ping p = new Ping())
+                {
+                    byte[] buffer = new byte[32];
+                    PingOptions options = new PingOptions();
+                    foreach (string host in (Settings.Instance["InternetCheckHosts"] ?? "google.com,youtube.com,8.8.8.8").Split(','))
+                        if (p.Send(host.Trim(), 1000, buffer, options).Status != IPStatus.Success)
+                            return false;
+                    return true;
+                }
             }
             catch (Exception)
             {
