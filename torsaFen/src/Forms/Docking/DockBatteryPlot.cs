@@ -200,12 +200,16 @@ namespace torsaFen.Forms.Docking
             {
                 if (!UI_UpdateThreadSuspended && this.Created)
                 {
-                    Invoke((MethodInvoker)delegate
+                    try
                     {
-                        SetPlotLimits();
-                        UpdateData();
-                        CheckBattery();
-                    });
+                        Invoke((MethodInvoker)delegate
+                        {
+                            SetPlotLimits();
+                            UpdateData();
+                            CheckBattery();
+                        });
+                    }
+                    catch (Exception e) { MainView.log.Error("DockBatteryPlot: mainloop invoke failed.", e); }
                 }
 
                 Thread.Sleep(1000);
