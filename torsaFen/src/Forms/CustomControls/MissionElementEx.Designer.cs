@@ -648,6 +648,7 @@ namespace torsaFen.Forms.CustomControls
                     System.Windows.Forms.Panel actionPanel = new System.Windows.Forms.Panel() { Dock = System.Windows.Forms.DockStyle.Top, Height = DefaultHeight, Padding = new System.Windows.Forms.Padding(3) };
                     actionPanel.Controls.Add(new System.Windows.Forms.Label() { Text = "Action:", AutoSize = true, Location = new System.Drawing.Point(6, 7) });
                     System.Windows.Forms.ComboBox actionBox = new System.Windows.Forms.ComboBox() { Dock = System.Windows.Forms.DockStyle.Right };
+                    bool actionShown = false;
                     actionPanel.Controls.Add(actionBox);
                     actionBox.Items.AddRange(new object[] { "Trigger camera", "Recording control", "IR status Day/Night", "Change camera mode" });
                     actionBox.SelectedValueChanged += (sender, e) =>
@@ -732,6 +733,10 @@ namespace torsaFen.Forms.CustomControls
                         {
                             MainView.log.Error("MissionElementEx: DoDigicamControl block", ex);
                         }
+                        if (!actionShown)
+                        {
+                            return;
+                        }
                         switch (selectedAction)
                         {
                             case 0:
@@ -769,6 +774,7 @@ namespace torsaFen.Forms.CustomControls
                     {
                         actionBox.SelectedIndex = 0;
                     }
+                    actionShown = true;
                     DynamicControls.Controls.Add(actionPanel);
                     break;
                 case (ushort)MAVLink.MAV_CMD.DO_SET_ROI_LOCATION:
