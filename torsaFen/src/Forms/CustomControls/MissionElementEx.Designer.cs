@@ -282,7 +282,10 @@ namespace torsaFen.Forms.CustomControls
         {
             if (isActive)
             {
-                DynamicControls.Controls.Clear();
+                while (DynamicControls.Controls.Count > 0)
+                {
+                    DynamicControls.Controls[0].Dispose();
+                }
                 if (MainView.MavInterface.MAV.cs.IsVehicleArmed && MainView.MavInterface.BaseStream.IsOpen)
                 {
                     return;
@@ -299,7 +302,10 @@ namespace torsaFen.Forms.CustomControls
             }
             else
             {
-                DynamicControls.Controls.Clear();
+                while (DynamicControls.Controls.Count > 0)
+                {
+                    DynamicControls.Controls[0].Dispose();
+                }
                 this.Height = DefaultHeight;
                 BTN_Menu.Visible = true;
                 BTN_MoveDown.Visible = false;
