@@ -638,6 +638,7 @@ namespace torsaFen.Forms.Docking
 			}
 
 			window.ShowDialog(this);
+			window.Dispose();
 
 			return;
 
