@@ -764,7 +764,9 @@ namespace torsaFen.Forms.Docking
 
 				try
 				{
-					MainView.MavInterface.doCommand(MAVLink.MAV_CMD.DO_VTOL_TRANSITION, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC, 0, 0, 0, 0, 0, 0, true);
+					if (!MainView.MavInterface.doCommand(MAVLink.MAV_CMD.DO_VTOL_TRANSITION, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_MC, 0, 0, 0, 0, 0, 0, true))
+						throw new Exception();
+					MainView.MavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t" + "[INFO]:" + "\t" + string.Format("VTOL mode switched to : COPTER"));
 				}
 				catch
 				{
@@ -772,7 +774,6 @@ namespace torsaFen.Forms.Docking
 				}
 
 			});
-			MainView.MavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t" + "[INFO]:" + "\t" + string.Format("VTOL mode switched to : COPTER"));
 		}
 
 		private void fixedWingToolStripMenuItem_Click(object sender, EventArgs e)
@@ -788,14 +789,15 @@ namespace torsaFen.Forms.Docking
 
 				try
 				{
-					MainView.MavInterface.doCommand(MAVLink.MAV_CMD.DO_VTOL_TRANSITION, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW, 0, 0, 0, 0, 0, 0, true);
+					if (!MainView.MavInterface.doCommand(MAVLink.MAV_CMD.DO_VTOL_TRANSITION, (int)MAVLink.MAV_VTOL_STATE.VTOL_STATE_FW, 0, 0, 0, 0, 0, 0, true))
+						throw new Exception();
+					MainView.MavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t" + "[INFO]:" + "\t" + string.Format("VTOL mode switched to : AIRPLANE"));
 				}
 				catch
 				{
 					MainView.MavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t" + "[GCS]:" + "\t" + "Change VTOL mode command failed");
 				}
 			});
-			MainView.MavInterface.MAV.cs.messages.Add(DateTime.Now.ToLongTimeString() + "\t" + "[INFO]:" + "\t" + string.Format("VTOL mode switched to : AIRPLANE"));
 		}
 
 		protected override void Dispose(bool disposing)
