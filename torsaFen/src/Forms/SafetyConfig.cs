@@ -197,6 +197,10 @@ namespace torsaFen.Forms
                     MainView.log.Error("SafetyConfig. Parameters fetch failed!", e);
                     this.Close();
                 }
+                else
+                {
+                    throw;
+                }
             }
         }
         #endregion
