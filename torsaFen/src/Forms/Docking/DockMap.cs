@@ -2130,7 +2130,7 @@ namespace torsaFen.Forms.Docking
 				{
 					MainView.MavInterface.doCommand(MAVLink.MAV_CMD.DO_REPOSITION, -1, 1, (Math.Abs(MainView.MavInterface.MAV.cs.GuidedPositionRadius) < 80 ? 80 : (float)MainView.MavInterface.MAV.cs.GuidedPositionRadius), (float)MainView.MavInterface.MAV.cs.GuidedPositionYaw, float.NaN, float.NaN, newAlt, true);
 					MainView.MavInterface.MAV.cs.SetTargetGlobalInt(MainView.MavInterface.MAV.cs.GuidedPositionLat, MainView.MavInterface.MAV.cs.GuidedPositionLon,
-							MainView.MavInterface.MAV.cs.GuidedPositionAlt,
+							newAlt,
 							(Math.Abs(MainView.MavInterface.MAV.cs.GuidedPositionRadius) < 80 ? 80 : (float)MainView.MavInterface.MAV.cs.GuidedPositionRadius),
 							MainView.MavInterface.MAV.cs.GuidedPositionYaw);
 					MainView.isGuidedModeSet = true;
