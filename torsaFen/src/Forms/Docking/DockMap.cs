@@ -1671,7 +1671,7 @@ namespace torsaFen.Forms.Docking
 		bool markerCaptured = false;
 		void mainloop()
 		{
-			while (UI_UpdateThreadRun)
+			while (UI_UpdateThreadRun && UI_UpdateThread == Thread.CurrentThread)
 			{
 				if (!IsOnDock)
 				{

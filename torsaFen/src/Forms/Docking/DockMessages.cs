@@ -44,7 +44,7 @@ namespace torsaFen.Forms.Docking
         }
         void mainloop()
         {
-            while (UI_UpdateThreadRun)
+            while (UI_UpdateThreadRun && UI_UpdateThread == System.Threading.Thread.CurrentThread)
             {
                 if (IsOnDock == false)
                 {

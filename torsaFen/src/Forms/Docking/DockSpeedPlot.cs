@@ -109,7 +109,7 @@ namespace torsaFen.Forms.Docking
 
         private void mainloop()
         {
-            while (UI_UpdateThreadRun)
+            while (UI_UpdateThreadRun && UI_UpdateThread == Thread.CurrentThread)
             {
                 if (!IsOnDock)
                 {

@@ -202,7 +202,7 @@ namespace torsaFen.Forms.Docking
 
 		private void mainloop()
 		{
-			while(this.UI_UpdateThreadRun)
+			while(this.UI_UpdateThreadRun && UI_UpdateThread == System.Threading.Thread.CurrentThread)
 			{
 				if(!this.IsOnDock)
 				{
