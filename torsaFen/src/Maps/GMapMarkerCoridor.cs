@@ -125,8 +125,8 @@ namespace torsaFen.Maps
                     m_midPoints.Add(m_points[i - 2] + new GPoint((int)((m_points[i - 1].X - m_points[i - 2].X) * 0.5), (int)((m_points[i - 1].Y - m_points[i - 2].Y) * 0.5)));
                 }
             }
-            using (Pen linePen = new Pen(Color.LightGray, 2))
-                g.DrawLines(linePen, renderPoints);
+            Pen linePen = new Pen(Color.LightGray, 2);
+            g.DrawLines(linePen, renderPoints);
 
             // draw points
             foreach (GPoint t in m_points)
@@ -137,9 +137,9 @@ namespace torsaFen.Maps
             // Draw midpoints
             foreach (GPoint t in m_midPoints)
             {
-                using (Pen midPointPen = new Pen(Color.LightGray, 2))
-                    g.DrawEllipse(midPointPen, t.X - sel, t.Y - sel, m_wprad, m_wprad);
+                g.DrawEllipse(linePen, t.X - sel, t.Y - sel, m_wprad, m_wprad);
             }
+            linePen.Dispose();
         }
     }
 }

@@ -148,11 +148,12 @@ namespace torsaFen.Maps
                 g.FillEllipse(Brushes.White, (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
             }
 
+            Pen midPointPen = new Pen(Color.LightGray, 2);
             foreach (GPoint p in m_midPoints)
             {
-                using (Pen midPointPen = new Pen(Color.LightGray, 2))
-                    g.DrawEllipse(midPointPen, (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
+                g.DrawEllipse(midPointPen, (float)p.X - rad, (float)p.Y - rad, m_wprad, m_wprad);
             }
+            midPointPen.Dispose();
         }
     }
 }

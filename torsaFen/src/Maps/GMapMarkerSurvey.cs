@@ -117,8 +117,8 @@ namespace torsaFen.Maps
 
             using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(50, Color.LightBlue)))
                 g.FillPolygon(fillBrush, m_polygon);
-            using (Pen outlinePen = new Pen(Color.LightGray, 2))
-                g.DrawPolygon(outlinePen, m_polygon);
+            Pen linePen = new Pen(Color.LightGray, 2);
+            g.DrawPolygon(linePen, m_polygon);
 
             foreach(var p in m_points)
             {
@@ -127,9 +127,9 @@ namespace torsaFen.Maps
 
             foreach(var p in m_midPoints)
             {
-                using (Pen midPointPen = new Pen(Color.LightGray, 2))
-                    g.DrawEllipse(midPointPen, p.X - rad, p.Y - rad, m_wprad, m_wprad);
+                g.DrawEllipse(linePen, p.X - rad, p.Y - rad, m_wprad, m_wprad);
             }
+            linePen.Dispose();
         }
     }
 }
