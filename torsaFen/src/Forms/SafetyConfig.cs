@@ -189,18 +189,11 @@ namespace torsaFen.Forms
                 _interface.GetParam("RTL_TYPE");
                 _interface.GetParam("RTL_DESCEND_ALT");
             }
-            catch (Exception e)
+            catch (TimeoutException e)
             {
-                if (e is TimeoutException)
-                {
-                    DarkMessageBox.ShowWarning("Parameters fetch is failed with timeout. Please retry...", "Parameters reading error", DarkDialogButton.OkCancel);
-                    MainView.log.Error("SafetyConfig. Parameters fetch failed!", e);
-                    this.Close();
-                }
-                else
-                {
-                    throw;
-                }
+                DarkMessageBox.ShowWarning("Parameters fetch is failed with timeout. Please retry...", "Parameters reading error", DarkDialogButton.OkCancel);
+                MainView.log.Error("SafetyConfig. Parameters fetch failed!", e);
+                this.Close();
             }
         }
         #endregion
